@@ -6,7 +6,7 @@ namespace xungeng
 {
     public class csSQLiteHelper
     {
-        public const string filename = "dat.db";
+        public const string filename = "data.db";
         /// <summary>
         /// Returns 0 when the file was created now and 1 when it already existed. The file is only
         /// created, never opened or given tables here.

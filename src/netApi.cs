@@ -45,7 +45,7 @@ namespace xungeng
                 return -1;
             }
             
-            string url = "https://cloud-api.example/user-center";
+            string url = csGlobal_4G.cloud_url + "/user-center";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -96,7 +96,7 @@ namespace xungeng
                 return -1;
             }
             
-            string url = "https://cloud-api.example/user-center";
+            string url = csGlobal_4G.cloud_url + "/user-center";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -152,7 +152,7 @@ namespace xungeng
                 return -1;
             }
             
-            string url = "https://cloud-api.example/user-center";
+            string url = csGlobal_4G.cloud_url + "/user-center";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -201,7 +201,7 @@ namespace xungeng
                 return -1;
             }
             
-            string url = "https://cloud-api.example/user-center";
+            string url = csGlobal_4G.cloud_url + "/user-center";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -256,7 +256,7 @@ namespace xungeng
                 return -1;
             }
             
-            string url = "https://cloud-api.example/user-center";
+            string url = csGlobal_4G.cloud_url + "/user-center";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -301,7 +301,7 @@ namespace xungeng
         /// </summary>
         public static int remote_xgb_register(string groupname,string devid)
         {
-            string url = "https://cloud-api.example/user-center";
+            string url = csGlobal_4G.cloud_url + "/user-center";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -343,7 +343,7 @@ namespace xungeng
         /// </summary>
         public static API_org_onfig remote_xgb_getGroupConifgAll()
         {
-            string url = "https://cloud-api.example/user-center";
+            string url = csGlobal_4G.cloud_url + "/user-center";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -381,7 +381,7 @@ namespace xungeng
 
         public static API_org_onfig remote_xgb_updateGroupConifgAll(string db_string)
         {
-            string url = "https://cloud-api.example/user-center";
+            string url = csGlobal_4G.cloud_url + "/user-center";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -424,7 +424,7 @@ namespace xungeng
         {
             username = "m" + username;
 
-            string url = "https://cloud-api.example/uni-id-co/registerUser";
+            string url = csGlobal_4G.cloud_url + "/uni-id-co/registerUser";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -563,7 +563,7 @@ namespace xungeng
         /// </summary>
         public static Root_reslogin UniID_createCaptcha()
         {
-            string url = "https://cloud-api.example/uni-id-co/createCaptcha";
+            string url = csGlobal_4G.cloud_url + "/uni-id-co/createCaptcha";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -593,7 +593,7 @@ namespace xungeng
 
         public static Root_reslogin UniID_refreshCaptcha()
         {
-            string url = "https://cloud-api.example/uni-id-co/refreshCaptcha";
+            string url = csGlobal_4G.cloud_url + "/uni-id-co/refreshCaptcha";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -625,7 +625,7 @@ namespace xungeng
         {
             user = "m" + user;
             
-            string url = "https://cloud-api.example/uni-id-co/login";
+            string url = csGlobal_4G.cloud_url + "/uni-id-co/login";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -707,7 +707,7 @@ namespace xungeng
         {
             user = "m" + user;
             
-            string url = "https://cloud-api.example/uni-id-co/login";
+            string url = csGlobal_4G.cloud_url + "/uni-id-co/login";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
@@ -1172,7 +1172,7 @@ namespace xungeng
 
         public static string remote_xgb_getDevBinUrl(string deviceID)
         {
-            string url = "https://cloud-api.example/user-center";
+            string url = csGlobal_4G.cloud_url + "/user-center";
 
             string statusCode = string.Empty;
             string responseBody = string.Empty;
