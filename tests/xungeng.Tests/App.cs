@@ -29,6 +29,11 @@ namespace xungeng.Tests
             StatePath = Path.Combine(Dir, "cloud-state.json");
             WandPath = Path.Combine(Dir, "wand.txt");
             File.Delete(WandPath);
+            // The PDF exports load C:\WINDOWS\FONTS\simfang.ttf: under MONO_IOMAP=all that is
+            // C:/WINDOWS/FONTS/simfang.ttf below the working folder.
+            Directory.CreateDirectory("C:/WINDOWS/FONTS");
+            if (!File.Exists("C:/WINDOWS/FONTS/simfang.ttf"))
+                File.Copy("/usr/share/fonts/truetype/droid/DroidSansFallbackFull.ttf", "C:/WINDOWS/FONTS/simfang.ttf");
             SeedState();
             server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs/cloud/server.py") + "\" --state \"" + StatePath + "\" --port 0")
             { UseShellExecute = false, RedirectStandardOutput = true });
