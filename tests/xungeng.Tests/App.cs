@@ -54,8 +54,6 @@ namespace xungeng.Tests
         // Signs in as the sample account the way frmLogin does.
         public void SignIn()
         {
-            if (csGlobal_4G.token != "" && !netApi.CheckToken_Runtime_NeedLogin())
-                return;
             Assert.True(netApi.UniID_login("admin", "123456"));
             csGlobal.account = "admin";
         }

@@ -10,18 +10,10 @@ namespace xungeng.Tests
 {
     // netApi's calls that no screen makes yet, against the cloud stand-in.
     [Collection("app")]
-    public class CloudTests : IDisposable
+    public class CloudTests
     {
         readonly AppFixture app;
-        public CloudTests(AppFixture app) { this.app = app; Dispose(); }
-
-        // Signed out before and after: SeedState drops the stand-in's tokens, so the next SignIn
-        // must sign in afresh.
-        public void Dispose()
-        {
-            csGlobal_4G.token = "";
-            csGlobal_4G.tokenExpired = 0;
-        }
+        public CloudTests(AppFixture app) { this.app = app; }
 
         JObject State() { return JObject.Parse(File.ReadAllText(app.StatePath)); }
 
@@ -213,6 +205,7 @@ namespace xungeng.Tests
         public void Registration_tells_a_wrong_captcha_and_a_taken_account()
         {
             app.SeedState();
+            string token = csGlobal_4G.token;
             int[] rc = null;
             var texts = Ui.Run(() =>
             {
@@ -226,7 +219,7 @@ namespace xungeng.Tests
             Assert.Equal(new[] { -1, -2, -3 }, rc);
             Assert.Equal(new[] { "新账号注册失败：\n验证码错误", "账号已存在,无需再注册\n" }, texts);
             Assert.Null(State()["accounts"]["mguard"]);
-            Assert.Equal("", csGlobal_4G.token);
+            Assert.Equal(token, csGlobal_4G.token);
         }
     }
 }
