@@ -42,8 +42,10 @@ namespace xungeng
         csSQLite_Record sql2 = new csSQLite_Record();
 
         /// <summary>
-        /// Each array runs parallel to its combobox's items and is indexed by SelectedIndex. It
-        /// holds up to 1024 entries.
+        /// Each array runs parallel to its combobox's full item list (listCombobox_*). Type-ahead
+        /// filtering leaves the combobox only the matching items, but they are the saved list's own
+        /// strings, so the selected one is found there by reference (also among equal names) and
+        /// its place there indexes the array. It holds up to 1024 entries.
         /// </summary>
         private String[] routeId = new String[1024];
         private String[] stickId = new String[1024];
@@ -467,8 +469,8 @@ namespace xungeng
 
             string filterRoute, filterLocation;
             // "%" means no filter, because it matches any value under LIKE.
-            filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[cmb_route.SelectedIndex].ToString();
-            filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[cmb_location.SelectedIndex].ToString();
+            filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)].ToString();
+            filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)].ToString();
             DataTable dtPlanNew = sql_planDateRoute(timebegin0, timeend0, filterRoute, filterLocation);
             if (dtPlanNew == null)
             {
@@ -484,8 +486,8 @@ namespace xungeng
             DataTable dtCard = sql.get_table_all("CARD");
 
             string st1, st2;
-            st1 = cmb_stick.SelectedIndex < 0 ? "%" : stickId[cmb_stick.SelectedIndex].ToString();
-            st2 = cmb_person.SelectedIndex < 0 ? "%" : personId[cmb_person.SelectedIndex].ToString();
+            st1 = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)].ToString();
+            st2 = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)].ToString();
 
             DataTable dtRecord = sql_recordNew(st1, st2);
 
@@ -790,10 +792,10 @@ namespace xungeng
 
             string route, point, device, personnel;
             string status1;
-            route = cmb_route.SelectedIndex < 0 ? "%" : routeId[cmb_route.SelectedIndex].ToString();
-            point = cmb_location.SelectedIndex < 0 ? "%" : locationId[cmb_location.SelectedIndex].ToString();
-            device = cmb_stick.SelectedIndex < 0 ? "%" : stickId[cmb_stick.SelectedIndex].ToString();
-            personnel = cmb_person.SelectedIndex < 0 ? "%" : personId[cmb_person.SelectedIndex].ToString();
+            route = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)].ToString();
+            point = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)].ToString();
+            device = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)].ToString();
+            personnel = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)].ToString();
             status1 = cmb_status.SelectedIndex < 0 ? "%" : cmb_status.Text;
             DataTable dt2 = dt.Clone();
             // Status is only known at this point, so the status filter is applied here together
@@ -845,8 +847,8 @@ namespace xungeng
             if (fileName == "")
                 return;
             NPOI.HSSF.UserModel.HSSFWorkbook wk = new NPOI.HSSF.UserModel.HSSFWorkbook();
-            NPOI.SS.UserModel.Sheet sheet = wk.CreateSheet("Sheet1");
-            NPOI.SS.UserModel.Row headerRow = null;
+            NPOI.SS.UserModel.ISheet sheet = wk.CreateSheet("Sheet1");
+            NPOI.SS.UserModel.IRow headerRow = null;
 
             headerRow = sheet.CreateRow(0);
             // Columns are written in collection order, so dragging grid columns does not change

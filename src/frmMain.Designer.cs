@@ -31,16 +31,35 @@ namespace xungeng
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
             this.lbl_account = new System.Windows.Forms.ToolStripStatusLabel();
+            this.数据报表ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.统计汇总ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.statusStrip1.SuspendLayout();
             this.SuspendLayout();
             // 
             // menuStrip1
             // 
             this.menuStrip1.Font = new System.Drawing.Font("宋体", 12F);
+            this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.数据报表ToolStripMenuItem,
+            this.统计汇总ToolStripMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new System.Drawing.Size(800, 28);
             this.menuStrip1.TabIndex = 0;
+            // 
+            // 数据报表ToolStripMenuItem
+            // 
+            this.数据报表ToolStripMenuItem.Name = "数据报表ToolStripMenuItem";
+            this.数据报表ToolStripMenuItem.Size = new System.Drawing.Size(86, 24);
+            this.数据报表ToolStripMenuItem.Text = "数据报表";
+            this.数据报表ToolStripMenuItem.Click += new System.EventHandler(this.数据报表ToolStripMenuItem_Click);
+            // 
+            // 统计汇总ToolStripMenuItem
+            // 
+            this.统计汇总ToolStripMenuItem.Name = "统计汇总ToolStripMenuItem";
+            this.统计汇总ToolStripMenuItem.Size = new System.Drawing.Size(86, 24);
+            this.统计汇总ToolStripMenuItem.Text = "统计汇总";
+            this.统计汇总ToolStripMenuItem.Click += new System.EventHandler(this.统计汇总ToolStripMenuItem_Click);
             // 
             // statusStrip1
             // 
@@ -79,5 +98,7 @@ namespace xungeng
         private System.Windows.Forms.MenuStrip menuStrip1;
         private System.Windows.Forms.StatusStrip statusStrip1;
         private System.Windows.Forms.ToolStripStatusLabel lbl_account;
+        private System.Windows.Forms.ToolStripMenuItem 数据报表ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem 统计汇总ToolStripMenuItem;
     }
 }

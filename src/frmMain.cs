@@ -10,5 +10,17 @@ namespace xungeng
             InitializeComponent();
             this.lbl_account.Text = "账号：" + csGlobal.account + "    单位：" + csGlobal_4G.org_name;
         }
+
+        private void 数据报表ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (frm数据报表 f = new frm数据报表())
+                f.ShowDialog(this);
+        }
+
+        private void 统计汇总ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (frm统计汇总 f = new frm统计汇总())
+                f.ShowDialog(this);
+        }
     }
 }

@@ -26,8 +26,9 @@ namespace xungeng
         // 路线、巡检器、巡更点、人员的 ID 列表
         private string[] routeId;
         /// <summary>
-        /// Each array is parallel to its combo box, so an item's index is also the index of its id
-        /// here.
+        /// Each array is parallel to its combo box's full item list (listCombobox_*). Filtering
+        /// leaves the box the matching items only, which are that list's own strings, so the
+        /// selected one is found there by reference and its place there is the index of its id.
         /// </summary>
         private string[] stickId;
         private string[] locationId;
@@ -539,26 +540,26 @@ namespace xungeng
 
                     // 应用界面上的筛选条件
                     string filterRoute = "%";
-                    // "%" with LIKE matches every id. SelectedIndex is used as the position in the
-                    // id arrays, which were filled in the same order as the items at load.
+                    // "%" with LIKE matches every id. The selected item's place in the full list
+                    // is the position in the id arrays, which were filled in the same order at load.
                     if (chk_route.Checked && cmb_route.SelectedIndex >= 0)
                     {
-                        filterRoute = routeId[cmb_route.SelectedIndex];
+                        filterRoute = routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)];
                     }
                     string filterLocation = "%";
                     if (chk_location.Checked && cmb_location.SelectedIndex >= 0)
                     {
-                        filterLocation = locationId[cmb_location.SelectedIndex];
+                        filterLocation = locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)];
                     }
                     string filterDev = "%";
                     if (chk_stick.Checked && cmb_stick.SelectedIndex >= 0)
                     {
-                        filterDev = stickId[cmb_stick.SelectedIndex];
+                        filterDev = stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)];
                     }
                     string filterPerson = "%";
                     if (chk_person.Checked && cmb_person.SelectedIndex >= 0)
                     {
-                        filterPerson = personId[cmb_person.SelectedIndex];
+                        filterPerson = personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)];
                     }
 
                     // 按“当前日期”从 PLAN 拿该天应巡点（固定这一天）
@@ -703,8 +704,8 @@ namespace xungeng
             //生成execl的对象
             HSSFWorkbook workbook = new HSSFWorkbook();
             // An HSSF workbook produces the binary .xls format.
-            NPOI.SS.UserModel.Sheet sheet = workbook.CreateSheet("Sheet1");
-            NPOI.SS.UserModel.Row row = null;
+            NPOI.SS.UserModel.ISheet sheet = workbook.CreateSheet("Sheet1");
+            NPOI.SS.UserModel.IRow row = null;
 
             //设置列头
             row = sheet.CreateRow(0);
