@@ -34,6 +34,9 @@ namespace xungeng.Tests
             Directory.CreateDirectory("C:/WINDOWS/FONTS");
             if (!File.Exists("C:/WINDOWS/FONTS/simfang.ttf"))
                 File.Copy("/usr/share/fonts/truetype/droid/DroidSansFallbackFull.ttf", "C:/WINDOWS/FONTS/simfang.ttf");
+            // iTextSharp first asks File.Exists, which MONO_IOMAP leaves unmapped: the name with
+            // backslashes must be there too (made outside Mono, which would map it).
+            Process.Start(new ProcessStartInfo("ln", @"-sf C:/WINDOWS/FONTS/simfang.ttf ""C:\WINDOWS\FONTS\simfang.ttf""") { UseShellExecute = false }).WaitForExit();
             SeedState();
             server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs/cloud/server.py") + "\" --state \"" + StatePath + "\" --port 0")
             { UseShellExecute = false, RedirectStandardOutput = true });
@@ -139,6 +142,19 @@ namespace xungeng.Tests
         public static void Menu(Form main, string text)
         {
             main.MainMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
+        }
+
+        // Answers a file dialog (Mono shows it as a form owned by the FileDialog) as a user would:
+        // types path as the file name and clicks Save/Open. False when f is no file dialog.
+        public static bool FileDialogAnswer(Form f, string path)
+        {
+            const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            FileDialog d = f.GetType().GetField("owner", flags)?.GetValue(f) as FileDialog;
+            if (d == null)
+                return false;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(d)).Text = path;
+            ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(d)).PerformClick();
+            return true;
         }
     }
 }
