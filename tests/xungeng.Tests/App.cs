@@ -17,6 +17,7 @@ namespace xungeng.Tests
     public class AppFixture : IDisposable
     {
         public static readonly string Root = FindRoot();
+        public const string Font = "/usr/share/fonts/truetype/arphic-gbsn00lp/gbsn00lp.ttf";
         public readonly string Dir = Application.StartupPath;
         public readonly string StatePath;
         public readonly string WandPath;
@@ -29,14 +30,13 @@ namespace xungeng.Tests
             StatePath = Path.Combine(Dir, "cloud-state.json");
             WandPath = Path.Combine(Dir, "wand.txt");
             File.Delete(WandPath);
-            // The PDF exports load C:\WINDOWS\FONTS\simfang.ttf: under MONO_IOMAP=all that is
-            // C:/WINDOWS/FONTS/simfang.ttf below the working folder.
+            // The PDF exports load C:\WINDOWS\FONTS\simfang.ttf, a Debian GB TrueType font here: under
+            // MONO_IOMAP=all that is C:/WINDOWS/FONTS/simfang.ttf below the working folder, and
+            // iTextSharp first asks File.Exists, which MONO_IOMAP leaves unmapped, so the name with
+            // backslashes is linked too (outside Mono, which would map it).
             Directory.CreateDirectory("C:/WINDOWS/FONTS");
-            if (!File.Exists("C:/WINDOWS/FONTS/simfang.ttf"))
-                File.Copy("/usr/share/fonts/truetype/droid/DroidSansFallbackFull.ttf", "C:/WINDOWS/FONTS/simfang.ttf");
-            // iTextSharp first asks File.Exists, which MONO_IOMAP leaves unmapped: the name with
-            // backslashes must be there too (made outside Mono, which would map it).
-            Process.Start(new ProcessStartInfo("ln", @"-sf C:/WINDOWS/FONTS/simfang.ttf ""C:\WINDOWS\FONTS\simfang.ttf""") { UseShellExecute = false }).WaitForExit();
+            foreach (string link in new[] { "C:/WINDOWS/FONTS/simfang.ttf", @"C:\WINDOWS\FONTS\simfang.ttf" })
+                Process.Start(new ProcessStartInfo("ln", "-sf " + Font + " \"" + link + "\"") { UseShellExecute = false }).WaitForExit();
             SeedState();
             server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs/cloud/server.py") + "\" --state \"" + StatePath + "\" --port 0")
             { UseShellExecute = false, RedirectStandardOutput = true });
