@@ -10,5 +10,10 @@ namespace xungeng
             InitializeComponent();
             this.lbl_account.Text = "账号：" + csGlobal.account + "    单位：" + csGlobal_4G.org_name;
         }
+
+        private void 读取数据ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            new frm读取数据().ShowDialog(this);
+        }
     }
 }

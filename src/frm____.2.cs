@@ -294,10 +294,10 @@ namespace xungeng
             if (filePath == "") return;
 
             HSSFWorkbook workbook = new HSSFWorkbook();
-            NPOI.SS.UserModel.Sheet sheet1 = workbook.CreateSheet("Sheet1");
+            NPOI.SS.UserModel.ISheet sheet1 = workbook.CreateSheet("Sheet1");
 
-            NPOI.SS.UserModel.Row row1 = null;
-            NPOI.SS.UserModel.Cell cell = null;
+            NPOI.SS.UserModel.IRow row1 = null;
+            NPOI.SS.UserModel.ICell cell = null;
 
             //设置表头
             row1 = sheet1.CreateRow(0);
@@ -793,11 +793,11 @@ namespace xungeng
 
                             this.dataGridView1.Rows.Add();
                             this.dataGridView1["index", countNew - 1].Value = countNew;
-                            this.dataGridView1["time", countNew - 1].Value = time;
-                            this.dataGridView1["dev", countNew - 1].Value = devName;
+                            this.dataGridView1["TIME", countNew - 1].Value = time;
+                            this.dataGridView1["DEV", countNew - 1].Value = devName;
                             this.dataGridView1["cardId", countNew - 1].Value = cardIdLocation;
                             this.dataGridView1["CARD", countNew - 1].Value = cardIdLocationName;
-                            this.dataGridView1["person", countNew - 1].Value = cardIdPersonName;
+                            this.dataGridView1["PERSON", countNew - 1].Value = cardIdPersonName;
                         }
                     }
                     ));
@@ -817,11 +817,11 @@ namespace xungeng
                     {
                         this.dataGridView1.Rows.Add();
                         this.dataGridView1["index", countNew - 1].Value = countNew;
-                        this.dataGridView1["time", countNew - 1].Value = time;
-                        this.dataGridView1["dev", countNew - 1].Value = devName;
+                        this.dataGridView1["TIME", countNew - 1].Value = time;
+                        this.dataGridView1["DEV", countNew - 1].Value = devName;
                         this.dataGridView1["cardId", countNew - 1].Value = cardIdLocation;
                         this.dataGridView1["CARD", countNew - 1].Value = cardIdLocationName;
-                        this.dataGridView1["person", countNew - 1].Value = cardIdPersonName;
+                        this.dataGridView1["PERSON", countNew - 1].Value = cardIdPersonName;
                     }));
                     sql2.execute("PRAGMA synchronous = OFF;" + "INSERT INTO READDAT(TIME, DEVID, CARDID_LOCATION, CARDID_PERSON) VALUES('" + SqlText(time) + "','" + SqlText(devId) + "','" + SqlText(cardIdLocation) + "','" + SqlText(cardIdPerson) + "')");
                 }
@@ -1121,11 +1121,11 @@ namespace xungeng
 
                             this.dataGridView1.Rows.Add();
                             this.dataGridView1["index", countNew - 1].Value = countNew;
-                            this.dataGridView1["time", countNew - 1].Value = time;
-                            this.dataGridView1["dev", countNew - 1].Value = devName;
+                            this.dataGridView1["TIME", countNew - 1].Value = time;
+                            this.dataGridView1["DEV", countNew - 1].Value = devName;
                             this.dataGridView1["cardId", countNew - 1].Value = cardIdLocation;
                             this.dataGridView1["CARD", countNew - 1].Value = cardIdLocationName;
-                            this.dataGridView1["person", countNew - 1].Value = cardIdPersonName;
+                            this.dataGridView1["PERSON", countNew - 1].Value = cardIdPersonName;
                         }
                     }
                     ));
@@ -1143,11 +1143,11 @@ namespace xungeng
                     {
                         this.dataGridView1.Rows.Add();
                         this.dataGridView1["index", countNew - 1].Value = countNew;
-                        this.dataGridView1["time", countNew - 1].Value = time;
-                        this.dataGridView1["dev", countNew - 1].Value = devName;
+                        this.dataGridView1["TIME", countNew - 1].Value = time;
+                        this.dataGridView1["DEV", countNew - 1].Value = devName;
                         this.dataGridView1["cardId", countNew - 1].Value = cardIdLocation;
                         this.dataGridView1["CARD", countNew - 1].Value = cardIdLocationName;
-                        this.dataGridView1["person", countNew - 1].Value = cardIdPersonName;
+                        this.dataGridView1["PERSON", countNew - 1].Value = cardIdPersonName;
                     }));
                     sql2.execute("PRAGMA synchronous = OFF;" + "INSERT INTO READDAT(TIME, DEVID, CARDID_LOCATION, CARDID_PERSON) VALUES('" + SqlText(time) + "','" + SqlText(devId) + "','" + SqlText(cardIdLocation) + "','" + SqlText(cardIdPerson) + "')");
                 }
@@ -1267,7 +1267,6 @@ namespace xungeng
         }
         private void btn_read_Click(object sender, EventArgs e)
         {
-            fake_record();
             int a = 0;
             btn_read.Enabled = false;
             this.txt_countAll.Text = a.ToString();
