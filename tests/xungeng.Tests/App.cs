@@ -140,5 +140,16 @@ namespace xungeng.Tests
         {
             main.MainMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
         }
+
+        // Answers a file dialog (Mono's dialog form for a SaveFileDialog/OpenFileDialog) with that
+        // path, as if typed into its name box and confirmed.
+        public static DialogResult FileDialog(Form f, string path)
+        {
+            BindingFlags all = BindingFlags.NonPublic | BindingFlags.Instance;
+            object dialog = typeof(CommonDialog).GetNestedType("DialogForm", all).GetField("owner", all).GetValue(f);
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", all).GetValue(dialog)).Text = path;
+            ((Button)typeof(FileDialog).GetField("openSaveButton", all).GetValue(dialog)).PerformClick();
+            return DialogResult.OK;
+        }
     }
 }
