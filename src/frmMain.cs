@@ -11,6 +11,12 @@ namespace xungeng
             this.lbl_account.Text = "账号：" + csGlobal.account + "    单位：" + csGlobal_4G.org_name;
         }
 
+        private void 读取数据ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (frm读取数据 f = new frm读取数据())
+                f.ShowDialog(this);
+        }
+
         private void 数据报表ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             using (frm数据报表 f = new frm数据报表())
