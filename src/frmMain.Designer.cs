@@ -29,6 +29,7 @@ namespace xungeng
         private void InitializeComponent()
         {
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
+            this.巡点设置ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
             this.lbl_account = new System.Windows.Forms.ToolStripStatusLabel();
             this.statusStrip1.SuspendLayout();
@@ -37,10 +38,19 @@ namespace xungeng
             // menuStrip1
             // 
             this.menuStrip1.Font = new System.Drawing.Font("宋体", 12F);
+            this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.巡点设置ToolStripMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new System.Drawing.Size(800, 28);
             this.menuStrip1.TabIndex = 0;
+            // 
+            // 巡点设置ToolStripMenuItem
+            // 
+            this.巡点设置ToolStripMenuItem.Name = "巡点设置ToolStripMenuItem";
+            this.巡点设置ToolStripMenuItem.Size = new System.Drawing.Size(86, 24);
+            this.巡点设置ToolStripMenuItem.Text = "巡点设置";
+            this.巡点设置ToolStripMenuItem.Click += new System.EventHandler(this.巡点设置ToolStripMenuItem_Click);
             // 
             // statusStrip1
             // 
@@ -77,6 +87,7 @@ namespace xungeng
         #endregion
 
         private System.Windows.Forms.MenuStrip menuStrip1;
+        private System.Windows.Forms.ToolStripMenuItem 巡点设置ToolStripMenuItem;
         private System.Windows.Forms.StatusStrip statusStrip1;
         private System.Windows.Forms.ToolStripStatusLabel lbl_account;
     }

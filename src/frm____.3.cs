@@ -369,10 +369,10 @@ namespace xungeng
         public static bool DataTableToExcel(DataTable dt)
         {
             bool result = false;
-            Workbook workbook = null;
+            IWorkbook workbook = null;
             FileStream fs = null;
-            Row dataRow = null;
-            Sheet sheet = null;
+            IRow dataRow = null;
+            ISheet sheet = null;
             try
             {
                 if (dt != null && dt.Rows.Count > 0)
@@ -430,8 +430,8 @@ namespace xungeng
             }
 
             HSSFWorkbook workbook = new HSSFWorkbook();//工作簿
-            Sheet ISst = workbook.CreateSheet("Sheet1");//工作表
-            Row rowtitle = null;
+            ISheet ISst = workbook.CreateSheet("Sheet1");//工作表
+            IRow rowtitle = null;
 
             rowtitle = ISst.CreateRow(0);//创建行
 
