@@ -90,7 +90,7 @@ namespace xungeng
                 }
                 if ((int?)reply["code"] != 0)
                     throw new OneNetApiException((string)reply["msg"], (string)reply["request_id"]);
-                return reply["data"] ?? new JObject();
+                return reply["data"] as JObject ?? new JObject();
             }
         }
 

@@ -1,13 +1,13 @@
-# Stand-in for the cloud account/group service (and, later, the IoT platform) that this
+# Stand-in for the cloud account/group service and the wand's IoT platform that this
 # machine lacks; serves on 127.0.0.1 only. Python 3 standard library, no canned replies:
 # every answer is computed from one JSON state file, re-read at each request.
 # Usage: python3 stubs/cloud/server.py --state STATE.json [--port N]   (N 0 or absent = free port)
-import argparse, json, os, random, secrets, string, tempfile, threading, time
+import argparse, base64, hashlib, hmac, json, os, random, secrets, string, tempfile, threading, time
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
-from urllib.parse import quote, unquote
+from urllib.parse import parse_qsl, quote, unquote
 
 TOKEN_LIFE_MS = 7 * 24 * 3600 * 1000
-STATE_KEYS = ("accounts", "groups", "tokens", "captchas")
+STATE_KEYS = ("accounts", "groups", "tokens", "captchas", "iot")
 LOCK = threading.Lock()
 STATE_PATH = None
 
@@ -36,9 +36,11 @@ def save_state(state):
 
 
 class Ctx:
-    """One request: the state, the path, the JSON body (POST) and the port we serve on."""
-    def __init__(self, state, path, body, port):
+    """One request: the state, the path, the JSON body (POST), the port we serve on, the query
+    parameters and the headers."""
+    def __init__(self, state, path, body, port, query=None, headers=None):
         self.state, self.path, self.body, self.port = state, path, body, port
+        self.query, self.headers = query or {}, headers or {}
         self.params = body.get("params") or {}
         self.device = (body.get("clientInfo") or {}).get("deviceId") or ""
 
@@ -286,10 +288,65 @@ def get_bin(ctx):
     return 404, "text/plain; charset=utf-8", b"not found"
 
 
+# ---------------------------------------------------------------- the IoT platform: /thingmodel/...
+# State "iot": {"history": {wand: [{"identifier", "time" (unix ms), "value"}]}, "properties":
+# {wand: {name: value}}}. A wand is known to the platform once bound to a group or with history.
+IOT_PRODUCT, IOT_KEY = "YOUR_PRODUCT_ID", "WU9VUl9BQ0NFU1NfS0VZ"   # OneNetAPI's placeholders
+IOT_DIGESTS = {"md5": hashlib.md5, "sha1": hashlib.sha1, "sha256": hashlib.sha256}
+
+
+def iot_reply(code, msg, data=None):
+    return {"code": code, "msg": msg, "request_id": secrets.token_hex(16), "data": data or {}}
+
+
+def iot_call(handler):
+    """Checks the authorization token (version, res, et, method, sign = base64 HMAC with the
+    base64-decoded key of et\nmethod\nres\nversion), the product and the wand, then runs handler."""
+    def run(ctx):
+        tok = dict(parse_qsl(ctx.headers.get("authorization") or ""))
+        digest = IOT_DIGESTS.get(tok.get("method"))
+        text = "\n".join(tok.get(k, "") for k in ("et", "method", "res", "version")).encode()
+        if (digest is None or not tok.get("et", "").isdigit() or int(tok["et"]) < time.time()
+                or tok.get("res") != "products/" + IOT_PRODUCT or not hmac.compare_digest(
+                    base64.b64encode(hmac.new(base64.b64decode(IOT_KEY), text, digest).digest()).decode(),
+                    tok.get("sign", ""))):
+            return iot_reply(10403, "鉴权失败")
+        p = ctx.query if ctx.query else ctx.body
+        if p.get("product_id") != IOT_PRODUCT:
+            return iot_reply(10404, "产品不存在")
+        dev, iot = p.get("device_name") or "", ctx.state["iot"]
+        if dev_owner(ctx.state, dev) is None and dev not in iot.get("history", {}):
+            return iot_reply(10410, "设备不存在")
+        return handler(ctx, p, dev, iot)
+    return run
+
+
+@iot_call
+def iot_history(ctx, p, dev, iot):
+    try:
+        start, end, limit = int(p["start_time"]), int(p["end_time"]), int(p.get("limit") or 100)
+    except (KeyError, ValueError):
+        return iot_reply(10001, "参数错误")
+    found = sorted((e for e in iot.get("history", {}).get(dev, []) if e.get("identifier") == p.get("identifier")
+                    and start <= e["time"] <= end), key=lambda e: e["time"], reverse=p.get("sort") == "2")
+    page = found[int(p.get("offset") or 0):][:limit]
+    return iot_reply(0, "succ", {"total": len(found), "list": [
+        {"time": e["time"], "value": json.dumps(e["value"], ensure_ascii=False)} for e in page]})
+
+
+@iot_call
+def iot_set_property(ctx, p, dev, iot):
+    if not isinstance(p.get("params"), dict) or not p["params"]:
+        return iot_reply(10001, "参数错误")
+    iot.setdefault("properties", {}).setdefault(dev, {}).update(p["params"])
+    return iot_reply(0, "succ")
+
+
 # Route tables: path prefix -> handler(ctx). A handler returns a dict (sent as JSON, HTTP 200)
 # or a (status, content type, bytes) tuple. Other services add their entries here.
-POST_ROUTES = {"/uni-id-co/": uni_id_co, "/user-center": user_center}
-GET_ROUTES = {"/bin/": get_bin}
+POST_ROUTES = {"/uni-id-co/": uni_id_co, "/user-center": user_center,
+               "/thingmodel/set-device-property": iot_set_property}
+GET_ROUTES = {"/bin/": get_bin, "/thingmodel/query-device-property-history": iot_history}
 
 
 class Handler(BaseHTTPRequestHandler):
@@ -299,7 +356,7 @@ class Handler(BaseHTTPRequestHandler):
         pass
 
     def route(self, table, body):
-        path = self.path.split("?", 1)[0]
+        path, _, query = self.path.partition("?")
         handler = next((h for prefix, h in table.items() if path.startswith(prefix)), None)
         if handler is None:
             return 404, "application/json; charset=utf-8", b'{"error":"not found"}'
@@ -307,7 +364,7 @@ class Handler(BaseHTTPRequestHandler):
             try:
                 state = load_state()
                 before = json.dumps(state, sort_keys=True)
-                result = handler(Ctx(state, path, body, self.server.server_address[1]))
+                result = handler(Ctx(state, path, body, self.server.server_address[1], dict(parse_qsl(query)), self.headers))
             except Exception as e:  # a stub bug or a malformed state file: say so, change nothing
                 return 500, "application/json; charset=utf-8", json.dumps({"error": repr(e)}).encode()
             if json.dumps(state, sort_keys=True) != before:

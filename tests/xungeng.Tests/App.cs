@@ -34,6 +34,8 @@ namespace xungeng.Tests
             Directory.CreateDirectory("C:/WINDOWS/FONTS");
             if (!File.Exists("C:/WINDOWS/FONTS/simfang.ttf"))
                 File.Copy("/usr/share/fonts/truetype/droid/DroidSansFallbackFull.ttf", "C:/WINDOWS/FONTS/simfang.ttf");
+            // iTextSharp first asks File.Exists, which maps no backslashes: the font under that literal name too.
+            Process.Start(new ProcessStartInfo("ln", "-sf /usr/share/fonts/truetype/droid/DroidSansFallbackFull.ttf \"C:\\WINDOWS\\FONTS\\simfang.ttf\"") { UseShellExecute = false }).WaitForExit();
             SeedState();
             server = Process.Start(new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs/cloud/server.py") + "\" --state \"" + StatePath + "\" --port 0")
             { UseShellExecute = false, RedirectStandardOutput = true });
@@ -139,6 +141,21 @@ namespace xungeng.Tests
         public static void Menu(Form main, string text)
         {
             main.MainMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
+        }
+    }
+}
+
+namespace xungeng.Tests
+{
+    public static class UiFiles
+    {
+        /// <summary>Answers a (Mono) save/open file dialog: types path as the file name and accepts.</summary>
+        public static DialogResult SaveAs(Form dialog, string path)
+        {
+            ComboBox name = Ui.All(dialog).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList);
+            name.Text = path;
+            ((Button)dialog.AcceptButton).PerformClick();
+            return DialogResult.OK;
         }
     }
 }
