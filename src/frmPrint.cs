@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace xungeng
 {
     /// <summary>
-    /// 打印：在标题 formName 下列出 dt，打印按钮打开打印预览（可从中打印）
+    /// 打印：打印预览（标题 formName 下是表 dt，一页放不下时分页），打印按钮把它送到打印机
     /// </summary>
     public partial class frmPrint : Form
     {
@@ -21,16 +21,44 @@ namespace xungeng
             InitializeComponent();
         }
 
+        /// <summary>
+        /// 预览：用打印时的同一画法把每页画成 A4 大小（百分之一英寸为一像素）的图
+        /// </summary>
         private void frmPrint_Load(object sender, EventArgs e)
         {
-            lbl_title.Text = formName;
-            dataGridView1.DataSource = dt;
+            this.Text = formName;
+            printDocument1.DocumentName = formName;
+            Rectangle page = new Rectangle(0, 0, 827, 1169);
+            Rectangle margin = new Rectangle(60, 60, 707, 1049);
+            printRow = 0;
+            bool more = true;
+            int top = 10;
+            while (more)
+            {
+                Bitmap bmp = new Bitmap(page.Width, page.Height);
+                using (Graphics g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.White);
+                    PrintPageEventArgs args = new PrintPageEventArgs(g, margin, page, null);
+                    printDocument1_PrintPage(this, args);
+                    more = args.HasMorePages;
+                }
+                PictureBox pb = new PictureBox { Image = bmp, SizeMode = PictureBoxSizeMode.AutoSize, BorderStyle = BorderStyle.FixedSingle, Location = new Point(10, top) };
+                panel_pages.Controls.Add(pb);
+                top += page.Height + 10;
+            }
         }
 
         private void btn_print_Click(object sender, EventArgs e)
         {
-            printDocument1.DocumentName = formName;
-            printPreviewDialog1.ShowDialog(this);
+            try
+            {
+                printDocument1.Print();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
         private void printDocument1_BeginPrint(object sender, PrintEventArgs e)
@@ -45,15 +73,14 @@ namespace xungeng
         {
             Rectangle m = e.MarginBounds;
             using (Font titleFont = new Font(this.Font.FontFamily, 16F, FontStyle.Bold))
-            using (Font font = new Font(this.Font.FontFamily, 10F))
+            using (Font font = new Font(this.Font.FontFamily, 9F))
             using (StringFormat center = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter })
             {
                 float y = m.Top;
-                e.Graphics.DrawString(formName, titleFont, Brushes.Black, new RectangleF(m.Left, y, m.Width, titleFont.GetHeight(e.Graphics)), center);
-                y += titleFont.GetHeight(e.Graphics) + 10;
+                e.Graphics.DrawString(formName, titleFont, Brushes.Black, new RectangleF(m.Left, y, m.Width, titleFont.GetHeight(e.Graphics) + 4), center);
+                y += titleFont.GetHeight(e.Graphics) + 14;
 
-                int cols = Math.Max(1, dt.Columns.Count);
-                float w = m.Width / (float)cols;
+                float w = m.Width / (float)Math.Max(1, dt.Columns.Count);
                 float h = font.GetHeight(e.Graphics) + 8;
                 for (int c = 0; c < dt.Columns.Count; c++)
                     DrawCell(e.Graphics, dt.Columns[c].ColumnName, font, center, m.Left + c * w, y, w, h);

@@ -222,14 +222,17 @@ namespace xungeng.Tests
         }
 
         [Fact]
-        public void Exports_write_the_list_to_Excel_and_PDF_and_print_shows_it()
+        public void Exports_write_the_list_to_Excel_and_PDF_and_print_previews_it_page_by_page()
         {
             Seed();
+            for (int i = 0; i < 60; i++)
+                Card((1000 + i).ToString("D10"), "地点卡", "点" + i, "", null, null);
             string xls = Path.Combine(app.Dir, "cards.xls"), pdf = Path.Combine(app.Dir, "cards.pdf");
             File.Delete(xls);
             File.Delete(pdf);
             string file = null;
-            List<string> texts = Open(f =>
+            int pages = 0;
+            Open(f =>
             {
                 file = xls;
                 Tool(f, "导出Excel");
@@ -240,13 +243,10 @@ namespace xungeng.Tests
             {
                 if (d is frmPrint)
                 {
-                    Assert.Equal("巡点设置 （步骤二：设置人员卡和地点卡）", Ui.Find<Label>(d, "lbl_title").Text);
-                    Assert.Equal("张三", Grid(d)["NAME", 4].Value);
-                    Ui.Find<Button>(d, "btn_print").PerformClick();
+                    Assert.Equal("巡点设置 （步骤二：设置人员卡和地点卡）", d.Text);
+                    pages = Ui.Find<Panel>(d, "panel_pages").Controls.OfType<PictureBox>().Count();
                     return DialogResult.Cancel;
                 }
-                if (d is PrintPreviewDialog)
-                    return DialogResult.Cancel;
                 if (d.GetType().FullName.Contains("DialogForm"))
                     return UiFiles.SaveAs(d, file);
                 return DialogResult.No;
@@ -256,10 +256,11 @@ namespace xungeng.Tests
                 NPOI.SS.UserModel.ISheet sheet = new HSSFWorkbook(s).GetSheetAt(0);
                 Assert.Equal("卡号", sheet.GetRow(0).GetCell(1).StringCellValue);
                 Assert.Equal("0000000102|人员卡|张三", string.Join("|", Enumerable.Range(1, 3).Select(i => sheet.GetRow(5).GetCell(i).StringCellValue)));
+                Assert.Equal(65, sheet.LastRowNum);
             }
             Assert.StartsWith("%PDF", File.ReadAllText(pdf));
-            Assert.Equal(1, new iTextSharp.text.pdf.PdfReader(pdf).NumberOfPages);
-            Assert.Contains(texts, t => t.StartsWith("打印预览"));
+            Assert.Equal(2, new iTextSharp.text.pdf.PdfReader(pdf).NumberOfPages);
+            Assert.Equal(2, pages);
         }
 
         [Fact]
