@@ -30,6 +30,7 @@ namespace xungeng
         {
             this.menuStrip1 = new System.Windows.Forms.MenuStrip();
             this.读取数据ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.巡点设置ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
             this.lbl_account = new System.Windows.Forms.ToolStripStatusLabel();
             this.数据报表ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -42,6 +43,7 @@ namespace xungeng
             this.menuStrip1.Font = new System.Drawing.Font("宋体", 12F);
             this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.读取数据ToolStripMenuItem,
+            this.巡点设置ToolStripMenuItem,
             this.数据报表ToolStripMenuItem,
             this.统计汇总ToolStripMenuItem});
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
@@ -55,6 +57,13 @@ namespace xungeng
             this.读取数据ToolStripMenuItem.Size = new System.Drawing.Size(86, 24);
             this.读取数据ToolStripMenuItem.Text = "读取数据";
             this.读取数据ToolStripMenuItem.Click += new System.EventHandler(this.读取数据ToolStripMenuItem_Click);
+            // 
+            // 巡点设置ToolStripMenuItem
+            // 
+            this.巡点设置ToolStripMenuItem.Name = "巡点设置ToolStripMenuItem";
+            this.巡点设置ToolStripMenuItem.Size = new System.Drawing.Size(86, 24);
+            this.巡点设置ToolStripMenuItem.Text = "巡点设置";
+            this.巡点设置ToolStripMenuItem.Click += new System.EventHandler(this.巡点设置ToolStripMenuItem_Click);
             // 
             // 数据报表ToolStripMenuItem
             // 
@@ -106,6 +115,7 @@ namespace xungeng
 
         private System.Windows.Forms.MenuStrip menuStrip1;
         private System.Windows.Forms.ToolStripMenuItem 读取数据ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem 巡点设置ToolStripMenuItem;
         private System.Windows.Forms.StatusStrip statusStrip1;
         private System.Windows.Forms.ToolStripStatusLabel lbl_account;
         private System.Windows.Forms.ToolStripMenuItem 数据报表ToolStripMenuItem;

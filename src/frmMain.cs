@@ -17,6 +17,12 @@ namespace xungeng
                 f.ShowDialog(this);
         }
 
+        private void 巡点设置ToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            using (frm巡点设置 f = new frm巡点设置())
+                f.ShowDialog(this);
+        }
+
         private void 数据报表ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             using (frm数据报表 f = new frm数据报表())

@@ -7,110 +7,100 @@ using System.Windows.Forms;
 namespace xungeng
 {
     /// <summary>
-    /// 打印预览：以 formName 为标题列出 dt，打印按钮按页打印
+    /// 打印：打印预览（标题 formName 下是表 dt，一页放不下时分页），打印按钮把它送到打印机
     /// </summary>
     public partial class frmPrint : Form
     {
         public string formName = "";
         public DataTable dt = new DataTable();
-        private int printRow = 0;
+
+        private int printRow = 0;   // 下一页从这一行起
 
         public frmPrint()
         {
             InitializeComponent();
         }
 
+        /// <summary>
+        /// 预览：用打印时的同一画法把每页画成 A4 大小（百分之一英寸为一像素）的图
+        /// </summary>
         private void frmPrint_Load(object sender, EventArgs e)
         {
             this.Text = formName;
-            this.lbl_title.Text = formName;
-            this.dataGridView1.DataSource = dt;
+            printDocument1.DocumentName = formName;
+            Rectangle page = new Rectangle(0, 0, 827, 1169);
+            Rectangle margin = new Rectangle(60, 60, 707, 1049);
+            printRow = 0;
+            bool more = true;
+            int top = 10;
+            while (more)
+            {
+                Bitmap bmp = new Bitmap(page.Width, page.Height);
+                using (Graphics g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.White);
+                    PrintPageEventArgs args = new PrintPageEventArgs(g, margin, page, null);
+                    printDocument1_PrintPage(this, args);
+                    more = args.HasMorePages;
+                }
+                PictureBox pb = new PictureBox { Image = bmp, SizeMode = PictureBoxSizeMode.AutoSize, BorderStyle = BorderStyle.FixedSingle, Location = new Point(10, top) };
+                panel_pages.Controls.Add(pb);
+                top += page.Height + 10;
+            }
         }
 
         private void btn_print_Click(object sender, EventArgs e)
         {
-            printRow = 0;
-            printDocument1.DocumentName = formName;
-            printDocument1.Print();
+            try
+            {
+                printDocument1.Print();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
+        private void printDocument1_BeginPrint(object sender, PrintEventArgs e)
+        {
+            printRow = 0;
+        }
+
+        /// <summary>
+        /// 每页：标题，表头，再逐行画到页边距为止，余下的行留给下一页
+        /// </summary>
         private void printDocument1_PrintPage(object sender, PrintPageEventArgs e)
         {
-            Font font = this.Font;
-            float x = e.MarginBounds.Left, y = e.MarginBounds.Top;
-            float h = font.GetHeight(e.Graphics) + 4;
-            float w = e.MarginBounds.Width / Math.Max(1, dt.Columns.Count);
-            if (printRow == 0)
+            Rectangle m = e.MarginBounds;
+            using (Font titleFont = new Font(this.Font.FontFamily, 16F, FontStyle.Bold))
+            using (Font font = new Font(this.Font.FontFamily, 9F))
+            using (StringFormat center = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center, Trimming = StringTrimming.EllipsisCharacter })
             {
-                e.Graphics.DrawString(formName, new Font(font.FontFamily, font.Size * 1.5f), Brushes.Black, x, y);
-                y += h * 2;
-            }
-            for (int c = 0; c < dt.Columns.Count; c++)
-                e.Graphics.DrawString(dt.Columns[c].ColumnName, font, Brushes.Black, x + c * w, y);
-            y += h;
-            while (printRow < dt.Rows.Count && y + h <= e.MarginBounds.Bottom)
-            {
+                float y = m.Top;
+                e.Graphics.DrawString(formName, titleFont, Brushes.Black, new RectangleF(m.Left, y, m.Width, titleFont.GetHeight(e.Graphics) + 4), center);
+                y += titleFont.GetHeight(e.Graphics) + 14;
+
+                float w = m.Width / (float)Math.Max(1, dt.Columns.Count);
+                float h = font.GetHeight(e.Graphics) + 8;
                 for (int c = 0; c < dt.Columns.Count; c++)
-                    e.Graphics.DrawString(dt.Rows[printRow][c].ToString(), font, Brushes.Black, x + c * w, y);
+                    DrawCell(e.Graphics, dt.Columns[c].ColumnName, font, center, m.Left + c * w, y, w, h);
                 y += h;
-                printRow++;
+
+                while (printRow < dt.Rows.Count && y + h <= m.Bottom)
+                {
+                    for (int c = 0; c < dt.Columns.Count; c++)
+                        DrawCell(e.Graphics, Convert.ToString(dt.Rows[printRow][c]), font, center, m.Left + c * w, y, w, h);
+                    y += h;
+                    printRow++;
+                }
+                e.HasMorePages = printRow < dt.Rows.Count;
             }
-            e.HasMorePages = printRow < dt.Rows.Count;
         }
 
-        private void InitializeComponent()
+        private static void DrawCell(Graphics g, string text, Font font, StringFormat format, float x, float y, float w, float h)
         {
-            this.lbl_title = new System.Windows.Forms.Label();
-            this.btn_print = new System.Windows.Forms.Button();
-            this.dataGridView1 = new System.Windows.Forms.DataGridView();
-            this.printDocument1 = new System.Drawing.Printing.PrintDocument();
-            ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).BeginInit();
-            this.SuspendLayout();
-            // 
-            // lbl_title
-            // 
-            this.lbl_title.Dock = System.Windows.Forms.DockStyle.Top;
-            this.lbl_title.Font = new System.Drawing.Font("宋体", 16F);
-            this.lbl_title.Name = "lbl_title";
-            this.lbl_title.Size = new System.Drawing.Size(800, 40);
-            this.lbl_title.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
-            // 
-            // btn_print
-            // 
-            this.btn_print.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.btn_print.Name = "btn_print";
-            this.btn_print.Size = new System.Drawing.Size(800, 35);
-            this.btn_print.Text = "打印";
-            this.btn_print.Click += new System.EventHandler(this.btn_print_Click);
-            // 
-            // dataGridView1
-            // 
-            this.dataGridView1.AllowUserToAddRows = false;
-            this.dataGridView1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.dataGridView1.Name = "dataGridView1";
-            this.dataGridView1.ReadOnly = true;
-            // 
-            // printDocument1
-            // 
-            this.printDocument1.PrintPage += new System.Drawing.Printing.PrintPageEventHandler(this.printDocument1_PrintPage);
-            // 
-            // frmPrint
-            // 
-            this.ClientSize = new System.Drawing.Size(800, 500);
-            this.Controls.Add(this.dataGridView1);
-            this.Controls.Add(this.btn_print);
-            this.Controls.Add(this.lbl_title);
-            this.Font = new System.Drawing.Font("宋体", 12F);
-            this.Name = "frmPrint";
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-            this.Load += new System.EventHandler(this.frmPrint_Load);
-            ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
-            this.ResumeLayout(false);
+            g.DrawRectangle(Pens.Black, x, y, w, h);
+            g.DrawString(text, font, Brushes.Black, new RectangleF(x, y, w, h), format);
         }
-
-        private System.Windows.Forms.Label lbl_title;
-        private System.Windows.Forms.Button btn_print;
-        private System.Windows.Forms.DataGridView dataGridView1;
-        private System.Drawing.Printing.PrintDocument printDocument1;
     }
 }
