@@ -87,6 +87,7 @@ namespace xungeng.Tests
         {
             List<string> texts = new List<string>();
             HashSet<Form> seen = new HashSet<Form>();
+            Exception error = null;
             using (Timer timer = new Timer { Interval = 50 })
             {
                 timer.Tick += (s, e) =>
@@ -98,9 +99,20 @@ namespace xungeng.Tests
                         texts.Add(Text(f));
                         // Posted, not run in the tick: a timer does not tick again inside its own
                         // handler, so dialogs that the answer opens would never be seen.
+                        // A failed assertion in an answer closes that dialog (and every later one)
+                        // and fails the test once the action has returned, instead of hanging it.
                         f.BeginInvoke(new Action(() =>
                         {
-                            DialogResult r = answer == null ? DialogResult.OK : answer(f);
+                            DialogResult r = DialogResult.Cancel;
+                            try
+                            {
+                                if (error == null)
+                                    r = answer == null ? DialogResult.OK : answer(f);
+                            }
+                            catch (Exception ex)
+                            {
+                                error = ex;
+                            }
                             if (!f.IsDisposed && f.Visible)
                                 f.DialogResult = r;
                         }));
@@ -109,6 +121,8 @@ namespace xungeng.Tests
                 timer.Start();
                 action();
             }
+            if (error != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
             return texts;
         }
 
