@@ -13,6 +13,11 @@ namespace xungeng
 
         private Label lbl;
 
+        /// <summary>
+        /// isCircle true builds a 600x100 endless marquee popup; false builds a 600x60 popup with a
+        /// percentage bar and a caption. Either way the form is shown at once on the calling
+        /// thread.
+        /// </summary>
         public ShowProgress(bool isCircle)           //只显示进度是否是环形进度
         {
 
@@ -36,6 +41,7 @@ namespace xungeng
             }
             else
             {
+                //实例化自定义的进度对话框
                 pf = new Form();
                 pf.ControlBox = false;
                 pf.ShowInTaskbar = false;
@@ -45,9 +51,13 @@ namespace xungeng
                 pf.Size = new Size(600, 60);
 
 
+                //创建自定义窗体的进度条对象
                 pb = new ProgressBar();
                 pb.Step = 1;
                 pb.Maximum = 100;      //进度最大值    
+                // With Minimum 1 and Maximum 100, a value of 0 or above 100 makes the Value
+                // assignment throw, and set() drops that exception, so the bar keeps its previous
+                // value.
                 pb.Minimum = 1;        //进度最小值
                 pf.Padding = new Padding(5);
                 pb.Size = new Size(600, 40);      //进度条大小
@@ -55,13 +65,16 @@ namespace xungeng
 
 
                 lbl = new Label();                     //创建一个label在进度条下方
+                //标签文字居中显示
                 lbl.TextAlign = ContentAlignment.MiddleCenter;
                 lbl.AutoSize = false;
                 lbl.Size = new Size(600, 20);
                 lbl.ForeColor = Color.Black;
                 lbl.Font = new Font("宋体", 12);
 
+                // The caption sits at y=40, just under the 40px bar, filling the 60px form.
                 lbl.Location = new Point(0, 40);
+                //将进度条对象和标签添加到对话框中
                 pf.Controls.Add(lbl);
 
 
@@ -72,13 +85,19 @@ namespace xungeng
 
             }
         }
+        //设置进度条值的委托对象
         public delegate void Set(int value);
+        /// <summary>
+        /// Static, so only one popup thread is tracked at a time.
+        /// </summary>
         public static Thread thread;
+        //进度对话框在线程中运行
         public static void run(object sp)
         {
 
             Random r = new Random();
             ShowProgress s = sp as ShowProgress;
+            // This loop never ends by itself; the thread stops only when it is aborted.
             while (true)
             {
                 s.set(r.Next(100));
@@ -89,8 +108,10 @@ namespace xungeng
         }
         public static void show_circle_dialog()       //显示圆形进度条
         {
+            //以线程的方式显示自定义的进度对话框
             if (thread != null && thread.IsAlive == true)
             {
+                // Only one popup runs at a time, so a live one is aborted before a new one starts.
                 MessageBox.Show("已经打开了一个进度，现在立即将其退出");
                 try
                 {
@@ -115,6 +136,8 @@ namespace xungeng
         }
         public static void close_circle_dialog()   //关闭圆形进度条
         {
+            // thread is null when no popup is open, so calling this twice does nothing the second
+            // time.
             if (thread != null)
             {
                 try
@@ -131,15 +154,18 @@ namespace xungeng
                 }
             }
         }
+        //显示自定义的进度窗体
         public static void show()
         {
             ShowProgress sp = new ShowProgress(true);
             ShowProgress.run(sp);
         }
         public delegate void deg_set();
+        //指定给进度条的值
         public void set(int value)
         {
 
+            // Invoke runs the update on the thread that owns the bar and blocks until it finishes.
             if (pb.InvokeRequired)//使线程安全，防止组件调用
             {
                 Set s = new Set(set);
@@ -160,6 +186,7 @@ namespace xungeng
             }
 
         }
+        //指定给进度条的值和标签文字
         public void set(int value, string pro)
         {
 
@@ -184,6 +211,7 @@ namespace xungeng
             }
 
         }
+        //关闭进度对话框
         public void close()
         {
             if (pf.InvokeRequired)//使线程安全，防止组件调用
@@ -194,6 +222,7 @@ namespace xungeng
             }
             else
             {
+                // The form is disposed after closing, so this instance cannot be shown again.
                 pf.Close();       //关闭窗体
 
 
