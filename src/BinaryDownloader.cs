@@ -29,7 +29,7 @@ namespace xungeng
 
             try
             {
-                byte[] fileBytes = await _httpClient.GetByteArrayAsync(url);
+                byte[] fileBytes = await _httpClient.GetByteArrayAsync(url).ConfigureAwait(false);
                 return Encoding.UTF8.GetString(fileBytes);
             }
             catch (HttpRequestException ex)

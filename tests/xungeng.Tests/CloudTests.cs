@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -172,8 +175,22 @@ namespace xungeng.Tests
             File.WriteAllText(app.StatePath, st.ToString());
             app.SignIn();
             File.WriteAllText("rec.dat", "an older record file");
+            // Called as a button would: from a form's handler on a UI thread with its message
+            // loop running. That thread is abandoned if the call never returns.
             int rc = 1;
-            Assert.Empty(Ui.Run(() => rc = netApi.remote_xgb_bin_download("0000000001")));
+            List<string> texts = null;
+            Thread ui = new Thread(() => texts = Ui.Run(() =>
+            {
+                using (Form f = new Form())
+                {
+                    f.Shown += (s, e) => { rc = netApi.remote_xgb_bin_download("0000000001"); f.Close(); };
+                    Application.Run(f);
+                }
+            })) { IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(ui.Join(TimeSpan.FromSeconds(30)), "remote_xgb_bin_download did not return on the UI thread");
+            Assert.Empty(texts);
             Assert.Equal(0, rc);
             Assert.Equal(rec, File.ReadAllBytes("rec.dat"));
         }
