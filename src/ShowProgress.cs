@@ -57,7 +57,7 @@ namespace xungeng
                 pb.Maximum = 100;      //进度最大值    
                 // With Minimum 1 and Maximum 100, a value of 0 or above 100 makes the Value
                 // assignment throw, and set() drops that exception, so the bar keeps its previous
-                // value.
+                // value (the caption is still set).
                 pb.Minimum = 1;        //进度最小值
                 pf.Padding = new Padding(5);
                 pb.Size = new Size(600, 40);      //进度条大小
@@ -97,10 +97,11 @@ namespace xungeng
 
             Random r = new Random();
             ShowProgress s = sp as ShowProgress;
-            // This loop never ends by itself; the thread stops only when it is aborted.
+            // This loop never ends by itself; the thread stops when it is aborted or the program exits.
             while (true)
             {
                 s.set(r.Next(100));
+                Application.DoEvents();//处理弹窗的消息，使其绘制并滚动
                 Thread.Sleep(100);
 
             }
@@ -129,6 +130,7 @@ namespace xungeng
 
 
             thread = new Thread(new ThreadStart(show));
+            thread.IsBackground = true;//程序退出时不等待此线程
             thread.Start();
 
             Thread.Sleep(200);//0.2秒等彻底加载后再返回
@@ -158,7 +160,14 @@ namespace xungeng
         public static void show()
         {
             ShowProgress sp = new ShowProgress(true);
-            ShowProgress.run(sp);
+            try
+            {
+                ShowProgress.run(sp);
+            }
+            finally
+            {
+                sp.close();//线程被中止时关闭并释放弹窗
+            }
         }
         public delegate void deg_set();
         //指定给进度条的值
@@ -201,8 +210,8 @@ namespace xungeng
             {
                 try
                 {
-                    pb.Value = value;
                     lbl.Text = pro;
+                    pb.Value = value;
                 }
                 catch
                 {

@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -76,6 +78,24 @@ namespace xungeng.Tests
             new csSQLite().execute("DELETE FROM ROUTE WHERE ID=-1");
             Assert.True(csGlobal_4G.local_last_update_date > 5);
             Assert.Contains("update_date_local = " + csGlobal_4G.local_last_update_date, File.ReadAllText("xungeng.ini"));
+        }
+
+        [Fact]
+        public void The_waiting_popup_handles_its_messages_and_does_not_hold_the_program()
+        {
+            ShowProgress.show_circle_dialog();
+            try
+            {
+                Form popup = null;
+                SpinWait.SpinUntil(() => (popup = Application.OpenForms.Cast<Form>().FirstOrDefault(f => Ui.All(f).OfType<ProgressBar>().Any(p => p.Style == ProgressBarStyle.Marquee))) != null, 5000);
+                Assert.NotNull(popup);
+                Assert.True(popup.BeginInvoke(new Action(() => { })).AsyncWaitHandle.WaitOne(5000), "the popup's thread handles no messages");
+                Assert.True(ShowProgress.thread.IsBackground, "the popup's thread keeps the program from exiting");
+            }
+            finally
+            {
+                ShowProgress.close_circle_dialog();
+            }
         }
     }
 }
