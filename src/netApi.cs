@@ -750,9 +750,10 @@ namespace xungeng
 
         /// <summary>
         /// Blocks on .Result, so a caller on the UI thread freezes until the reply arrives. Network
-        /// failures surface as an AggregateException. A non-success status returns an empty string,
-        /// with statusCode holding the enum name, for example "NotFound". No caller in this class
-        /// catches these.
+        /// failures surface as an AggregateException. No caller in this class catches these. A
+        /// non-success status returns an error reply in both reply shapes (err/code/msg and
+        /// errCode/errMsg) carrying the status, so every caller shows its failure and returns it;
+        /// statusCode holds the enum name, for example "NotFound".
         /// </summary>
         public static string PostResponse(string url, string postData, out string statusCode)
         {
@@ -770,6 +771,10 @@ namespace xungeng
                 if (response.IsSuccessStatusCode)
                 {
                     strResponse = response.Content.ReadAsStringAsync().Result;
+                }
+                else
+                {
+                    strResponse = JsonConvert.SerializeObject(new { err = statusCode, code = (int)response.StatusCode, msg = statusCode, errCode = statusCode, errMsg = (int)response.StatusCode + " " + statusCode });
                 }
             }
 
