@@ -936,12 +936,14 @@ namespace xungeng
             cfg.SaveToFile("xungeng.ini", Encoding.GetEncoding("utf-8"));
             #endregion
             
+            // A reply without a dev_id list (null) leaves the DEVICE table of the downloaded data.db
+            // as it is.
+            if (pConfig.dev_id == null)
+                return;
             foreach (string dev_id in pConfig.dev_id)
             {
                 Console.WriteLine(dev_id);
             }
-            // A null dev_id list throws inside SyncDeviceTable and is swallowed there, leaving the
-            // table unchanged.
             SyncDeviceTable(new csSQLite(), pConfig.dev_id);
         }
         /// <summary>
