@@ -1023,6 +1023,10 @@ namespace xungeng
 
             // 上传新备份
             API_org_onfig pConfig = netApi.remote_xgb_updateGroupConifgAll(FileToBase64String("data.zip"));
+            // An empty config_all is the placeholder of a failed upload, which has already shown its
+            // message: nothing is written.
+            if (pConfig.config_all == String.Empty)
+                return;
             #region 保存配置
             if (File.Exists("xungeng.ini") == false)
             {
@@ -1040,8 +1044,6 @@ namespace xungeng
                 return;
             }
 
-            // pConfig is written to the ini whatever the upload returned. After a failed upload it
-            // carries an empty group name and update date 0.
             Section sectionTree = cfg["General"];
             csGlobal_4G.last_update_date = pConfig.last_update_date;
             csGlobal_4G.org_name = pConfig.group_name;

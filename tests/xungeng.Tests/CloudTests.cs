@@ -162,6 +162,20 @@ namespace xungeng.Tests
         }
 
         [Fact]
+        public void A_refused_upload_changes_neither_the_session_nor_the_ini()
+        {
+            app.SeedState();
+            app.SignIn();
+            app.SeedState(); // the service no longer knows the session
+            new csSQLite().Init();
+            string ini = "[General]\r\ngroup_name = 示例单位\r\nupdate_date = 5\r\n";
+            File.WriteAllText("xungeng.ini", ini);
+            Assert.Equal(new[] { "上传失败：\n登录已失效，请重新登录" }, Ui.Run(netApi.remote_xgb_db_update));
+            Assert.Equal(ini, File.ReadAllText("xungeng.ini"));
+            Assert.Equal("示例单位", csGlobal_4G.org_name);
+        }
+
+        [Fact]
         public void The_wands_record_file_is_downloaded_to_rec_dat()
         {
             app.SeedState();
