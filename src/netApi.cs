@@ -835,7 +835,8 @@ namespace xungeng
                 using (var stream = new MemoryStream())
                 {
                     bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-                    image = System.Drawing.Image.FromStream(stream);
+                    // A copy, so the image does not need the stream that is disposed below.
+                    image = new Bitmap(System.Drawing.Image.FromStream(stream));
                     // Each call also writes a copy to test.png in the working directory.
                     bitmap.Save("test.png", ImageFormat.Png);
                 }
