@@ -750,9 +750,10 @@ namespace xungeng
 
         /// <summary>
         /// Blocks on .Result, so a caller on the UI thread freezes until the reply arrives. Network
-        /// failures surface as an AggregateException. A non-success status returns an empty string,
-        /// with statusCode holding the enum name, for example "NotFound". No caller in this class
-        /// catches these.
+        /// failures surface as an AggregateException. No caller in this class catches these. A
+        /// non-success status returns an error reply in both reply shapes (err/code/msg and
+        /// errCode/errMsg) carrying the status, so every caller shows its failure and returns it;
+        /// statusCode holds the enum name, for example "NotFound".
         /// </summary>
         public static string PostResponse(string url, string postData, out string statusCode)
         {
@@ -770,6 +771,10 @@ namespace xungeng
                 if (response.IsSuccessStatusCode)
                 {
                     strResponse = response.Content.ReadAsStringAsync().Result;
+                }
+                else
+                {
+                    strResponse = JsonConvert.SerializeObject(new { err = statusCode, code = (int)response.StatusCode, msg = statusCode, errCode = statusCode, errMsg = (int)response.StatusCode + " " + statusCode });
                 }
             }
 
@@ -830,7 +835,8 @@ namespace xungeng
                 using (var stream = new MemoryStream())
                 {
                     bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-                    image = System.Drawing.Image.FromStream(stream);
+                    // A copy, so the image does not need the stream that is disposed below.
+                    image = new Bitmap(System.Drawing.Image.FromStream(stream));
                     // Each call also writes a copy to test.png in the working directory.
                     bitmap.Save("test.png", ImageFormat.Png);
                 }
@@ -931,12 +937,14 @@ namespace xungeng
             cfg.SaveToFile("xungeng.ini", Encoding.GetEncoding("utf-8"));
             #endregion
             
+            // A reply without a dev_id list (null) leaves the DEVICE table of the downloaded data.db
+            // as it is.
+            if (pConfig.dev_id == null)
+                return;
             foreach (string dev_id in pConfig.dev_id)
             {
                 Console.WriteLine(dev_id);
             }
-            // A null dev_id list throws inside SyncDeviceTable and is swallowed there, leaving the
-            // table unchanged.
             SyncDeviceTable(new csSQLite(), pConfig.dev_id);
         }
         /// <summary>
@@ -1016,6 +1024,10 @@ namespace xungeng
 
             // 上传新备份
             API_org_onfig pConfig = netApi.remote_xgb_updateGroupConifgAll(FileToBase64String("data.zip"));
+            // An empty config_all is the placeholder of a failed upload, which has already shown its
+            // message: nothing is written.
+            if (pConfig.config_all == String.Empty)
+                return;
             #region 保存配置
             if (File.Exists("xungeng.ini") == false)
             {
@@ -1033,8 +1045,6 @@ namespace xungeng
                 return;
             }
 
-            // pConfig is written to the ini whatever the upload returned. After a failed upload it
-            // carries an empty group name and update date 0.
             Section sectionTree = cfg["General"];
             csGlobal_4G.last_update_date = pConfig.last_update_date;
             csGlobal_4G.org_name = pConfig.group_name;
