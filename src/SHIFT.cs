@@ -240,11 +240,12 @@ namespace xungeng
             dtPlanNew.Columns.Add("ERRORTIME");
             dtPlanNew.Columns.Add("ASKORDER");
 
-            // ts.Days counts whole days, so the loop covers every calendar day from the start date
-            // through the end date. Example: 2023-09-01 00:00 to 2023-09-03 12:00 gives Days = 2
-            // and three planned days.
-            TimeSpan ts = timeend - timebegin;
-            for (int i = 0; i < (ts.Days + 1); i++)
+            // ts counts the days between the two dates, so the loop covers every calendar day from
+            // the start date through the end date, also when the span is under 24 hours. Example:
+            // 2023-09-01 22:00 to 2023-09-02 07:00 gives Days = 1 and two planned days. It starts
+            // one day early, because a NEXTDAY shift of the day before can fall on the start date.
+            TimeSpan ts = timeend.Date - timebegin.Date;
+            for (int i = -1; i < (ts.Days + 1); i++)
             {
                 DateTime dateTmp = timebegin.AddDays(i);
                 // DayOfWeek gives Sunday as 0. Changing it to 7 makes week1 through week7 run
@@ -292,12 +293,15 @@ namespace xungeng
                     {
                         flag = false;
                     }
+                    // The day before the start gives only the shifts moved onto the start date.
+                    if (i < 0 && dr["PLANDATE"].ToString() == dateTmp.ToString("yyyy-MM-dd"))
+                        continue;
                     dtPlanNew.Rows.Add(dr);
 
-                    // On the first day, a shift that has already ended by timebegin0 is dropped. A
-                    // shift that crosses midnight is kept, because its real end is on the next
-                    // day.
-                    if (i == 0)
+                    // On the first day, a shift that has already ended by timebegin0 is dropped (also
+                    // one moved onto it). A shift that crosses midnight is kept, because its real
+                    // end is on the next day.
+                    if (i <= 0)
                     {
                         String planDate = dr["PLANDATE"].ToString();
                         String beginTime = drArr[j]["STARTTIME"].ToString();
@@ -311,7 +315,10 @@ namespace xungeng
                             dtPlanNew.Rows.Remove(dr);
                         }
                     }
-                    else if (i == ts.Days)
+                    // A shift that starts at or after timeend0 is dropped. Only the last day's can,
+                    // or one moved onto it from the day before, so every row is checked, also on a
+                    // range of one day, unless the check above has dropped it already.
+                    if (dr.RowState != DataRowState.Detached)
                     {
                         String planDate = dr["PLANDATE"].ToString();
                         String beginTime = drArr[j]["STARTTIME"].ToString();

@@ -217,10 +217,12 @@ namespace xungeng
             dt.Columns.Add("NEXTDAY");
             dt.Columns.Add("ERRORTIME");
             dt.Columns.Add("ASKORDER");
-            // span.Days counts whole days, and one more is added so the start day is included. For
-            // example, from the 1st 00:00 to the 3rd 18:00 gives Days 2, so three days are built.
-            TimeSpan span = timeend - timebegin; //时间差
-            for (int i = 0; i < span.Days + 1; i++)
+            // span.Days counts the days between the two dates, and one more is added so the start
+            // day is included. For example, from the 1st 22:00 to the 3rd 06:00 gives Days 2, so
+            // three days are built. The day before comes first (i = -1), because a NEXTDAY plan of
+            // that day can fall on the start day.
+            TimeSpan span = timeend.Date - timebegin.Date; //日期差
+            for (int i = -1; i < span.Days + 1; i++)
             {
                 //下部用开始时间和结束时间重新计算判断nextday是否真正是次日
                 DateTime d = timebegin.AddDays(i);
@@ -272,12 +274,14 @@ namespace xungeng
                     {
                         isNextday = false;
                     }
+                    // The day before gives only the plans moved onto the start day.
+                    if (i < 0 && dr["PLANDATE"].ToString() == d.ToString("yyyy-MM-dd")) continue;
                     dt.Rows.Add(dr);
 
 
 
                     //开始移除在统计周期内不包含的时段
-                    if (i == 0)
+                    if (i <= 0)
                     {
                         string pd = dr["PLANDATE"].ToString();//日期
                         string st1 = drs[j]["STARTTIME"].ToString();
@@ -291,7 +295,10 @@ namespace xungeng
                             dt.Rows.Remove(dr);
                         }
                     }
-                    else if (i == span.Days)
+                    // Any plan starting at or after timeend0 is removed: only the last day's can, or
+                    // one moved onto it, so every row is checked, also when begin and end share a
+                    // day, unless the check above removed it already.
+                    if (dr.RowState != DataRowState.Detached)
                     {
                         string pd = dr["PLANDATE"].ToString();//日期
                         string st1 = drs[j]["STARTTIME"].ToString();

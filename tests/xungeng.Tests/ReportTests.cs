@@ -13,7 +13,7 @@ namespace xungeng.Tests
 {
     // 数据报表 and 统计汇总 on one plan: 一号线 08:00-09:00 (ERRORTIME 10, order asked) over 东门, 西门,
     // 南门, 北门; 二号线 22:00-06:00 and 07:00-07:30 (both NEXTDAY) over 东仓; 三号线 has no plan.
-    // Scans on D (a Monday) and the day after.
+    // Scans on D (a Monday) and the day after. The 07:00-07:30 of the day before D falls on D.
     [Collection("app")]
     public class ReportTests
     {
@@ -134,6 +134,7 @@ namespace xungeng.Tests
                 pie = Pie(f);
             });
             Assert.Equal(new[] {
+                "2024-03-04 07:00-#07:30 东仓   未到",
                 "2024-03-04 08:00-09:00 东门 一号巡检器 张三 准时",
                 "2024-03-04 08:00-09:00 西门 一号巡检器 张三 早到",
                 "2024-03-04 08:00-09:00 南门 二号巡检器 李四 晚到",
@@ -145,7 +146,7 @@ namespace xungeng.Tests
                 "2024-03-05 08:00-09:00 南门 二号巡检器 李四 准时",
                 "2024-03-05 08:00-09:00 北门   未到",
                 "2024-03-05 22:00-#06:00 东仓   未到" }, rows);
-            Assert.Equal(new[] { "早到1=1", "准时4=4", "晚到1=1", "未到3=3", "顺序错2=2" }, pie);
+            Assert.Equal(new[] { "早到1=1", "准时4=4", "晚到1=1", "未到4=4", "顺序错2=2" }, pie);
         }
 
         [Fact]
@@ -154,10 +155,10 @@ namespace xungeng.Tests
             // Typing leaves the box only the matching items; the pick must still be that item.
             var cases = new[] {
                 new { filter = "route", text = "一", item = "一号线", column = "ROUTENAME", rows = 8 },
-                new { filter = "location", text = "东", item = "东仓", column = "CARDNAME", rows = 3 },
+                new { filter = "location", text = "东", item = "东仓", column = "CARDNAME", rows = 4 },
                 new { filter = "stick", text = "二", item = "二号巡检器", column = "DEVNAME", rows = 3 },
                 new { filter = "person", text = "李", item = "李四", column = "PERSON", rows = 3 },
-                new { filter = "status", text = "未", item = "未到", column = "STATUS", rows = 3 } };
+                new { filter = "status", text = "未", item = "未到", column = "STATUS", rows = 4 } };
             Open<frm数据报表>("数据报表", f =>
             {
                 foreach (var c in cases)
@@ -181,6 +182,31 @@ namespace xungeng.Tests
                 Assert.Empty(Rows(f));
             });
             Assert.Equal(new[] { "日期设置错误！", "计划表不存在，请先做时间设置!" }, texts.Skip(1));
+        }
+
+        [Fact]
+        public void Query_plans_each_calendar_day_of_a_short_range_and_trims_its_ends()
+        {
+            var cases = new[] {
+                // Under 24 hours across midnight: the end date's shifts are planned too.
+                new { from = D.AddHours(22), to = D.AddDays(1).AddHours(8.75), rows = new[] {
+                    "2024-03-04 22:00-#06:00 东仓 准时", "2024-03-05 07:00-#07:30 东仓 准时",
+                    "2024-03-05 08:00-09:00 东门 顺序错", "2024-03-05 08:00-09:00 西门 顺序错",
+                    "2024-03-05 08:00-09:00 南门 准时", "2024-03-05 08:00-09:00 北门 未到" } },
+                // Ending at 06:30: D's 07:00-07:30, which falls on the end date, starts after it.
+                new { from = D.AddHours(22), to = D.AddDays(1).AddHours(6.5), rows = new[] { "2024-03-04 22:00-#06:00 东仓 准时" } },
+                // One day ending at 08:30: the shifts starting later are left out.
+                new { from = D, to = D.AddHours(8.5), rows = new[] {
+                    "2024-03-04 07:00-#07:30 东仓 未到", "2024-03-04 08:00-09:00 东门 准时",
+                    "2024-03-04 08:00-09:00 西门 早到", "2024-03-04 08:00-09:00 南门 晚到", "2024-03-04 08:00-09:00 北门 未到" } } };
+            Open<frm数据报表>("数据报表", f =>
+            {
+                foreach (var c in cases)
+                {
+                    Query(f, "数据查询", c.from, c.to);
+                    Assert.Equal(c.rows, Rows(f, "PLANDATE", "PLANTIME", "CARDNAME", "STATUS"));
+                }
+            });
         }
 
         // Runs work on the screen, answering file dialogs with path (set by work) and the chart
@@ -227,13 +253,13 @@ namespace xungeng.Tests
                 Click(f, "图表统计");
             }, charts);
             string[] sheet = Sheet(xls);
-            Assert.Equal(12, sheet.Length);
+            Assert.Equal(13, sheet.Length);
             Assert.Equal("线路 计划日期 计划时间 巡更点 巡检器 人员 实际时间 状态", sheet[0]);
-            Assert.Equal("一号线 2024-03-04 08:00-09:00 西门 一号巡检器 张三 2024-03-04 07:52:00 早到", sheet[2]);
+            Assert.Equal("一号线 2024-03-04 08:00-09:00 西门 一号巡检器 张三 2024-03-04 07:52:00 早到", sheet[3]);
             AssertPdf(pdf);
             // Before any query all counts are zero.
             Assert.Equal(new[] { "早到=0", "准时=0", "晚到=0", "未到=0", "顺序错=0" }, charts[0]);
-            Assert.Equal(new[] { "早到=1", "准时=4", "晚到=1", "未到=3", "顺序错=2" }, charts[1]);
+            Assert.Equal(new[] { "早到=1", "准时=4", "晚到=1", "未到=4", "顺序错=2" }, charts[1]);
         }
 
         [Fact]
