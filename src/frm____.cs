@@ -584,16 +584,15 @@ namespace xungeng
                             string endTimeStr = drPlan["ENDTIME"].ToString();
                             string nextDayFlag = drPlan["NEXTDAY"].ToString();
 
-                            // The window starts at PLANDATE plus STARTTIME. For a NEXTDAY plan the
-                            // end is replaced by 23:59:59 of PLANDATE, so a plan dated D from
-                            // 22:00 is matched only up to the end of D.
+                            // The window runs from PLANDATE plus STARTTIME to PLANDATE plus
+                            // ENDTIME. A NEXTDAY plan whose end is not after its start crosses
+                            // midnight, so a plan dated D from 22:00 to 06:00 ends at 06:00 on D+1.
                             DateTime planStart = Convert.ToDateTime(planDateStr + " " + startTimeStr);
                             DateTime planEnd = Convert.ToDateTime(planDateStr + " " + endTimeStr);
-                            // 跨日计划：结束时间取到当天末尾
-                            if (nextDayFlag == "True")
+                            // 跨日计划：结束时间取到次日
+                            if (nextDayFlag == "True" && planEnd <= planStart)
                             {
-                                DateTime nextDate = Convert.ToDateTime(planDateStr).AddDays(1);
-                                planEnd = nextDate.AddSeconds(-1);
+                                planEnd = planEnd.AddDays(1);
                             }
 
                             // These strings are compared with TIME as text in the Select below.

@@ -275,10 +275,11 @@ namespace xungeng.Tests
                 Query(f, "开始统计", D, End);
                 east = Rows(f);
             });
-            // 准时 is any scan inside the plan's own window; a NEXTDAY window ends with its day.
-            Assert.Equal(new[] { "2024-03-04 6 2 4 0 0 33.33% 66.67%", "2024-03-05 6 3 3 0 0 50.00% 50.00%" }, all);
-            Assert.Equal(new[] { "准时=5", "未到=7" }, pie);
-            Assert.Equal(new[] { "2024-03-04 2 1 1 0 0 50.00% 50.00%", "2024-03-05 2 0 2 0 0 0.00% 100.00%" }, east);
+            // 准时 is any scan inside the plan's own window; one across midnight ends on the next
+            // day, so D's 22:00-06:00 takes the 05:00 scan.
+            Assert.Equal(new[] { "2024-03-04 6 3 3 0 0 50.00% 50.00%", "2024-03-05 6 3 3 0 0 50.00% 50.00%" }, all);
+            Assert.Equal(new[] { "准时=6", "未到=6" }, pie);
+            Assert.Equal(new[] { "2024-03-04 2 2 0 0 0 100.00% 0.00%", "2024-03-05 2 0 2 0 0 0.00% 100.00%" }, east);
         }
 
         [Fact]
@@ -295,9 +296,9 @@ namespace xungeng.Tests
                 Click(f, "导出PDF");
                 Click(f, "图表统计");
             }, charts);
-            Assert.Equal(new[] { "日期 总数 准时 未到 早到 晚到 完成率 缺勤率", "2024-03-04 6 2 4 0 0 33.33% 66.67%", "2024-03-05 6 3 3 0 0 50.00% 50.00%" }, Sheet(xls));
+            Assert.Equal(new[] { "日期 总数 准时 未到 早到 晚到 完成率 缺勤率", "2024-03-04 6 3 3 0 0 50.00% 50.00%", "2024-03-05 6 3 3 0 0 50.00% 50.00%" }, Sheet(xls));
             AssertPdf(pdf);
-            Assert.Equal(new[] { "早到=0", "准时=5", "晚到=0", "未到=7", "顺序错=0" }, charts.Single());
+            Assert.Equal(new[] { "早到=0", "准时=6", "晚到=0", "未到=6", "顺序错=0" }, charts.Single());
         }
     }
 }
