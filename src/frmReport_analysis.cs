@@ -20,8 +20,10 @@ namespace xungeng
         /// </summary>
         private int zaodao = 0, zhunshi = 0, wandao = 0, weidao = 0, shunxucuo = 0;
         /// <summary>
-        /// Slot n holds the ID for combobox item n as loaded. A table with more than 1024 matching
-        /// rows makes Load throw.
+        /// Slot n holds the ID for item n of the combobox's full list (listCombobox_*) as loaded.
+        /// Type-ahead filtering leaves the combobox only the matching items, which are that list's
+        /// own strings, so the selected one is found there by reference and its place there is the
+        /// slot. A table with more than 1024 matching rows makes Load throw.
         /// </summary>
         private string[] routeId = new string[1024];
         private string[] stickId = new string[1024];
@@ -437,8 +439,8 @@ namespace xungeng
                 return;
             }
             //=1.处理plan计划
-            string filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[cmb_route.SelectedIndex].ToString(); //路线
-            string filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[cmb_location.SelectedIndex].ToString();  //巡更点
+            string filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)].ToString(); //路线
+            string filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)].ToString();  //巡更点
             DataTable dt_planDate = sql_planDateRoute(timebegin0, timeend0, filterRoute, filterLocation);
             if (dt_planDate == null)
             {
@@ -454,8 +456,8 @@ namespace xungeng
             // Names are looked up in these two tables, which are loaded once for the whole loop.
             DataTable dt_device = sql.get_table_all("DEVICE");
             DataTable dt_card = sql.get_table_all("CARD");
-            string filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[cmb_stick.SelectedIndex].ToString();
-            string filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[cmb_person.SelectedIndex].ToString();
+            string filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)].ToString();
+            string filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)].ToString();
             DataTable dt_record = sql_recordNew(filterDev, filterPerson);
             //3.日期处理(统计合并)
             DataTable dt_planDateDetial = dt_planDate.Copy();
@@ -760,10 +762,10 @@ namespace xungeng
             }
 
             //5.按条件筛选显示
-            filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[cmb_route.SelectedIndex].ToString();
-            filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[cmb_location.SelectedIndex].ToString();
-            filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[cmb_stick.SelectedIndex].ToString();
-            filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[cmb_person.SelectedIndex].ToString();
+            filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)].ToString();
+            filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)].ToString();
+            filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)].ToString();
+            filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)].ToString();
             string filterStatus = cmb_status.SelectedIndex < 0 ? "%" : cmb_status.Text;
             DataTable dt_show = dt_planDateDetial.Clone();
             DataRow[] drs_show = dt_planDateDetial.Select("ROUTEID LIKE '" + filterRoute + "' AND DEVID LIKE '" + filterDev + "' AND CARDID LIKE '" + filterLocation + "' AND PERSONID LIKE '" + filterPerson + "' AND STATUS LIKE '" + filterStatus + "'");
