@@ -891,36 +891,40 @@ namespace xungeng
             if (fileName == "")
                 return;
             iTextSharp.text.Document pdfDoc = new iTextSharp.text.Document();
-            iTextSharp.text.pdf.PdfWriter w2 = iTextSharp.text.pdf.PdfWriter.GetInstance(pdfDoc, new System.IO.FileStream(fileName, System.IO.FileMode.Create));
-            pdfDoc.Open();
-
-            //编辑字体
-            iTextSharp.text.Font font = new iTextSharp.text.Font(iTextSharp.text.pdf.BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", "Identity-H", false), 12, iTextSharp.text.Font.NORMAL);
-            //编辑标题
-            iTextSharp.text.Paragraph pg = new iTextSharp.text.Paragraph("数据报表" + "\n\n", font);
-            pg.Alignment = iTextSharp.text.Element.ALIGN_CENTER;//居中
-            pdfDoc.Add(pg);
-            //编辑表格
-            iTextSharp.text.pdf.PdfPTable table = new iTextSharp.text.pdf.PdfPTable(dataGridView1.Columns.Count);
-            //添加表头
-            for (int i = 0; i < dataGridView1.Columns.Count; i++)
+            // The file is closed also when the font is missing or a step below throws.
+            using (System.IO.FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Create))
             {
-                table.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[i].HeaderText,font));
-            }
+                iTextSharp.text.pdf.PdfWriter w2 = iTextSharp.text.pdf.PdfWriter.GetInstance(pdfDoc, fs);
+                pdfDoc.Open();
 
-            //添加表格数据
-            foreach (DataGridViewRow first in dataGridView1.Rows)
-            {
-                foreach (DataGridViewCell item in first.Cells)
+                //编辑字体
+                iTextSharp.text.Font font = new iTextSharp.text.Font(iTextSharp.text.pdf.BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", "Identity-H", false), 12, iTextSharp.text.Font.NORMAL);
+                //编辑标题
+                iTextSharp.text.Paragraph pg = new iTextSharp.text.Paragraph("数据报表" + "\n\n", font);
+                pg.Alignment = iTextSharp.text.Element.ALIGN_CENTER;//居中
+                pdfDoc.Add(pg);
+                //编辑表格
+                iTextSharp.text.pdf.PdfPTable table = new iTextSharp.text.pdf.PdfPTable(dataGridView1.Columns.Count);
+                //添加表头
+                for (int i = 0; i < dataGridView1.Columns.Count; i++)
                 {
-                    table.AddCell(new iTextSharp.text.Phrase(item.Value.ToString(), font));
+                    table.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[i].HeaderText,font));
                 }
+
+                //添加表格数据
+                foreach (DataGridViewRow first in dataGridView1.Rows)
+                {
+                    foreach (DataGridViewCell item in first.Cells)
+                    {
+                        table.AddCell(new iTextSharp.text.Phrase(item.Value.ToString(), font));
+                    }
+                }
+                //把表格放到文档里
+                pdfDoc.Add(table);
+                // The document is closed before the writer.
+                pdfDoc.Close();
+                w2.Close();
             }
-            //把表格放到文档里
-            pdfDoc.Add(table);
-            // The document is closed before the writer.
-            pdfDoc.Close();
-            w2.Close();
             if (MessageBox.Show("保存完成，是否立即打开？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
             {
                 return;

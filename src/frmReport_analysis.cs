@@ -842,35 +842,39 @@ namespace xungeng
             if (filename == "") { return; }
             iTextSharp.text.Document document = new iTextSharp.text.Document(); //要写PDF文件，首先要创建一份文档
 
-            iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(filename, FileMode.Create)); //创建一个书写器,参数文档和字符串filename
-            document.Open();
-            //要往文档里添加内容了
-            iTextSharp.text.pdf.BaseFont basefont = iTextSharp.text.pdf.BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", iTextSharp.text.pdf.BaseFont.IDENTITY_H, false); //通过实例化字体类来添加字体，这样才能正常显示中文。
-            iTextSharp.text.Font font = new iTextSharp.text.Font(basefont, 12, iTextSharp.text.Font.NORMAL); //设置字体的参数，字体格式，字体大小，对齐方式等。
-            iTextSharp.text.Paragraph pra = new iTextSharp.text.Paragraph("数据报表\n\n", font);
-            // 1 is center alignment.
-            pra.Alignment = 1;//居中对齐
-            document.Add(pra);
-            //添加表格，列数与表格控件一致
-            iTextSharp.text.pdf.PdfPTable table = new iTextSharp.text.pdf.PdfPTable(dataGridView1.Columns.Count);
+            // The file is closed also when the font is missing or a step below throws.
+            using (FileStream fs = new FileStream(filename, FileMode.Create))
+            {
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fs); //创建一个书写器,参数文档和文件流
+                document.Open();
+                //要往文档里添加内容了
+                iTextSharp.text.pdf.BaseFont basefont = iTextSharp.text.pdf.BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", iTextSharp.text.pdf.BaseFont.IDENTITY_H, false); //通过实例化字体类来添加字体，这样才能正常显示中文。
+                iTextSharp.text.Font font = new iTextSharp.text.Font(basefont, 12, iTextSharp.text.Font.NORMAL); //设置字体的参数，字体格式，字体大小，对齐方式等。
+                iTextSharp.text.Paragraph pra = new iTextSharp.text.Paragraph("数据报表\n\n", font);
+                // 1 is center alignment.
+                pra.Alignment = 1;//居中对齐
+                document.Add(pra);
+                //添加表格，列数与表格控件一致
+                iTextSharp.text.pdf.PdfPTable table = new iTextSharp.text.pdf.PdfPTable(dataGridView1.Columns.Count);
 
-            for (int i = 0; i < dataGridView1.Columns.Count; i++)
-            {
-                table.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[i].HeaderText, font));
-            }
-            // Cells are added row by row, and each row fills exactly one table row because the
-            // column counts are equal.
-            foreach (DataGridViewRow row in dataGridView1.Rows)
-            {
-                foreach (DataGridViewCell cell in row.Cells)
+                for (int i = 0; i < dataGridView1.Columns.Count; i++)
                 {
-                    table.AddCell(new iTextSharp.text.Phrase(cell.Value.ToString(), font));
+                    table.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[i].HeaderText, font));
                 }
+                // Cells are added row by row, and each row fills exactly one table row because the
+                // column counts are equal.
+                foreach (DataGridViewRow row in dataGridView1.Rows)
+                {
+                    foreach (DataGridViewCell cell in row.Cells)
+                    {
+                        table.AddCell(new iTextSharp.text.Phrase(cell.Value.ToString(), font));
+                    }
+                }
+                document.Add(table);
+                // The document is closed before the writer so the content is flushed into the file.
+                document.Close();
+                writer.Close();
             }
-            document.Add(table);
-            // The document is closed before the writer so the content is flushed into the file.
-            document.Close();
-            writer.Close();
             if (System.Windows.Forms.DialogResult.No == System.Windows.Forms.MessageBox.Show("保存完成，是否立即打开？", "提示", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question))
             {
                 return;

@@ -750,40 +750,44 @@ namespace xungeng
 
             //生成pdf的对象
             iTextSharp.text.Document document = new iTextSharp.text.Document();
-            PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destFilePath, FileMode.Create));
-            // The Chinese text below needs a font with CJK glyphs. IDENTITY_H encodes them, and
-            // the fixed font path must exist or CreateFont throws.
-            document.Open();
-
-            //设置中文字体
-            iTextSharp.text.Font fontchinese = new iTextSharp.text.Font(
-            BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", BaseFont.IDENTITY_H, false), 12);
-
-            //添加部分
-            var paragraph = new iTextSharp.text.Paragraph("数据报表\n\n", fontchinese);
-            paragraph.Alignment = Element.ALIGN_CENTER;
-            document.Add(paragraph);
-
-            //body
-            PdfPTable table2 = new PdfPTable(dataGridView1.Columns.Count);
-            // The table has one column per grid column. AddCell fills cells left to right and
-            // wraps after every header row or record.
-            for (int counti = 0; counti < dataGridView1.Columns.Count; counti++)
+            // 字体缺失或中途出错时也关闭文件
+            using (FileStream fs = new FileStream(destFilePath, FileMode.Create))
             {
-                table2.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[counti].HeaderText, fontchinese));
-            }
-            foreach (DataGridViewRow row in dataGridView1.Rows)
-            {
-                foreach (DataGridViewCell dc in row.Cells)
+                PdfWriter writer = PdfWriter.GetInstance(document, fs);
+                // The Chinese text below needs a font with CJK glyphs. IDENTITY_H encodes them, and
+                // the fixed font path must exist or CreateFont throws.
+                document.Open();
+
+                //设置中文字体
+                iTextSharp.text.Font fontchinese = new iTextSharp.text.Font(
+                BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", BaseFont.IDENTITY_H, false), 12);
+
+                //添加部分
+                var paragraph = new iTextSharp.text.Paragraph("数据报表\n\n", fontchinese);
+                paragraph.Alignment = Element.ALIGN_CENTER;
+                document.Add(paragraph);
+
+                //body
+                PdfPTable table2 = new PdfPTable(dataGridView1.Columns.Count);
+                // The table has one column per grid column. AddCell fills cells left to right and
+                // wraps after every header row or record.
+                for (int counti = 0; counti < dataGridView1.Columns.Count; counti++)
                 {
-                    table2.AddCell(new iTextSharp.text.Phrase(dc.Value.ToString(), fontchinese));
+                    table2.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[counti].HeaderText, fontchinese));
                 }
-            }
-            document.Add(table2);
+                foreach (DataGridViewRow row in dataGridView1.Rows)
+                {
+                    foreach (DataGridViewCell dc in row.Cells)
+                    {
+                        table2.AddCell(new iTextSharp.text.Phrase(dc.Value.ToString(), fontchinese));
+                    }
+                }
+                document.Add(table2);
 
-            //关闭文档
-            document.Close();
-            writer.Close();
+                //关闭文档
+                document.Close();
+                writer.Close();
+            }
             // The document is closed before this prompt, so the file is complete when it is
             // opened.
             if (MessageBox.Show("保存完成，是否立即打开？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
