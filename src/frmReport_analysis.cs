@@ -20,8 +20,10 @@ namespace xungeng
         /// </summary>
         private int zaodao = 0, zhunshi = 0, wandao = 0, weidao = 0, shunxucuo = 0;
         /// <summary>
-        /// Slot n holds the ID for combobox item n as loaded. A table with more than 1024 matching
-        /// rows makes Load throw.
+        /// Slot n holds the ID for item n of the combobox's full list (listCombobox_*) as loaded.
+        /// Type-ahead filtering leaves the combobox only the matching items, which are that list's
+        /// own strings, so the selected one is found there by reference and its place there is the
+        /// slot. A table with more than 1024 matching rows makes Load throw.
         /// </summary>
         private string[] routeId = new string[1024];
         private string[] stickId = new string[1024];
@@ -217,10 +219,12 @@ namespace xungeng
             dt.Columns.Add("NEXTDAY");
             dt.Columns.Add("ERRORTIME");
             dt.Columns.Add("ASKORDER");
-            // span.Days counts whole days, and one more is added so the start day is included. For
-            // example, from the 1st 00:00 to the 3rd 18:00 gives Days 2, so three days are built.
-            TimeSpan span = timeend - timebegin; //时间差
-            for (int i = 0; i < span.Days + 1; i++)
+            // span.Days counts the days between the two dates, and one more is added so the start
+            // day is included. For example, from the 1st 22:00 to the 3rd 06:00 gives Days 2, so
+            // three days are built. The day before comes first (i = -1), because a NEXTDAY plan of
+            // that day can fall on the start day.
+            TimeSpan span = timeend.Date - timebegin.Date; //日期差
+            for (int i = -1; i < span.Days + 1; i++)
             {
                 //下部用开始时间和结束时间重新计算判断nextday是否真正是次日
                 DateTime d = timebegin.AddDays(i);
@@ -272,12 +276,14 @@ namespace xungeng
                     {
                         isNextday = false;
                     }
+                    // The day before gives only the plans moved onto the start day.
+                    if (i < 0 && dr["PLANDATE"].ToString() == d.ToString("yyyy-MM-dd")) continue;
                     dt.Rows.Add(dr);
 
 
 
                     //开始移除在统计周期内不包含的时段
-                    if (i == 0)
+                    if (i <= 0)
                     {
                         string pd = dr["PLANDATE"].ToString();//日期
                         string st1 = drs[j]["STARTTIME"].ToString();
@@ -291,7 +297,10 @@ namespace xungeng
                             dt.Rows.Remove(dr);
                         }
                     }
-                    else if (i == span.Days)
+                    // Any plan starting at or after timeend0 is removed: only the last day's can, or
+                    // one moved onto it, so every row is checked, also when begin and end share a
+                    // day, unless the check above removed it already.
+                    if (dr.RowState != DataRowState.Detached)
                     {
                         string pd = dr["PLANDATE"].ToString();//日期
                         string st1 = drs[j]["STARTTIME"].ToString();
@@ -430,8 +439,8 @@ namespace xungeng
                 return;
             }
             //=1.处理plan计划
-            string filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[cmb_route.SelectedIndex].ToString(); //路线
-            string filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[cmb_location.SelectedIndex].ToString();  //巡更点
+            string filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)].ToString(); //路线
+            string filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)].ToString();  //巡更点
             DataTable dt_planDate = sql_planDateRoute(timebegin0, timeend0, filterRoute, filterLocation);
             if (dt_planDate == null)
             {
@@ -447,8 +456,8 @@ namespace xungeng
             // Names are looked up in these two tables, which are loaded once for the whole loop.
             DataTable dt_device = sql.get_table_all("DEVICE");
             DataTable dt_card = sql.get_table_all("CARD");
-            string filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[cmb_stick.SelectedIndex].ToString();
-            string filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[cmb_person.SelectedIndex].ToString();
+            string filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)].ToString();
+            string filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)].ToString();
             DataTable dt_record = sql_recordNew(filterDev, filterPerson);
             //3.日期处理(统计合并)
             DataTable dt_planDateDetial = dt_planDate.Copy();
@@ -753,10 +762,10 @@ namespace xungeng
             }
 
             //5.按条件筛选显示
-            filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[cmb_route.SelectedIndex].ToString();
-            filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[cmb_location.SelectedIndex].ToString();
-            filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[cmb_stick.SelectedIndex].ToString();
-            filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[cmb_person.SelectedIndex].ToString();
+            filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)].ToString();
+            filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)].ToString();
+            filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)].ToString();
+            filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)].ToString();
             string filterStatus = cmb_status.SelectedIndex < 0 ? "%" : cmb_status.Text;
             DataTable dt_show = dt_planDateDetial.Clone();
             DataRow[] drs_show = dt_planDateDetial.Select("ROUTEID LIKE '" + filterRoute + "' AND DEVID LIKE '" + filterDev + "' AND CARDID LIKE '" + filterLocation + "' AND PERSONID LIKE '" + filterPerson + "' AND STATUS LIKE '" + filterStatus + "'");
@@ -833,35 +842,39 @@ namespace xungeng
             if (filename == "") { return; }
             iTextSharp.text.Document document = new iTextSharp.text.Document(); //要写PDF文件，首先要创建一份文档
 
-            iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(filename, FileMode.Create)); //创建一个书写器,参数文档和字符串filename
-            document.Open();
-            //要往文档里添加内容了
-            iTextSharp.text.pdf.BaseFont basefont = iTextSharp.text.pdf.BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", iTextSharp.text.pdf.BaseFont.IDENTITY_H, false); //通过实例化字体类来添加字体，这样才能正常显示中文。
-            iTextSharp.text.Font font = new iTextSharp.text.Font(basefont, 12, iTextSharp.text.Font.NORMAL); //设置字体的参数，字体格式，字体大小，对齐方式等。
-            iTextSharp.text.Paragraph pra = new iTextSharp.text.Paragraph("数据报表\n\n", font);
-            // 1 is center alignment.
-            pra.Alignment = 1;//居中对齐
-            document.Add(pra);
-            //添加表格，列数与表格控件一致
-            iTextSharp.text.pdf.PdfPTable table = new iTextSharp.text.pdf.PdfPTable(dataGridView1.Columns.Count);
+            // The file is closed also when the font is missing or a step below throws.
+            using (FileStream fs = new FileStream(filename, FileMode.Create))
+            {
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fs); //创建一个书写器,参数文档和文件流
+                document.Open();
+                //要往文档里添加内容了
+                iTextSharp.text.pdf.BaseFont basefont = iTextSharp.text.pdf.BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", iTextSharp.text.pdf.BaseFont.IDENTITY_H, false); //通过实例化字体类来添加字体，这样才能正常显示中文。
+                iTextSharp.text.Font font = new iTextSharp.text.Font(basefont, 12, iTextSharp.text.Font.NORMAL); //设置字体的参数，字体格式，字体大小，对齐方式等。
+                iTextSharp.text.Paragraph pra = new iTextSharp.text.Paragraph("数据报表\n\n", font);
+                // 1 is center alignment.
+                pra.Alignment = 1;//居中对齐
+                document.Add(pra);
+                //添加表格，列数与表格控件一致
+                iTextSharp.text.pdf.PdfPTable table = new iTextSharp.text.pdf.PdfPTable(dataGridView1.Columns.Count);
 
-            for (int i = 0; i < dataGridView1.Columns.Count; i++)
-            {
-                table.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[i].HeaderText, font));
-            }
-            // Cells are added row by row, and each row fills exactly one table row because the
-            // column counts are equal.
-            foreach (DataGridViewRow row in dataGridView1.Rows)
-            {
-                foreach (DataGridViewCell cell in row.Cells)
+                for (int i = 0; i < dataGridView1.Columns.Count; i++)
                 {
-                    table.AddCell(new iTextSharp.text.Phrase(cell.Value.ToString(), font));
+                    table.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[i].HeaderText, font));
                 }
+                // Cells are added row by row, and each row fills exactly one table row because the
+                // column counts are equal.
+                foreach (DataGridViewRow row in dataGridView1.Rows)
+                {
+                    foreach (DataGridViewCell cell in row.Cells)
+                    {
+                        table.AddCell(new iTextSharp.text.Phrase(cell.Value.ToString(), font));
+                    }
+                }
+                document.Add(table);
+                // The document is closed before the writer so the content is flushed into the file.
+                document.Close();
+                writer.Close();
             }
-            document.Add(table);
-            // The document is closed before the writer so the content is flushed into the file.
-            document.Close();
-            writer.Close();
             if (System.Windows.Forms.DialogResult.No == System.Windows.Forms.MessageBox.Show("保存完成，是否立即打开？", "提示", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question))
             {
                 return;
