@@ -1197,7 +1197,8 @@ namespace xungeng
 
         /// <summary>
         /// Builds a JSON array such as [{"CARDID":"...","NAME":"..."}] by string concatenation,
-        /// with every value written as a string. With no rows it returns an empty string, not [].
+        /// with every value written as a JSON string (quotes and backslashes escaped). With no
+        /// rows it returns an empty array, [].
         /// </summary>
         public string DataTableToJson_card(DataTable table)
         {
@@ -1229,7 +1230,7 @@ namespace xungeng
                             }
                         }
                         else
-                            json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + table.Rows[i][j].ToString() + "\",");
+                            json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + JsonConvert.ToString(table.Rows[i][j].ToString()) + ",");
                         }
                         else if (j == table.Columns.Count - 1)
                         {
@@ -1248,7 +1249,7 @@ namespace xungeng
                         }
                         else
                         {
-                            json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + table.Rows[i][j].ToString() + "\"");
+                            json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + JsonConvert.ToString(table.Rows[i][j].ToString()));
                         }
                         }
 
@@ -1266,7 +1267,7 @@ namespace xungeng
                 json.Append("]");
             }
 
-            return json.ToString();
+            return table.Rows.Count > 0 ? json.ToString() : "[]";
         }
 
         /// <summary>

@@ -309,14 +309,22 @@ namespace xungeng.Tests
             File.WriteAllLines(app.WandPath, new[] { "0000000001" });
             try
             {
+                JObject person = null, location = null;
+                string none = null;
                 List<string> texts = Open(f =>
                 {
                     Ui.Find<Button>(f, "button2").PerformClick();
                     Wait(() => f.setWritingThread);
+                    person = JObject.Parse(File.ReadAllText(app.WandPath + ".person"));
+                    location = JObject.Parse(File.ReadAllText(app.WandPath + ".location"));
+                    sql.execute("DELETE FROM CARD WHERE TYPE='人员卡'");
+                    Ui.Find<Button>(f, "button2").PerformClick();
+                    Wait(() => f.setWritingThread);
+                    none = File.ReadAllText(app.WandPath + ".person");
                 });
-                Assert.Equal(new[] { "发现USB连接设备\n自动使用USB同步...", "写入人员信息完成！", "写入地点信息完成！" }, texts);
-                JObject person = JObject.Parse(File.ReadAllText(app.WandPath + ".person"));
-                JObject location = JObject.Parse(File.ReadAllText(app.WandPath + ".location"));
+                Assert.Equal(new[] { "发现USB连接设备\n自动使用USB同步...", "写入人员信息完成！", "写入地点信息完成！" }, texts.Take(3));
+                Assert.Equal(texts.Take(3), texts.Skip(3));
+                Assert.Equal("{\"person\":[],\"person_total\":0,\"ver\":100,\"chk\":\"threeg\"}", none);
                 Assert.Equal("1 0000000066:张三", person["person_total"] + " " + string.Join(",", person["person"].Select(p => p["CARDID"] + ":" + p["NAME"])));
                 Assert.Equal("4 00003ca8b6:大门,0000000065:仓库,0000000067:后门,00000000c9:车库",
                     location["location_total"] + " " + string.Join(",", location["location"].Select(p => p["CARDID"] + ":" + p["NAME"])));
