@@ -331,14 +331,21 @@ namespace xungeng
         }
 
         /// <summary>
-        /// Updates by the card id shown in the disabled field. The grid row changed is CurrentRow,
-        /// which is the row clicked when that field was filled.
+        /// Updates by the card id shown in the disabled field, and changes the grid row of that
+        /// card (the row clicked when the field was filled), wherever the current row has moved
+        /// since. With no row clicked yet there is no card to change.
         /// </summary>
         private void btn_modify_Click(object sender, EventArgs e)
         {
             if (txt_name_m.Text == "")
             {
                 MessageBox.Show("名称不能为空");
+                return;
+            }
+            DataGridViewRow row = dataGridView1.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => Convert.ToString(r.Cells["CARDID"].Value) == txt_cardId_m.Text);
+            if (txt_cardId_m.Text == "" || row == null)
+            {
+                MessageBox.Show("未选中要修改的数据！");
                 return;
             }
 
@@ -353,7 +360,7 @@ namespace xungeng
             query += "'";
             sql.execute(query);
 
-            int i = dataGridView1.CurrentRow.Index;
+            int i = row.Index;
             dataGridView1["TYPE", i].Value = cmb_type_m.Text; // 类型
             dataGridView1["NAME", i].Value = txt_name_m.Text; // 名称
             dataGridView1["COMMENT", i].Value = txt_comment_m.Text; // 备注
@@ -1131,9 +1138,10 @@ namespace xungeng
 
             frm巡点设置_修改 fxsx = new frm巡点设置_修改();
 
-            // The dialog may return a changed cardId, but the database update below matches rows
-            // by that returned id.
+            // The database update below matches the row by the card id it had before the dialog,
+            // whatever cardId the dialog returns.
             fxsx.cardId = dataGridView1["CARDID", e.RowIndex].Value.ToString();
+            string cardId = fxsx.cardId;
             fxsx.type = dataGridView1["TYPE", e.RowIndex].Value.ToString();
             fxsx.name = dataGridView1["NAME", e.RowIndex].Value.ToString();
             fxsx.comment = dataGridView1["COMMENT", e.RowIndex].Value.ToString();
@@ -1146,7 +1154,7 @@ namespace xungeng
                 dataGridView1["COMMENT", e.RowIndex].Value = fxsx.comment;
 
 
-                sql.execute("UPDATE CARD SET TYPE='" + SqlText(fxsx.type) + "', NAME='" + SqlText(fxsx.name) + "', COMMENT='" + SqlText(fxsx.comment) + "' WHERE CARDID='" + SqlText(fxsx.cardId) + "'");
+                sql.execute("UPDATE CARD SET TYPE='" + SqlText(fxsx.type) + "', NAME='" + SqlText(fxsx.name) + "', COMMENT='" + SqlText(fxsx.comment) + "' WHERE CARDID='" + SqlText(cardId) + "'");
             }
         }
 

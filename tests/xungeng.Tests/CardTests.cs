@@ -163,6 +163,11 @@ namespace xungeng.Tests
                 Click(f, "tabPage2", "btn_modify");
                 Assert.Equal("人员卡仓库值班", sql.search("CARD", "TYPE", "0000000101") + sql.get_cardName("0000000101"));
                 Assert.Equal("仓库值班", grid["NAME", 1].Value);
+                // The arrow keys move the current row without a click: the card shown is the one changed.
+                grid.CurrentCell = grid[1, 2];
+                Ui.Find<TextBox>(f, "txt_name_m").Text = "仓库二";
+                Click(f, "tabPage2", "btn_modify");
+                Assert.Equal("仓库二|后门|仓库二", grid["NAME", 1].Value + "|" + grid["NAME", 2].Value + "|" + sql.get_cardName("0000000101"));
 
                 Cell(grid, "OnCellDoubleClick", 0);
                 Assert.Equal("正门|北侧", sql.get_cardName("0003975350") + "|" + sql.search("CARD", "COMMENT", "0003975350"));
@@ -196,6 +201,8 @@ namespace xungeng.Tests
             string before = string.Join(",", sql.get_table("SELECT * FROM CARD").Rows.Cast<System.Data.DataRow>().Select(r => string.Join("|", r.ItemArray)));
             List<string> texts = Open(f =>
             {
+                Ui.Find<TextBox>(f, "txt_name_m").Text = "甲";   // no row clicked yet
+                Click(f, "tabPage2", "btn_modify");
                 foreach (string[] input in new[] { new[] { "000000030", "甲" }, new[] { "00000003AB", "甲" }, new[] { "0000000300", "" }, new[] { "0000000101", "甲" } })
                 {
                     Ui.Find<TextBox>(f, "txt_cardId").Text = input[0];
@@ -217,7 +224,7 @@ namespace xungeng.Tests
                 }
                 return DialogResult.No;
             });
-            Assert.Equal(new[] { "请正确填写10位卡号！", "卡号只能输入0-9的十进制字符", "请正确填写选择，不能为空", "卡号已存在！" }, texts.Take(4));
+            Assert.Equal(new[] { "未选中要修改的数据！", "请正确填写10位卡号！", "卡号只能输入0-9的十进制字符", "请正确填写选择，不能为空", "卡号已存在！" }, texts.Take(5));
             Assert.Equal(before, string.Join(",", sql.get_table("SELECT * FROM CARD").Rows.Cast<System.Data.DataRow>().Select(r => string.Join("|", r.ItemArray))));
         }
 
