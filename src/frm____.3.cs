@@ -405,7 +405,7 @@ namespace xungeng
                             dataRow.CreateCell(j).SetCellValue(dt.Rows[i][j].ToString());
                         }
                     }
-                    using (fs = File.OpenWrite("D:/myxls.xls"))
+                    using (fs = File.Create("D:/myxls.xls"))
                     {
                         workbook.Write(fs);//向打开的这个xls文件中写入数据
                         result = true;
@@ -481,38 +481,41 @@ namespace xungeng
             //创建一个文档对象
             iTextSharp.text.Document doc = new iTextSharp.text.Document();
             // 创建一个PDF的媒介流对象
-            PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(file, FileMode.Create));
-            // 打开文档
-            doc.Open();
-
-            // IDENTITY_H lets the font show Chinese text. NOT_EMBEDDED leaves the font out of the
-            // PDF, so the reader must have it.
-            BaseFont baseFont = BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", BaseFont.IDENTITY_H, BaseFont.NOT_EMBEDDED);
-            iTextSharp.text.Font font = new iTextSharp.text.Font(baseFont, 12);
-            iTextSharp.text.Paragraph title = new iTextSharp.text.Paragraph("卡片信息\n\n", font);
-            title.Alignment = iTextSharp.text.Element.ALIGN_CENTER;
-            doc.Add(title);
-
-            // Cells are added row by row, so each grid row must supply exactly Columns.Count
-            // cells, hidden columns included.
-            PdfPTable pt = new PdfPTable(dataGridView1.Columns.Count);//创建与表格列数相同的表格
-
-            //往表格里添加内容
-            for (int Col = 0; Col < dataGridView1.Columns.Count; Col++)
+            using (FileStream fs = new FileStream(file, FileMode.Create)) // 出错时也关闭文件
             {
-                pt.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[Col].HeaderText, font));
-            }
-            foreach (DataGridViewRow dr in dataGridView1.Rows)
-            {
-                foreach (DataGridViewCell cell in dr.Cells)
+                PdfWriter writer = PdfWriter.GetInstance(doc, fs);
+                // 打开文档
+                doc.Open();
+
+                // IDENTITY_H lets the font show Chinese text. NOT_EMBEDDED leaves the font out of the
+                // PDF, so the reader must have it.
+                BaseFont baseFont = BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", BaseFont.IDENTITY_H, BaseFont.NOT_EMBEDDED);
+                iTextSharp.text.Font font = new iTextSharp.text.Font(baseFont, 12);
+                iTextSharp.text.Paragraph title = new iTextSharp.text.Paragraph("卡片信息\n\n", font);
+                title.Alignment = iTextSharp.text.Element.ALIGN_CENTER;
+                doc.Add(title);
+
+                // Cells are added row by row, so each grid row must supply exactly Columns.Count
+                // cells, hidden columns included.
+                PdfPTable pt = new PdfPTable(dataGridView1.Columns.Count);//创建与表格列数相同的表格
+
+                //往表格里添加内容
+                for (int Col = 0; Col < dataGridView1.Columns.Count; Col++)
                 {
-                    pt.AddCell(new iTextSharp.text.Phrase(Convert.ToString(cell.Value), font));
+                    pt.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[Col].HeaderText, font));
                 }
-            }
+                foreach (DataGridViewRow dr in dataGridView1.Rows)
+                {
+                    foreach (DataGridViewCell cell in dr.Cells)
+                    {
+                        pt.AddCell(new iTextSharp.text.Phrase(Convert.ToString(cell.Value), font));
+                    }
+                }
 
-            doc.Add(pt);//引用上面定义的PdfPTable对象
-            doc.Close();
-            writer.Close();
+                doc.Add(pt);//引用上面定义的PdfPTable对象
+                doc.Close();
+                writer.Close();
+            }
 
 
             if (DialogResult.No == MessageBox.Show("保存完成，是否立即打开？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
@@ -1530,9 +1533,9 @@ namespace xungeng
 
             if (csGlobal.port.ReadLine().Contains("SetUserCard2"))
             {
+                // The location list is still to be written, so button2 stays disabled.
                 this.Invoke(new MethodInvoker(() =>
                 {
-                    button2.Enabled = true;
                     MessageBox.Show("写入人员信息完成！");
                 }));
             }
@@ -1652,6 +1655,7 @@ namespace xungeng
                         dataGridView1.Rows[e.RowIndex].DefaultCellStyle.ForeColor = System.Drawing.Color.Blue;
                         break;
                     case "地点卡":
+                        dataGridView1.Rows[e.RowIndex].DefaultCellStyle.ForeColor = System.Drawing.Color.Empty;
                         break;
                         
                 }
