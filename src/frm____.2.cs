@@ -544,7 +544,16 @@ namespace xungeng
             b = lenStr.Substring(2, 2);
             c = lenStr.Substring(4, 2);
             lenStr = lenStr.Substring(6, 2) + c + b + a;
-            len = Int32.Parse(lenStr, System.Globalization.NumberStyles.HexNumber);
+            // A count that is not hex (line noise) is refused like a short one.
+            if (!Int32.TryParse(lenStr, System.Globalization.NumberStyles.HexNumber, null, out len))
+            {
+                this.Invoke(new MethodInvoker(() =>
+                {
+                    btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常003：请重新拔插数据线后再试！");
+                }));
+                return;
+            }
 
             // Checked before any block request, so an oversized count never reaches the fetch
             // loop.
@@ -975,7 +984,16 @@ namespace xungeng
             b = lenStr.Substring(2, 2);
             c = lenStr.Substring(4, 2);
             lenStr = lenStr.Substring(6, 2) + c + b + a;
-            len = Int32.Parse(lenStr, System.Globalization.NumberStyles.HexNumber);
+            // A count that is not hex (line noise) is refused like a short one.
+            if (!Int32.TryParse(lenStr, System.Globalization.NumberStyles.HexNumber, null, out len))
+            {
+                this.Invoke(new MethodInvoker(() =>
+                {
+                    btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常003：请重新拔插数据线后再试！");
+                }));
+                return;
+            }
 
             if (len > MAX_RECORD_COUNT)
             {
@@ -1016,7 +1034,8 @@ namespace xungeng
                     len_queue2 = len_queue;
                     this.Invoke(new MethodInvoker(() =>
                     {
-                        progressBar1.Value = len_queue * 100 / (len + 3);
+                        // The queue may hold len + 4 lines, so the percent is clamped at 100.
+                        progressBar1.Value = Math.Min(len_queue * 100 / (len + 3), 100);
                         txt_countNew.Text = new_record.ToString();
                     }));
                     System.Threading.Thread.Sleep(200);

@@ -177,12 +177,18 @@ namespace xungeng.Tests
         }
 
         [Fact]
-        public void A_read_shorter_than_the_wand_count_is_refused()
+        public void A_read_with_a_garbled_count_or_shorter_than_the_count_is_refused()
         {
             WandHolds(new[] { Rec(P1, 0), Rec(L1, 1), Rec(L2, 2), Rec(L1, 3), Rec(L2, 4) });
             bool enabled = false;
             List<string> texts = Screen(s =>
             {
+                // Line noise garbles the count line of the first read once the wand's id is shown.
+                TextBox dev = Ui.Find<TextBox>(s, "txt_devId");
+                EventHandler noise = (o, e) => { csGlobal.port.ClearReadbuf(); csGlobal.myQ.Enqueue(Wand); csGlobal.myQ.Enqueue("0500Z000"); };
+                dev.TextChanged += noise;
+                Read(s);
+                dev.TextChanged -= noise;
                 // Once the count (5) is shown, the wand loses its last two records before the ranges are asked.
                 TextBox count = Ui.Find<TextBox>(s, "txt_countAll");
                 count.TextChanged += (o, e) => { if (count.Text == "5") WandHolds(new[] { Rec(P1, 0), Rec(L1, 1), Rec(L2, 2) }); };
@@ -190,7 +196,7 @@ namespace xungeng.Tests
                 enabled = Ui.Find<Button>(s, "btn_read").Enabled;
             });
 
-            Assert.Equal(new[] { "解析失败：记录缺失！请重试" }, texts);
+            Assert.Equal(new[] { "通讯异常003：请重新拔插数据线后再试！", "解析失败：记录缺失！请重试" }, texts);
             Assert.Equal(0, Stored().Rows.Count);
             Assert.True(enabled);
             Assert.False(File.Exists(app.WandPath + ".clock"));
