@@ -168,6 +168,9 @@ namespace xungeng
 
         private void btn_del_Click(object sender, EventArgs e)
         {
+            // Not while a read still uses the port.
+            if (dataReadingThread != null && dataReadingThread.IsAlive)
+                return;
             // Set before the confirmation so the bar's range matches the attempt count used by
             // deleteDataThread.
             this.progressBar1.Maximum = deletedata_timeout;
@@ -266,6 +269,9 @@ namespace xungeng
         }
         private void btn_timeSync_Click(object sender, EventArgs e)
         {
+            // Not while a read still uses the port.
+            if (dataReadingThread != null && dataReadingThread.IsAlive)
+                return;
             csGlobal.port.Open();
             if (!csGlobal.port.IsOpen)
             {
@@ -907,6 +913,7 @@ namespace xungeng
                 }
                 catch (Exception)
                 {
+                    this.Invoke(new MethodInvoker(() => btn_read.Enabled = true));
                     MessageBox.Show("清除记录失败！");
                 }
             }
@@ -1232,6 +1239,7 @@ namespace xungeng
                 }
                 catch (Exception)
                 {
+                    this.Invoke(new MethodInvoker(() => btn_read.Enabled = true));
                     MessageBox.Show("清除记录失败！");
                 }
             }
