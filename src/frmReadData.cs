@@ -218,6 +218,11 @@ namespace xungeng
 
         private void btn_del_Click(object sender, EventArgs e)
         {
+            // Not while a read still uses the port.
+            if (this.dataReadingThread != null && this.dataReadingThread.IsAlive)
+            {
+                return;
+            }
             // Set before the confirmation so the bar's range matches the number of tries in
             // deleteDataThread. Reading sets it to 100 instead.
             this.progressBar1.Maximum = this.deletedata_timeout;
@@ -304,6 +309,11 @@ namespace xungeng
 
         private void btn_timeSync_Click(object sender, EventArgs e)
         {
+            // Not while a read still uses the port.
+            if (this.dataReadingThread != null && this.dataReadingThread.IsAlive)
+            {
+                return;
+            }
             csGlobal.port.Open();
             if (!csGlobal.port.IsOpen)
             {
@@ -623,14 +633,21 @@ namespace xungeng
                 return;
             }
             // The count arrives as 8 hex digits, lowest byte first, so the pairs are reversed
-            // before parsing. "2C010000" becomes "0000012C", which is 300. Non-hex text makes
-            // int.Parse throw FormatException.
+            // before parsing. "2C010000" becomes "0000012C", which is 300. Non-hex text is
+            // refused like a short line.
             string byte0 = line.Substring(0, 2);
             string byte1 = line.Substring(2, 2);
             string byte2 = line.Substring(4, 2);
             string byte3 = line.Substring(6, 2);
             line = byte3 + byte2 + byte1 + byte0;
-            context.len = int.Parse(line, System.Globalization.NumberStyles.HexNumber);
+            if (!int.TryParse(line, System.Globalization.NumberStyles.HexNumber, null, out context.len))
+            {
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常003：请重新拔插数据线后再试！");
+                }));
+                return;
+            }
             // Counts above MAX_RECORD_COUNT are rejected before any record is requested.
             if (context.len > this.MAX_RECORD_COUNT)
             {
@@ -965,6 +982,7 @@ namespace xungeng
                 }
                 catch (Exception)
                 {
+                    base.Invoke(new MethodInvoker(delegate { this.btn_read.Enabled = true; }));
                     MessageBox.Show("清除记录失败！");
                 }
             }
@@ -1060,7 +1078,15 @@ namespace xungeng
             string byte2 = line.Substring(4, 2);
             string byte3 = line.Substring(6, 2);
             line = byte3 + byte2 + byte1 + byte0;
-            context.len = int.Parse(line, System.Globalization.NumberStyles.HexNumber);
+            // Non-hex text is refused like a short line.
+            if (!int.TryParse(line, System.Globalization.NumberStyles.HexNumber, null, out context.len))
+            {
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常003：请重新拔插数据线后再试！");
+                }));
+                return;
+            }
             if (context.len > this.MAX_RECORD_COUNT)
             {
                 if (onTooManyRecords == null)
@@ -1282,6 +1308,7 @@ namespace xungeng
                 }
                 catch (Exception)
                 {
+                    base.Invoke(new MethodInvoker(delegate { this.btn_read.Enabled = true; }));
                     MessageBox.Show("清除记录失败！");
                 }
             }
@@ -1876,7 +1903,8 @@ namespace xungeng
 
             public void ShowReadProgress()
             {
-                this.context.form.progressBar1.Value = (this.context.len_queue * 100) / (this.context.len + 3);
+                // The queue may hold len + 4 lines, so the percent is capped at 100.
+                this.context.form.progressBar1.Value = Math.Min((this.context.len_queue * 100) / (this.context.len + 3), 100);
                 this.context.form.txt_countNew.Text = this.new_record.ToString();
             }
 
