@@ -1141,10 +1141,9 @@ namespace xungeng
 
             frm巡点设置_修改 fxsx = new frm巡点设置_修改();
 
-            // The database update below matches the row by the card id it had before the dialog,
-            // whatever cardId the dialog returns.
+            // The dialog may return a changed cardId, but the database update below matches rows
+            // by that returned id.
             fxsx.cardId = dataGridView1["CARDID", e.RowIndex].Value.ToString();
-            string cardId = fxsx.cardId;
             fxsx.type = dataGridView1["TYPE", e.RowIndex].Value.ToString();
             fxsx.name = dataGridView1["NAME", e.RowIndex].Value.ToString();
             fxsx.comment = dataGridView1["COMMENT", e.RowIndex].Value.ToString();
@@ -1157,7 +1156,7 @@ namespace xungeng
                 dataGridView1["COMMENT", e.RowIndex].Value = fxsx.comment;
 
 
-                sql.execute("UPDATE CARD SET TYPE='" + SqlText(fxsx.type) + "', NAME='" + SqlText(fxsx.name) + "', COMMENT='" + SqlText(fxsx.comment) + "' WHERE CARDID='" + SqlText(cardId) + "'");
+                sql.execute("UPDATE CARD SET TYPE='" + SqlText(fxsx.type) + "', NAME='" + SqlText(fxsx.name) + "', COMMENT='" + SqlText(fxsx.comment) + "' WHERE CARDID='" + SqlText(fxsx.cardId) + "'");
             }
         }
 
@@ -1533,9 +1532,9 @@ namespace xungeng
 
             if (csGlobal.port.ReadLine().Contains("SetUserCard2"))
             {
-                // The location list is still to be written, so button2 stays disabled.
                 this.Invoke(new MethodInvoker(() =>
                 {
+                    button2.Enabled = true;
                     MessageBox.Show("写入人员信息完成！");
                 }));
             }
