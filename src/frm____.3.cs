@@ -331,14 +331,21 @@ namespace xungeng
         }
 
         /// <summary>
-        /// Updates by the card id shown in the disabled field. The grid row changed is CurrentRow,
-        /// which is the row clicked when that field was filled.
+        /// Updates by the card id shown in the disabled field, and changes the grid row of that
+        /// card (the row clicked when the field was filled), wherever the current row has moved
+        /// since. With no row clicked yet there is no card to change.
         /// </summary>
         private void btn_modify_Click(object sender, EventArgs e)
         {
             if (txt_name_m.Text == "")
             {
                 MessageBox.Show("名称不能为空");
+                return;
+            }
+            DataGridViewRow row = dataGridView1.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => Convert.ToString(r.Cells["CARDID"].Value) == txt_cardId_m.Text);
+            if (txt_cardId_m.Text == "" || row == null)
+            {
+                MessageBox.Show("未选中要修改的数据！");
                 return;
             }
 
@@ -353,7 +360,7 @@ namespace xungeng
             query += "'";
             sql.execute(query);
 
-            int i = dataGridView1.CurrentRow.Index;
+            int i = row.Index;
             dataGridView1["TYPE", i].Value = cmb_type_m.Text; // 类型
             dataGridView1["NAME", i].Value = txt_name_m.Text; // 名称
             dataGridView1["COMMENT", i].Value = txt_comment_m.Text; // 备注
@@ -398,7 +405,7 @@ namespace xungeng
                             dataRow.CreateCell(j).SetCellValue(dt.Rows[i][j].ToString());
                         }
                     }
-                    using (fs = File.OpenWrite("D:/myxls.xls"))
+                    using (fs = File.Create("D:/myxls.xls"))
                     {
                         workbook.Write(fs);//向打开的这个xls文件中写入数据
                         result = true;
@@ -474,38 +481,41 @@ namespace xungeng
             //创建一个文档对象
             iTextSharp.text.Document doc = new iTextSharp.text.Document();
             // 创建一个PDF的媒介流对象
-            PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(file, FileMode.Create));
-            // 打开文档
-            doc.Open();
-
-            // IDENTITY_H lets the font show Chinese text. NOT_EMBEDDED leaves the font out of the
-            // PDF, so the reader must have it.
-            BaseFont baseFont = BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", BaseFont.IDENTITY_H, BaseFont.NOT_EMBEDDED);
-            iTextSharp.text.Font font = new iTextSharp.text.Font(baseFont, 12);
-            iTextSharp.text.Paragraph title = new iTextSharp.text.Paragraph("卡片信息\n\n", font);
-            title.Alignment = iTextSharp.text.Element.ALIGN_CENTER;
-            doc.Add(title);
-
-            // Cells are added row by row, so each grid row must supply exactly Columns.Count
-            // cells, hidden columns included.
-            PdfPTable pt = new PdfPTable(dataGridView1.Columns.Count);//创建与表格列数相同的表格
-
-            //往表格里添加内容
-            for (int Col = 0; Col < dataGridView1.Columns.Count; Col++)
+            using (FileStream fs = new FileStream(file, FileMode.Create)) // 出错时也关闭文件
             {
-                pt.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[Col].HeaderText, font));
-            }
-            foreach (DataGridViewRow dr in dataGridView1.Rows)
-            {
-                foreach (DataGridViewCell cell in dr.Cells)
+                PdfWriter writer = PdfWriter.GetInstance(doc, fs);
+                // 打开文档
+                doc.Open();
+
+                // IDENTITY_H lets the font show Chinese text. NOT_EMBEDDED leaves the font out of the
+                // PDF, so the reader must have it.
+                BaseFont baseFont = BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", BaseFont.IDENTITY_H, BaseFont.NOT_EMBEDDED);
+                iTextSharp.text.Font font = new iTextSharp.text.Font(baseFont, 12);
+                iTextSharp.text.Paragraph title = new iTextSharp.text.Paragraph("卡片信息\n\n", font);
+                title.Alignment = iTextSharp.text.Element.ALIGN_CENTER;
+                doc.Add(title);
+
+                // Cells are added row by row, so each grid row must supply exactly Columns.Count
+                // cells, hidden columns included.
+                PdfPTable pt = new PdfPTable(dataGridView1.Columns.Count);//创建与表格列数相同的表格
+
+                //往表格里添加内容
+                for (int Col = 0; Col < dataGridView1.Columns.Count; Col++)
                 {
-                    pt.AddCell(new iTextSharp.text.Phrase(Convert.ToString(cell.Value), font));
+                    pt.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[Col].HeaderText, font));
                 }
-            }
+                foreach (DataGridViewRow dr in dataGridView1.Rows)
+                {
+                    foreach (DataGridViewCell cell in dr.Cells)
+                    {
+                        pt.AddCell(new iTextSharp.text.Phrase(Convert.ToString(cell.Value), font));
+                    }
+                }
 
-            doc.Add(pt);//引用上面定义的PdfPTable对象
-            doc.Close();
-            writer.Close();
+                doc.Add(pt);//引用上面定义的PdfPTable对象
+                doc.Close();
+                writer.Close();
+            }
 
 
             if (DialogResult.No == MessageBox.Show("保存完成，是否立即打开？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question))
@@ -1197,7 +1207,8 @@ namespace xungeng
 
         /// <summary>
         /// Builds a JSON array such as [{"CARDID":"...","NAME":"..."}] by string concatenation,
-        /// with every value written as a string. With no rows it returns an empty string, not [].
+        /// with every value written as a JSON string (quotes and backslashes escaped). With no
+        /// rows it returns an empty array, [].
         /// </summary>
         public string DataTableToJson_card(DataTable table)
         {
@@ -1229,7 +1240,7 @@ namespace xungeng
                             }
                         }
                         else
-                            json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + table.Rows[i][j].ToString() + "\",");
+                            json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + JsonConvert.ToString(table.Rows[i][j].ToString()) + ",");
                         }
                         else if (j == table.Columns.Count - 1)
                         {
@@ -1248,7 +1259,7 @@ namespace xungeng
                         }
                         else
                         {
-                            json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + table.Rows[i][j].ToString() + "\"");
+                            json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + JsonConvert.ToString(table.Rows[i][j].ToString()));
                         }
                         }
 
@@ -1266,7 +1277,7 @@ namespace xungeng
                 json.Append("]");
             }
 
-            return json.ToString();
+            return table.Rows.Count > 0 ? json.ToString() : "[]";
         }
 
         /// <summary>
@@ -1643,6 +1654,7 @@ namespace xungeng
                         dataGridView1.Rows[e.RowIndex].DefaultCellStyle.ForeColor = System.Drawing.Color.Blue;
                         break;
                     case "地点卡":
+                        dataGridView1.Rows[e.RowIndex].DefaultCellStyle.ForeColor = System.Drawing.Color.Empty;
                         break;
                         
                 }

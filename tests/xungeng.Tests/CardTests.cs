@@ -163,6 +163,11 @@ namespace xungeng.Tests
                 Click(f, "tabPage2", "btn_modify");
                 Assert.Equal("人员卡仓库值班", sql.search("CARD", "TYPE", "0000000101") + sql.get_cardName("0000000101"));
                 Assert.Equal("仓库值班", grid["NAME", 1].Value);
+                // The arrow keys move the current row without a click: the card shown is the one changed.
+                grid.CurrentCell = grid[1, 2];
+                Ui.Find<TextBox>(f, "txt_name_m").Text = "仓库二";
+                Click(f, "tabPage2", "btn_modify");
+                Assert.Equal("仓库二|后门|仓库二", grid["NAME", 1].Value + "|" + grid["NAME", 2].Value + "|" + sql.get_cardName("0000000101"));
 
                 Cell(grid, "OnCellDoubleClick", 0);
                 Assert.Equal("正门|北侧", sql.get_cardName("0003975350") + "|" + sql.search("CARD", "COMMENT", "0003975350"));
@@ -196,6 +201,8 @@ namespace xungeng.Tests
             string before = string.Join(",", sql.get_table("SELECT * FROM CARD").Rows.Cast<System.Data.DataRow>().Select(r => string.Join("|", r.ItemArray)));
             List<string> texts = Open(f =>
             {
+                Ui.Find<TextBox>(f, "txt_name_m").Text = "甲";   // no row clicked yet
+                Click(f, "tabPage2", "btn_modify");
                 foreach (string[] input in new[] { new[] { "000000030", "甲" }, new[] { "00000003AB", "甲" }, new[] { "0000000300", "" }, new[] { "0000000101", "甲" } })
                 {
                     Ui.Find<TextBox>(f, "txt_cardId").Text = input[0];
@@ -217,7 +224,7 @@ namespace xungeng.Tests
                 }
                 return DialogResult.No;
             });
-            Assert.Equal(new[] { "请正确填写10位卡号！", "卡号只能输入0-9的十进制字符", "请正确填写选择，不能为空", "卡号已存在！" }, texts.Take(4));
+            Assert.Equal(new[] { "未选中要修改的数据！", "请正确填写10位卡号！", "卡号只能输入0-9的十进制字符", "请正确填写选择，不能为空", "卡号已存在！" }, texts.Take(5));
             Assert.Equal(before, string.Join(",", sql.get_table("SELECT * FROM CARD").Rows.Cast<System.Data.DataRow>().Select(r => string.Join("|", r.ItemArray))));
         }
 
@@ -309,14 +316,22 @@ namespace xungeng.Tests
             File.WriteAllLines(app.WandPath, new[] { "0000000001" });
             try
             {
+                JObject person = null, location = null;
+                string none = null;
                 List<string> texts = Open(f =>
                 {
                     Ui.Find<Button>(f, "button2").PerformClick();
                     Wait(() => f.setWritingThread);
+                    person = JObject.Parse(File.ReadAllText(app.WandPath + ".person"));
+                    location = JObject.Parse(File.ReadAllText(app.WandPath + ".location"));
+                    sql.execute("DELETE FROM CARD WHERE TYPE='人员卡'");
+                    Ui.Find<Button>(f, "button2").PerformClick();
+                    Wait(() => f.setWritingThread);
+                    none = File.ReadAllText(app.WandPath + ".person");
                 });
-                Assert.Equal(new[] { "发现USB连接设备\n自动使用USB同步...", "写入人员信息完成！", "写入地点信息完成！" }, texts);
-                JObject person = JObject.Parse(File.ReadAllText(app.WandPath + ".person"));
-                JObject location = JObject.Parse(File.ReadAllText(app.WandPath + ".location"));
+                Assert.Equal(new[] { "发现USB连接设备\n自动使用USB同步...", "写入人员信息完成！", "写入地点信息完成！" }, texts.Take(3));
+                Assert.Equal(texts.Take(3), texts.Skip(3));
+                Assert.Equal("{\"person\":[],\"person_total\":0,\"ver\":100,\"chk\":\"threeg\"}", none);
                 Assert.Equal("1 0000000066:张三", person["person_total"] + " " + string.Join(",", person["person"].Select(p => p["CARDID"] + ":" + p["NAME"])));
                 Assert.Equal("4 00003ca8b6:大门,0000000065:仓库,0000000067:后门,00000000c9:车库",
                     location["location_total"] + " " + string.Join(",", location["location"].Select(p => p["CARDID"] + ":" + p["NAME"])));
