@@ -983,7 +983,7 @@ namespace xungeng
                     // is missing from that snapshot both times, so it is inserted twice.
                     foreach (DataRow row in dbDevices.Rows)
                     {
-                        if (((DataRow)row)["DEV_ID"].ToString().Trim() == trimmedId)
+                        if (row["DEV_ID"].ToString().Trim() == trimmedId)
                         {
                             exists = true;
                             break;
