@@ -102,7 +102,7 @@ namespace xungeng
             if (fileDialog_Result == DialogResult.OK)
             {
 
-                return fileDialog.FileName.ToString();  //设置文件path
+                return fileDialog.FileName;  //设置文件path
 
             }
             else
@@ -125,7 +125,7 @@ namespace xungeng
             if (fileDialog_Result == DialogResult.OK)
             {
 
-                return fileDialog.FileName.ToString();  //设置文件path
+                return fileDialog.FileName;  //设置文件path
 
             }
             else
@@ -138,7 +138,7 @@ namespace xungeng
             // 列强制转换
             for (int count = 0; count < dgv.Columns.Count; count++)
             {
-                DataColumn dc = new DataColumn(dgv.Columns[count].Name.ToString());
+                DataColumn dc = new DataColumn(dgv.Columns[count].Name);
                 dt.Columns.Add(dc);
             }
 
