@@ -26,10 +26,10 @@ namespace xungeng
         /// </summary>
         public static bool CheckToken_Runtime_NeedLogin()
         {
-            DateTime localTime1 = DateTimeOffset.FromUnixTimeMilliseconds(csGlobal_4G.tokenExpired).LocalDateTime;
+            DateTime expiryTime = DateTimeOffset.FromUnixTimeMilliseconds(csGlobal_4G.tokenExpired).LocalDateTime;
             // Round-tripping through the string drops the sub-second part of the current time.
-            DateTime localTime2 = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            TimeSpan timeSpan = localTime1 - localTime2;
+            DateTime nowTime = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            TimeSpan timeSpan = expiryTime - nowTime;
             if (timeSpan.TotalMinutes >= 10.0)
             {
                 return false;
