@@ -847,7 +847,7 @@ namespace xungeng
 
         public static void remote_xgb_db_download()
         {
-            string str = ".\\data.zip";
+            string str_zip = ".\\data.zip";
             string strPath_to_ext = ".\\";
             string strPath = ".\\bak";
 
@@ -893,17 +893,17 @@ namespace xungeng
                 fi2.MoveTo(path + "bak_" + postfix_rename + "_" + db_name);
             }
 
-            FileInfo fi3 = new System.IO.FileInfo(str);
+            FileInfo fi3 = new System.IO.FileInfo(str_zip);
             // Base64StringToFile opens its target with OpenOrCreate, which does not truncate, so
             // the old zip is removed first; otherwise a shorter download would keep trailing bytes
             // of the previous file. FileInfo.Delete does not throw when the file is absent.
             fi3.Delete();
 
             // base转二进制
-            Base64StringToFile(db_string, str);
+            Base64StringToFile(db_string, str_zip);
 
             // 解压zip档
-            DecompressZip(str, strPath_to_ext);
+            DecompressZip(str_zip, strPath_to_ext);
             MessageBox.Show("已获取云端最新配置\n");
 
             if (File.Exists("xungeng.ini") == false)
@@ -1007,7 +1007,7 @@ namespace xungeng
         public static void remote_xgb_db_update()
         {
             string strPathname = ".\\data.db";
-            string str = ".\\data.zip";
+            string str_zip = ".\\data.zip";
 
             if (netApi.CheckToken_Runtime_NeedLogin())
             {
@@ -1015,12 +1015,12 @@ namespace xungeng
                 return;
             }
             
-            FileInfo fi2 = new System.IO.FileInfo(str);
+            FileInfo fi2 = new System.IO.FileInfo(str_zip);
             // ZipFile.CreateFromDirectory throws if the destination zip already exists, so any
             // earlier data.zip is deleted before compressing.
             fi2.Delete();
 
-            CompressFileZip(strPathname, str);
+            CompressFileZip(strPathname, str_zip);
 
             // 上传新备份
             API_org_onfig pConfig = netApi.remote_xgb_updateGroupConifgAll(FileToBase64String("data.zip"));
@@ -1221,7 +1221,7 @@ namespace xungeng
 
         public static int remote_xgb_bin_download(string deviceID)
         {
-            string str = ".\\rec.dat";
+            string str_dat = ".\\rec.dat";
             string str_zip = ".\\rec.zip";
             string strPath_to_ext = ".\\";
             String Base64String_ = "";
@@ -1269,7 +1269,7 @@ namespace xungeng
             // an entry of that name can be extracted without a collision.
             FileInfo fi3 = new System.IO.FileInfo(str_zip);
             fi3.Delete();
-            FileInfo fi4 = new System.IO.FileInfo(str);
+            FileInfo fi4 = new System.IO.FileInfo(str_dat);
             fi4.Delete();
 
             // base转二进制
