@@ -488,30 +488,30 @@ namespace xungeng
 
         public static string FirstShowCaptcha()
         {
-            string uosStr = string.Empty;
+            string captchaSvg = string.Empty;
             Root_reslogin proot = netApi.UniID_createCaptcha();
             if (proot.errCode != "0")
             {
                 MessageBox.Show(proot.errMsg);
                 return "";
             }
-            uosStr = proot.captchaBase64;
+            captchaSvg = proot.captchaBase64;
 
             // 检查并保存 SVG 图像
-            if (!string.IsNullOrEmpty(uosStr))
+            if (!string.IsNullOrEmpty(captchaSvg))
             {
                 // These replacements run on the still-encoded text, so they only match where the
                 // quotes and percent signs appear literally. The percentage sizes become fixed
                 // numbers, 150 by 50.
-                uosStr = uosStr.Replace("data:image/svg+xml;utf8,", "");
-                uosStr = uosStr.Replace("'100%'", "'150'");
-                uosStr = uosStr.Replace("'50%'", "'50'");
+                captchaSvg = captchaSvg.Replace("data:image/svg+xml;utf8,", "");
+                captchaSvg = captchaSvg.Replace("'100%'", "'150'");
+                captchaSvg = captchaSvg.Replace("'50%'", "'50'");
 
                 //替换转义符
-                uosStr = System.Web.HttpUtility.UrlDecode(uosStr, Encoding.UTF8);
+                captchaSvg = System.Web.HttpUtility.UrlDecode(captchaSvg, Encoding.UTF8);
 
                 //转换成二进制
-                byte[] arr = Encoding.UTF8.GetBytes(uosStr);
+                byte[] arr = Encoding.UTF8.GetBytes(captchaSvg);
 
                 // FileMode.Create truncates tmp.svg. If captchaBase64 is empty nothing is written,
                 // yet "tmp.svg" is still returned, and it may hold an earlier captcha.
@@ -526,27 +526,27 @@ namespace xungeng
 
         public static string RefreshShowCaptcha()
         {
-            string uosStr = string.Empty;
+            string captchaSvg = string.Empty;
             Root_reslogin proot = netApi.UniID_refreshCaptcha();
             if (proot.errCode != "0")
             {
                 MessageBox.Show(proot.errMsg);
                 return "";
             }
-            uosStr = proot.captchaBase64;
+            captchaSvg = proot.captchaBase64;
 
             // 检查并保存 SVG 图像
-            if (!string.IsNullOrEmpty(uosStr))
+            if (!string.IsNullOrEmpty(captchaSvg))
             {
-                uosStr = uosStr.Replace("data:image/svg+xml;utf8,", "");
-                uosStr = uosStr.Replace("'100%'", "'150'");
-                uosStr = uosStr.Replace("'50%'", "'50'");
+                captchaSvg = captchaSvg.Replace("data:image/svg+xml;utf8,", "");
+                captchaSvg = captchaSvg.Replace("'100%'", "'150'");
+                captchaSvg = captchaSvg.Replace("'50%'", "'50'");
 
                 //替换转义符
-                uosStr = System.Web.HttpUtility.UrlDecode(uosStr, Encoding.UTF8);
+                captchaSvg = System.Web.HttpUtility.UrlDecode(captchaSvg, Encoding.UTF8);
 
                 //转换成二进制
-                byte[] arr = Encoding.UTF8.GetBytes(uosStr);
+                byte[] arr = Encoding.UTF8.GetBytes(captchaSvg);
 
                 using (var stream = new System.IO.FileStream("tmp.svg", System.IO.FileMode.Create, System.IO.FileAccess.Write))
                 {
