@@ -1128,8 +1128,8 @@ namespace xungeng
                 fileStream.Seek(0, SeekOrigin.Begin);
                 byte[] bt = new byte[fileStream.Length];
                 // 调用 Read 读取方法
-                int bytesRead = Convert.ToInt32(fileStream.Length);
-                fileStream.Read(bt, 0, bytesRead);
+                int bytesToRead = Convert.ToInt32(fileStream.Length);
+                fileStream.Read(bt, 0, bytesToRead);
                 strbaser64 = Convert.ToBase64String(bt);
                 return strbaser64;
             }
