@@ -13,10 +13,10 @@ namespace xungeng
         [STAThread]
         static void Main()
         {
-            bool ret;
-            // ret is false when another running copy already owns a mutex with this assembly name.
-            Mutex run = new Mutex(false, System.Reflection.Assembly.GetExecutingAssembly().FullName, out ret);
-            if (!ret)
+            bool createdNew;
+            // createdNew is false when another running copy already owns a mutex with this assembly name.
+            Mutex mutex = new Mutex(false, System.Reflection.Assembly.GetExecutingAssembly().FullName, out createdNew);
+            if (!createdNew)
             {
                 MessageBox.Show("巡更系统已经运行，不能重复打开！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
@@ -29,7 +29,7 @@ namespace xungeng
             if(f.ShowDialog()==DialogResult.OK)
                 Application.Run(new frmMain());
             // Keeps the mutex alive until the app exits.
-            GC.KeepAlive(run);
+            GC.KeepAlive(mutex);
         }
     }
 }
