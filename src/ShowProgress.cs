@@ -169,7 +169,7 @@ namespace xungeng
                 sp.close();//线程被中止时关闭并释放弹窗
             }
         }
-        public delegate void deg_set();
+        public delegate void deg_close();
         //指定给进度条的值
         public void set(int value)
         {
@@ -225,7 +225,7 @@ namespace xungeng
         {
             if (pf.InvokeRequired)//使线程安全，防止组件调用
             {
-                deg_set s = new deg_set(close);
+                deg_close s = new deg_close(close);
                 pf.Invoke(s);
 
             }
