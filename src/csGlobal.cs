@@ -44,16 +44,16 @@ namespace xungeng
             {
                 return null;
             }
-            char[] input2 = input.ToCharArray();
-            for (int i = 0; i < input2.Length; i++)
+            char[] chars = input.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
             {
-                if (input2[i] >= 'a' && input2[i] <= 'z')
+                if (chars[i] >= 'a' && chars[i] <= 'z')
                 {
-                    input2[i] = (char)(input2[i] - 32);
+                    chars[i] = (char)(chars[i] - 32);
                     continue;
                 }
             }
-            return new string(input2);
+            return new string(chars);
         }
         public static bool IsHexString(string str)
         {
