@@ -44,16 +44,16 @@ namespace xungeng
             {
                 return null;
             }
-            char[] input2 = input.ToCharArray();
-            for (int i = 0; i < input2.Length; i++)
+            char[] chars = input.ToCharArray();
+            for (int i = 0; i < chars.Length; i++)
             {
-                if (input2[i] >= 'a' && input2[i] <= 'z')
+                if (chars[i] >= 'a' && chars[i] <= 'z')
                 {
-                    input2[i] = (char)(input2[i] - 32);
+                    chars[i] = (char)(chars[i] - 32);
                     continue;
                 }
             }
-            return new string(input2);
+            return new string(chars);
         }
         public static bool IsHexString(string str)
         {
@@ -102,7 +102,7 @@ namespace xungeng
             if (fileDialog_Result == DialogResult.OK)
             {
 
-                return fileDialog.FileName.ToString();  //设置文件path
+                return fileDialog.FileName;  //设置文件path
 
             }
             else
@@ -125,7 +125,7 @@ namespace xungeng
             if (fileDialog_Result == DialogResult.OK)
             {
 
-                return fileDialog.FileName.ToString();  //设置文件path
+                return fileDialog.FileName;  //设置文件path
 
             }
             else
@@ -138,7 +138,7 @@ namespace xungeng
             // 列强制转换
             for (int count = 0; count < dgv.Columns.Count; count++)
             {
-                DataColumn dc = new DataColumn(dgv.Columns[count].Name.ToString());
+                DataColumn dc = new DataColumn(dgv.Columns[count].Name);
                 dt.Columns.Add(dc);
             }
 

@@ -26,10 +26,10 @@ namespace xungeng
         /// </summary>
         public static bool CheckToken_Runtime_NeedLogin()
         {
-            DateTime localTime1 = DateTimeOffset.FromUnixTimeMilliseconds(csGlobal_4G.tokenExpired).LocalDateTime;
+            DateTime expiryTime = DateTimeOffset.FromUnixTimeMilliseconds(csGlobal_4G.tokenExpired).LocalDateTime;
             // Round-tripping through the string drops the sub-second part of the current time.
-            DateTime localTime2 = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-            TimeSpan timeSpan = localTime1 - localTime2;
+            DateTime nowTime = DateTime.Parse(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+            TimeSpan timeSpan = expiryTime - nowTime;
             if (timeSpan.TotalMinutes >= 10.0)
             {
                 return false;
@@ -488,30 +488,30 @@ namespace xungeng
 
         public static string FirstShowCaptcha()
         {
-            string uosStr = string.Empty;
+            string captchaSvg = string.Empty;
             Root_reslogin proot = netApi.UniID_createCaptcha();
             if (proot.errCode != "0")
             {
                 MessageBox.Show(proot.errMsg);
                 return "";
             }
-            uosStr = proot.captchaBase64;
+            captchaSvg = proot.captchaBase64;
 
             // 检查并保存 SVG 图像
-            if (!string.IsNullOrEmpty(uosStr))
+            if (!string.IsNullOrEmpty(captchaSvg))
             {
                 // These replacements run on the still-encoded text, so they only match where the
                 // quotes and percent signs appear literally. The percentage sizes become fixed
                 // numbers, 150 by 50.
-                uosStr = uosStr.Replace("data:image/svg+xml;utf8,", "");
-                uosStr = uosStr.Replace("'100%'", "'150'");
-                uosStr = uosStr.Replace("'50%'", "'50'");
+                captchaSvg = captchaSvg.Replace("data:image/svg+xml;utf8,", "");
+                captchaSvg = captchaSvg.Replace("'100%'", "'150'");
+                captchaSvg = captchaSvg.Replace("'50%'", "'50'");
 
                 //替换转义符
-                uosStr = System.Web.HttpUtility.UrlDecode(uosStr, Encoding.UTF8);
+                captchaSvg = System.Web.HttpUtility.UrlDecode(captchaSvg, Encoding.UTF8);
 
                 //转换成二进制
-                byte[] arr = Encoding.UTF8.GetBytes(uosStr);
+                byte[] arr = Encoding.UTF8.GetBytes(captchaSvg);
 
                 // FileMode.Create truncates tmp.svg. If captchaBase64 is empty nothing is written,
                 // yet "tmp.svg" is still returned, and it may hold an earlier captcha.
@@ -526,27 +526,27 @@ namespace xungeng
 
         public static string RefreshShowCaptcha()
         {
-            string uosStr = string.Empty;
+            string captchaSvg = string.Empty;
             Root_reslogin proot = netApi.UniID_refreshCaptcha();
             if (proot.errCode != "0")
             {
                 MessageBox.Show(proot.errMsg);
                 return "";
             }
-            uosStr = proot.captchaBase64;
+            captchaSvg = proot.captchaBase64;
 
             // 检查并保存 SVG 图像
-            if (!string.IsNullOrEmpty(uosStr))
+            if (!string.IsNullOrEmpty(captchaSvg))
             {
-                uosStr = uosStr.Replace("data:image/svg+xml;utf8,", "");
-                uosStr = uosStr.Replace("'100%'", "'150'");
-                uosStr = uosStr.Replace("'50%'", "'50'");
+                captchaSvg = captchaSvg.Replace("data:image/svg+xml;utf8,", "");
+                captchaSvg = captchaSvg.Replace("'100%'", "'150'");
+                captchaSvg = captchaSvg.Replace("'50%'", "'50'");
 
                 //替换转义符
-                uosStr = System.Web.HttpUtility.UrlDecode(uosStr, Encoding.UTF8);
+                captchaSvg = System.Web.HttpUtility.UrlDecode(captchaSvg, Encoding.UTF8);
 
                 //转换成二进制
-                byte[] arr = Encoding.UTF8.GetBytes(uosStr);
+                byte[] arr = Encoding.UTF8.GetBytes(captchaSvg);
 
                 using (var stream = new System.IO.FileStream("tmp.svg", System.IO.FileMode.Create, System.IO.FileAccess.Write))
                 {
@@ -847,7 +847,7 @@ namespace xungeng
 
         public static void remote_xgb_db_download()
         {
-            string str = ".\\data.zip";
+            string str_zip = ".\\data.zip";
             string strPath_to_ext = ".\\";
             string strPath = ".\\bak";
 
@@ -893,17 +893,17 @@ namespace xungeng
                 fi2.MoveTo(path + "bak_" + postfix_rename + "_" + db_name);
             }
 
-            FileInfo fi3 = new System.IO.FileInfo(str);
+            FileInfo fi3 = new System.IO.FileInfo(str_zip);
             // Base64StringToFile opens its target with OpenOrCreate, which does not truncate, so
             // the old zip is removed first; otherwise a shorter download would keep trailing bytes
             // of the previous file. FileInfo.Delete does not throw when the file is absent.
             fi3.Delete();
 
             // base转二进制
-            Base64StringToFile(db_string, str);
+            Base64StringToFile(db_string, str_zip);
 
             // 解压zip档
-            DecompressZip(str, strPath_to_ext);
+            DecompressZip(str_zip, strPath_to_ext);
             MessageBox.Show("已获取云端最新配置\n");
 
             if (File.Exists("xungeng.ini") == false)
@@ -983,7 +983,7 @@ namespace xungeng
                     // is missing from that snapshot both times, so it is inserted twice.
                     foreach (DataRow row in dbDevices.Rows)
                     {
-                        if (((DataRow)row)["DEV_ID"].ToString().Trim() == trimmedId)
+                        if (row["DEV_ID"].ToString().Trim() == trimmedId)
                         {
                             exists = true;
                             break;
@@ -1007,7 +1007,7 @@ namespace xungeng
         public static void remote_xgb_db_update()
         {
             string strPathname = ".\\data.db";
-            string str = ".\\data.zip";
+            string str_zip = ".\\data.zip";
 
             if (netApi.CheckToken_Runtime_NeedLogin())
             {
@@ -1015,12 +1015,12 @@ namespace xungeng
                 return;
             }
             
-            FileInfo fi2 = new System.IO.FileInfo(str);
+            FileInfo fi2 = new System.IO.FileInfo(str_zip);
             // ZipFile.CreateFromDirectory throws if the destination zip already exists, so any
             // earlier data.zip is deleted before compressing.
             fi2.Delete();
 
-            CompressFileZip(strPathname, str);
+            CompressFileZip(strPathname, str_zip);
 
             // 上传新备份
             API_org_onfig pConfig = netApi.remote_xgb_updateGroupConifgAll(FileToBase64String("data.zip"));
@@ -1128,8 +1128,8 @@ namespace xungeng
                 fileStream.Seek(0, SeekOrigin.Begin);
                 byte[] bt = new byte[fileStream.Length];
                 // 调用 Read 读取方法
-                int bytesRead = Convert.ToInt32(fileStream.Length);
-                fileStream.Read(bt, 0, bytesRead);
+                int bytesToRead = Convert.ToInt32(fileStream.Length);
+                fileStream.Read(bt, 0, bytesToRead);
                 strbaser64 = Convert.ToBase64String(bt);
                 return strbaser64;
             }
@@ -1221,7 +1221,7 @@ namespace xungeng
 
         public static int remote_xgb_bin_download(string deviceID)
         {
-            string str = ".\\rec.dat";
+            string str_dat = ".\\rec.dat";
             string str_zip = ".\\rec.zip";
             string strPath_to_ext = ".\\";
             String Base64String_ = "";
@@ -1269,7 +1269,7 @@ namespace xungeng
             // an entry of that name can be extracted without a collision.
             FileInfo fi3 = new System.IO.FileInfo(str_zip);
             fi3.Delete();
-            FileInfo fi4 = new System.IO.FileInfo(str);
+            FileInfo fi4 = new System.IO.FileInfo(str_dat);
             fi4.Delete();
 
             // base转二进制
