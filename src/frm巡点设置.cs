@@ -1485,8 +1485,6 @@ namespace xungeng
             int dt = 10;
             while (dt-- > 0)
             {
-                int qqq = csGlobal.port.GetQueueNum();
-
                 if (csGlobal.port.GetQueueNum() > 0)
                 {
                     break;
@@ -1517,8 +1515,6 @@ namespace xungeng
             dt = 10;
             while (dt-- > 0)
             {
-                int qqq = csGlobal.port.GetQueueNum();
-
                 if (csGlobal.port.GetQueueNum() > 0)
                 {
                     break;
@@ -1573,8 +1569,6 @@ namespace xungeng
 
             while (dt-- > 0)
             {
-                int qqq = csGlobal.port.GetQueueNum();
-
                 if (csGlobal.port.GetQueueNum() > 0)
                 {
                     break;
@@ -1603,8 +1597,6 @@ namespace xungeng
 
             while (dt-- > 0)
             {
-                int qqq = csGlobal.port.GetQueueNum();
-
                 if (csGlobal.port.GetQueueNum() > 0)
                 {
                     break;
