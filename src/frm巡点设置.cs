@@ -207,7 +207,6 @@ namespace xungeng
 
 
 
-            string[,] array = new string[dt.Rows.Count, 2];
             // 遍历查询到的每一行数据
 
 
