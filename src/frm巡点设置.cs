@@ -1003,11 +1003,11 @@ namespace xungeng
 
             for (int i = 0; i < record_list.Count; i++)
             {
-                string datatobe_decoded = record_list[i].ToString();      
+                string datatobe_decoded = record_list[i];      
 
                 Root_record root_record =JsonConvert.DeserializeObject<Root_record>(record_list[i]);
 
-                string time = time_list[i].ToString();
+                string time = time_list[i];
                 // The upload time is in milliseconds. Its first 10 of 13 digits are the whole
                 // seconds.
                 time = time.Substring(0, 10);
@@ -1225,40 +1225,40 @@ namespace xungeng
                         {
                         // CARDID is converted back with code10_code16 when g_isCodec10 is set,
                         // mirroring the conversion done on import.
-                        if (table.Columns[j].ColumnName.ToString() == "CARDID")
+                        if (table.Columns[j].ColumnName == "CARDID")
                         {
                             if (csGlobal.g_isCodec10)
                             {
                                 string ss;
                                 ss =csGlobal.code10_code16(table.Rows[i][j].ToString());
-                                json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + ss + "\",");
+                                json.Append("\"" + table.Columns[j].ColumnName + "\":\"" + ss + "\",");
                             }
                             else
                             {
-                                json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + table.Rows[i][j].ToString() + "\",");
+                                json.Append("\"" + table.Columns[j].ColumnName + "\":\"" + table.Rows[i][j].ToString() + "\",");
                             }
                         }
                         else
-                            json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + JsonConvert.ToString(table.Rows[i][j].ToString()) + ",");
+                            json.Append("\"" + table.Columns[j].ColumnName + "\":" + JsonConvert.ToString(table.Rows[i][j].ToString()) + ",");
                         }
                         else if (j == table.Columns.Count - 1)
                         {
-                        if (table.Columns[j].ColumnName.ToString() == "CARDID")
+                        if (table.Columns[j].ColumnName == "CARDID")
                         {
                             if (csGlobal.g_isCodec10)
                             {
                                 string ss;
                                 ss = csGlobal.code10_code16(table.Rows[i][j].ToString());
-                                json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + ss + "\"");
+                                json.Append("\"" + table.Columns[j].ColumnName + "\":\"" + ss + "\"");
                             }
                             else
                             {
-                                json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + table.Rows[i][j].ToString() + "\"");
+                                json.Append("\"" + table.Columns[j].ColumnName + "\":\"" + table.Rows[i][j].ToString() + "\"");
                             }
                         }
                         else
                         {
-                            json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + JsonConvert.ToString(table.Rows[i][j].ToString()));
+                            json.Append("\"" + table.Columns[j].ColumnName + "\":" + JsonConvert.ToString(table.Rows[i][j].ToString()));
                         }
                         }
 
