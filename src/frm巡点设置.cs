@@ -853,14 +853,12 @@ namespace xungeng
                     return;
                 }
 
-                string db_cardid;
                 // With g_isCodec10 set, the id is converted by code16_code10 before lookup and
                 // insert. CARD therefore stores the converted form, and DataTableToJson_card
                 // converts it back with code10_code16 when pushing to the wand.
                 if (csGlobal.g_isCodec10)
                 {
-                 db_cardid= cardId;
-                 cardId = csGlobal.code16_code10(db_cardid);
+                 cardId = csGlobal.code16_code10(cardId);
                 }
 
                   onlyNew = chk_onlyNew.Checked;
@@ -1019,12 +1017,9 @@ namespace xungeng
 
                 if (csGlobal.g_isCodec10)
                 {
-                    string db_cardid_L,db_cardid_P;
-                    db_cardid_L = cardIdLocation;
-                    cardIdLocation = csGlobal.code16_code10(db_cardid_L);
+                    cardIdLocation = csGlobal.code16_code10(cardIdLocation);
 
-                    db_cardid_P = cardIdPerson;
-                    cardIdPerson = csGlobal.code16_code10(db_cardid_P);
+                    cardIdPerson = csGlobal.code16_code10(cardIdPerson);
                 }
 
                     // These two location ids are never imported.
@@ -1229,9 +1224,7 @@ namespace xungeng
                         {
                             if (csGlobal.g_isCodec10)
                             {
-                                string ss;
-                                ss =csGlobal.code10_code16(table.Rows[i][j].ToString());
-                                json.Append("\"" + table.Columns[j].ColumnName + "\":\"" + ss + "\",");
+                                json.Append("\"" + table.Columns[j].ColumnName + "\":\"" + csGlobal.code10_code16(table.Rows[i][j].ToString()) + "\",");
                             }
                             else
                             {
@@ -1247,9 +1240,7 @@ namespace xungeng
                         {
                             if (csGlobal.g_isCodec10)
                             {
-                                string ss;
-                                ss = csGlobal.code10_code16(table.Rows[i][j].ToString());
-                                json.Append("\"" + table.Columns[j].ColumnName + "\":\"" + ss + "\"");
+                                json.Append("\"" + table.Columns[j].ColumnName + "\":\"" + csGlobal.code10_code16(table.Rows[i][j].ToString()) + "\"");
                             }
                             else
                             {
