@@ -171,8 +171,7 @@ namespace xungeng
             txt_cardId_m.Text = dataGridView1["CARDID", e.RowIndex].Value.ToString();
             txt_name_m.Text = dataGridView1["NAME", e.RowIndex].Value.ToString();
 
-            int index = cmb_type_m.Items.IndexOf(dataGridView1["TYPE", e.RowIndex].Value);
-            cmb_type_m.SelectedIndex = index;
+            cmb_type_m.SelectedIndex = cmb_type_m.Items.IndexOf(dataGridView1["TYPE", e.RowIndex].Value);
 
             if (dataGridView1["COMMENT", e.RowIndex].Value != null)
                 txt_comment_m.Text = dataGridView1["COMMENT", e.RowIndex].Value.ToString();
@@ -1378,8 +1377,7 @@ namespace xungeng
                 setCloudDataThread();
                 return;
             }
-            MessageBoxButtons messButton = MessageBoxButtons.YesNo;
-            if (MessageBox.Show("发现USB连接设备\n自动使用USB同步...", "提示", messButton, MessageBoxIcon.Asterisk) == DialogResult.Yes)
+            if (MessageBox.Show("发现USB连接设备\n自动使用USB同步...", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
             {
                 setWritingThread = new System.Threading.Thread(new System.Threading.ThreadStart(writeDataThread));
                 setWritingThread.Start();
