@@ -436,9 +436,7 @@ namespace xungeng
 
             HSSFWorkbook workbook = new HSSFWorkbook();//工作簿
             ISheet ISst = workbook.CreateSheet("Sheet1");//工作表
-            IRow rowtitle = null;
-
-            rowtitle = ISst.CreateRow(0);//创建行
+            IRow rowtitle = ISst.CreateRow(0);//创建行
 
             //将dgv1的标题写入excel工作表
             for (int i = 0; i < dataGridView1.Columns.Count; i++)
@@ -545,8 +543,7 @@ namespace xungeng
             int x = 3;
             int i = 0;
             int recv_ok = -1;
-            byte[] ACK;
-            ACK = new byte[4];
+            byte[] ACK = new byte[4];
             ACK[0] = 0xDC; ACK[1] = 0x78; ACK[2] = 0xD0; ACK[3] = 0xC5;//0xDC,0x78,0xD0,0xC5
             string ACK_response_word;
             do
@@ -1031,8 +1028,7 @@ namespace xungeng
                     continue;
 
 
-                string type;                
-                type = "地点卡";
+                string type = "地点卡";
                 if (sql.execute("INSERT INTO CARD (CARDID,TYPE,NAME) VALUES('" + SqlText(cardIdLocation) + "','" + type + "','卡号" + (dataGridView1.Rows.Count + 1) + "')") > 0)
                 {
                     newcount++;
