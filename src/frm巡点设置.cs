@@ -1395,15 +1395,15 @@ namespace xungeng
             int n = len / 62;
             int y = len % 62;
             int i;
-            int kk = 0;
+            int offset = 0;
             for (i = 0; i < n; i++)
             {
-                csGlobal.port.Write(buff, kk, 62);
-                kk = kk + 62;
+                csGlobal.port.Write(buff, offset, 62);
+                offset = offset + 62;
             }
             if (y > 0)
             {
-                csGlobal.port.Write(buff, kk, y);
+                csGlobal.port.Write(buff, offset, y);
             }
             
         }
