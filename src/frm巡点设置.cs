@@ -171,8 +171,7 @@ namespace xungeng
             txt_cardId_m.Text = dataGridView1["CARDID", e.RowIndex].Value.ToString();
             txt_name_m.Text = dataGridView1["NAME", e.RowIndex].Value.ToString();
 
-            int index = cmb_type_m.Items.IndexOf(dataGridView1["TYPE", e.RowIndex].Value);
-            cmb_type_m.SelectedIndex = index;
+            cmb_type_m.SelectedIndex = cmb_type_m.Items.IndexOf(dataGridView1["TYPE", e.RowIndex].Value);
 
             if (dataGridView1["COMMENT", e.RowIndex].Value != null)
                 txt_comment_m.Text = dataGridView1["COMMENT", e.RowIndex].Value.ToString();
@@ -207,7 +206,6 @@ namespace xungeng
 
 
 
-            string[,] array = new string[dt.Rows.Count, 2];
             // 遍历查询到的每一行数据
 
 
@@ -438,9 +436,7 @@ namespace xungeng
 
             HSSFWorkbook workbook = new HSSFWorkbook();//工作簿
             ISheet ISst = workbook.CreateSheet("Sheet1");//工作表
-            IRow rowtitle = null;
-
-            rowtitle = ISst.CreateRow(0);//创建行
+            IRow rowtitle = ISst.CreateRow(0);//创建行
 
             //将dgv1的标题写入excel工作表
             for (int i = 0; i < dataGridView1.Columns.Count; i++)
@@ -547,8 +543,7 @@ namespace xungeng
             int x = 3;
             int i = 0;
             int recv_ok = -1;
-            byte[] ACK;
-            ACK = new byte[4];
+            byte[] ACK = new byte[4];
             ACK[0] = 0xDC; ACK[1] = 0x78; ACK[2] = 0xD0; ACK[3] = 0xC5;//0xDC,0x78,0xD0,0xC5
             string ACK_response_word;
             do
@@ -854,14 +849,12 @@ namespace xungeng
                     return;
                 }
 
-                string db_cardid;
                 // With g_isCodec10 set, the id is converted by code16_code10 before lookup and
                 // insert. CARD therefore stores the converted form, and DataTableToJson_card
                 // converts it back with code10_code16 when pushing to the wand.
                 if (csGlobal.g_isCodec10)
                 {
-                 db_cardid= cardId;
-                 cardId = csGlobal.code16_code10(db_cardid);
+                 cardId = csGlobal.code16_code10(cardId);
                 }
 
                   onlyNew = chk_onlyNew.Checked;
@@ -1004,11 +997,11 @@ namespace xungeng
 
             for (int i = 0; i < record_list.Count; i++)
             {
-                string datatobe_decoded = record_list[i].ToString();      
+                string datatobe_decoded = record_list[i];      
 
                 Root_record root_record =JsonConvert.DeserializeObject<Root_record>(record_list[i]);
 
-                string time = time_list[i].ToString();
+                string time = time_list[i];
                 // The upload time is in milliseconds. Its first 10 of 13 digits are the whole
                 // seconds.
                 time = time.Substring(0, 10);
@@ -1020,12 +1013,9 @@ namespace xungeng
 
                 if (csGlobal.g_isCodec10)
                 {
-                    string db_cardid_L,db_cardid_P;
-                    db_cardid_L = cardIdLocation;
-                    cardIdLocation = csGlobal.code16_code10(db_cardid_L);
+                    cardIdLocation = csGlobal.code16_code10(cardIdLocation);
 
-                    db_cardid_P = cardIdPerson;
-                    cardIdPerson = csGlobal.code16_code10(db_cardid_P);
+                    cardIdPerson = csGlobal.code16_code10(cardIdPerson);
                 }
 
                     // These two location ids are never imported.
@@ -1038,8 +1028,7 @@ namespace xungeng
                     continue;
 
 
-                string type;                
-                type = "地点卡";
+                string type = "地点卡";
                 if (sql.execute("INSERT INTO CARD (CARDID,TYPE,NAME) VALUES('" + SqlText(cardIdLocation) + "','" + type + "','卡号" + (dataGridView1.Rows.Count + 1) + "')") > 0)
                 {
                     newcount++;
@@ -1226,40 +1215,36 @@ namespace xungeng
                         {
                         // CARDID is converted back with code10_code16 when g_isCodec10 is set,
                         // mirroring the conversion done on import.
-                        if (table.Columns[j].ColumnName.ToString() == "CARDID")
+                        if (table.Columns[j].ColumnName == "CARDID")
                         {
                             if (csGlobal.g_isCodec10)
                             {
-                                string ss;
-                                ss =csGlobal.code10_code16(table.Rows[i][j].ToString());
-                                json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + ss + "\",");
+                                json.Append("\"" + table.Columns[j].ColumnName + "\":\"" + csGlobal.code10_code16(table.Rows[i][j].ToString()) + "\",");
                             }
                             else
                             {
-                                json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + table.Rows[i][j].ToString() + "\",");
+                                json.Append("\"" + table.Columns[j].ColumnName + "\":\"" + table.Rows[i][j].ToString() + "\",");
                             }
                         }
                         else
-                            json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + JsonConvert.ToString(table.Rows[i][j].ToString()) + ",");
+                            json.Append("\"" + table.Columns[j].ColumnName + "\":" + JsonConvert.ToString(table.Rows[i][j].ToString()) + ",");
                         }
                         else if (j == table.Columns.Count - 1)
                         {
-                        if (table.Columns[j].ColumnName.ToString() == "CARDID")
+                        if (table.Columns[j].ColumnName == "CARDID")
                         {
                             if (csGlobal.g_isCodec10)
                             {
-                                string ss;
-                                ss = csGlobal.code10_code16(table.Rows[i][j].ToString());
-                                json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + ss + "\"");
+                                json.Append("\"" + table.Columns[j].ColumnName + "\":\"" + csGlobal.code10_code16(table.Rows[i][j].ToString()) + "\"");
                             }
                             else
                             {
-                                json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":\"" + table.Rows[i][j].ToString() + "\"");
+                                json.Append("\"" + table.Columns[j].ColumnName + "\":\"" + table.Rows[i][j].ToString() + "\"");
                             }
                         }
                         else
                         {
-                            json.Append("\"" + table.Columns[j].ColumnName.ToString() + "\":" + JsonConvert.ToString(table.Rows[i][j].ToString()));
+                            json.Append("\"" + table.Columns[j].ColumnName + "\":" + JsonConvert.ToString(table.Rows[i][j].ToString()));
                         }
                         }
 
@@ -1388,8 +1373,7 @@ namespace xungeng
                 setCloudDataThread();
                 return;
             }
-            MessageBoxButtons messButton = MessageBoxButtons.YesNo;
-            if (MessageBox.Show("发现USB连接设备\n自动使用USB同步...", "提示", messButton, MessageBoxIcon.Asterisk) == DialogResult.Yes)
+            if (MessageBox.Show("发现USB连接设备\n自动使用USB同步...", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
             {
                 setWritingThread = new System.Threading.Thread(new System.Threading.ThreadStart(writeDataThread));
                 setWritingThread.Start();
@@ -1411,15 +1395,15 @@ namespace xungeng
             int n = len / 62;
             int y = len % 62;
             int i;
-            int kk = 0;
+            int offset = 0;
             for (i = 0; i < n; i++)
             {
-                csGlobal.port.Write(buff, kk, 62);
-                kk = kk + 62;
+                csGlobal.port.Write(buff, offset, 62);
+                offset = offset + 62;
             }
             if (y > 0)
             {
-                csGlobal.port.Write(buff, kk, y);
+                csGlobal.port.Write(buff, offset, y);
             }
             
         }
@@ -1485,8 +1469,6 @@ namespace xungeng
             int dt = 10;
             while (dt-- > 0)
             {
-                int qqq = csGlobal.port.GetQueueNum();
-
                 if (csGlobal.port.GetQueueNum() > 0)
                 {
                     break;
@@ -1517,8 +1499,6 @@ namespace xungeng
             dt = 10;
             while (dt-- > 0)
             {
-                int qqq = csGlobal.port.GetQueueNum();
-
                 if (csGlobal.port.GetQueueNum() > 0)
                 {
                     break;
@@ -1573,8 +1553,6 @@ namespace xungeng
 
             while (dt-- > 0)
             {
-                int qqq = csGlobal.port.GetQueueNum();
-
                 if (csGlobal.port.GetQueueNum() > 0)
                 {
                     break;
@@ -1603,8 +1581,6 @@ namespace xungeng
 
             while (dt-- > 0)
             {
-                int qqq = csGlobal.port.GetQueueNum();
-
                 if (csGlobal.port.GetQueueNum() > 0)
                 {
                     break;
