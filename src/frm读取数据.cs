@@ -376,7 +376,7 @@ namespace xungeng
         {
             int cnt_test = 3;
             int len_queue = 0;
-            int flag = -1;
+            int status = -1;
             byte[] dataCMD_test = new byte[4] { 0xdc, 0x78, 0xd0, 0xc5 };
             string ack_test;
 
@@ -393,11 +393,11 @@ namespace xungeng
 
                 if (csGlobal.port.GetQueueNum() == 1)
                 {
-                    flag = 0;
+                    status = 0;
                 }
                 else
                 {
-                    flag = -1;
+                    status = -1;
                 }
                 ack_test = csGlobal.port.ReadLine();
                 if (!string.IsNullOrWhiteSpace(ack_test))
@@ -410,7 +410,7 @@ namespace xungeng
 
             if (string.IsNullOrWhiteSpace(ack_test))
             {
-                flag = -2;
+                status = -2;
             }
 
             // Only the first four characters are kept. A reply shorter than that becomes "0000".
@@ -428,16 +428,16 @@ namespace xungeng
             {
                 csGlobal.port.ClearReadbuf();
                 csGlobal.ccc = 0;
-                flag = 0;
-                return flag;
+                status = 0;
+                return status;
             }
 
-            flag = -3;
+            status = -3;
 
             csGlobal.port.ClearReadbuf();
             csGlobal.ccc = 0;
 
-            return flag;
+            return status;
         }
 
         /// <summary>
@@ -449,10 +449,10 @@ namespace xungeng
         {
             int len;
             int len_queue = 0;
-            int z;
-            string lenStr, a, b, c;
-            int len_queue2 = 0;
-            int flag = 0;
+            int waitCount;
+            string lenStr, byte0, byte1, byte2;
+            int lastQueue = 0;
+            int stallCount = 0;
             int retry = 1;
             bool ready = false;
 
@@ -481,8 +481,8 @@ namespace xungeng
 
                 // Waits up to 10 × 200 ms = 2 s for at least two queued lines. These are the
                 // device id and the record count read next.
-                z = 10;
-                while (z-- > 0)
+                waitCount = 10;
+                while (waitCount-- > 0)
                 {
                     len_queue = csGlobal.port.GetQueueNum();
                     if (csGlobal.port.GetQueueNum() >= 2)
@@ -546,10 +546,10 @@ namespace xungeng
             // The count arrives as eight hex digits, least significant byte first, so the byte
             // pairs are reversed before parsing. Example: "58020000" becomes "00000258", which is
             // 600 records.
-            a = lenStr.Substring(0, 2);
-            b = lenStr.Substring(2, 2);
-            c = lenStr.Substring(4, 2);
-            lenStr = lenStr.Substring(6, 2) + c + b + a;
+            byte0 = lenStr.Substring(0, 2);
+            byte1 = lenStr.Substring(2, 2);
+            byte2 = lenStr.Substring(4, 2);
+            lenStr = lenStr.Substring(6, 2) + byte2 + byte1 + byte0;
             // A count that is not hex (line noise) is refused like a short one.
             if (!Int32.TryParse(lenStr, System.Globalization.NumberStyles.HexNumber, null, out len))
             {
@@ -611,9 +611,9 @@ namespace xungeng
             for (int block = 0; block <= blockCount; block++)
             {
                 int queueStart = csGlobal.port.GetQueueNum();
-                z = 20;
-                flag = 0;
-                len_queue2 = 0;
+                waitCount = 20;
+                stallCount = 0;
+                lastQueue = 0;
                 if (block == blockCount)
                 {
                     if (remainder == 0)
@@ -642,19 +642,19 @@ namespace xungeng
                 // new lines have arrived, or after more than three polls without growth. A partial
                 // last block can never reach blockSize, so it always ends through the stall count
                 // or the poll limit.
-                while (z-- > 0)
+                while (waitCount-- > 0)
                 {
                     len_queue = csGlobal.port.GetQueueNum();
                     new_record = len_queue;
-                    // flag counts the polls in which the queue length did not change since the
-                    // last poll.
-                    if (flag > 3)
+                    // stallCount counts the polls in which the queue length did not change since
+                    // the last poll.
+                    if (stallCount > 3)
                     {
                         break;
                     }
-                    if (len_queue == len_queue2)
+                    if (len_queue == lastQueue)
                     {
-                        flag++;
+                        stallCount++;
                     }
                     if (len_queue - queueStart == blockSize)
                     {
@@ -662,7 +662,7 @@ namespace xungeng
                     }
                     if (len_queue - queueStart < blockSize)
                     {
-                        len_queue2 = len_queue;
+                        lastQueue = len_queue;
                         this.Invoke(new MethodInvoker(() =>
                         {
                             // len_queue counts every line queued so far, so the percent can pass
@@ -749,8 +749,8 @@ namespace xungeng
                     continue;
                 }
 
-                string str = info.Substring(0, 10);
-                if (string.IsNullOrWhiteSpace(str))
+                string cardCode = info.Substring(0, 10);
+                if (string.IsNullOrWhiteSpace(cardCode))
                 {
                     continue;
                 }
@@ -758,7 +758,7 @@ namespace xungeng
                 // lookups and stored rows use the converted form.
                 if (csGlobal.g_isCodec10)
                 {
-                    str = csGlobal.code16_code10(str);
+                    cardCode = csGlobal.code16_code10(cardCode);
                 }
 
                 string time = info.Substring(10, 19);
@@ -770,15 +770,15 @@ namespace xungeng
                 // A type-1 card is a person card. It is not stored or counted itself, but sets the
                 // person for every following location record until the next person card, so record
                 // order from the device matters.
-                if (this.sql.get_cardType(str) == 1)
+                if (this.sql.get_cardType(cardCode) == 1)
                 {
-                    cardIdPerson = str;
-                    cardIdPersonName = this.sql.get_cardName(str);
+                    cardIdPerson = cardCode;
+                    cardIdPersonName = this.sql.get_cardName(cardCode);
                     System.Threading.Thread.Sleep(20);
                     continue;
                 }
 
-                cardIdLocation = str;
+                cardIdLocation = cardCode;
                 // Invoke runs synchronously on the UI thread, so countAll and the other captured
                 // locals are updated before the worker continues.
                 this.Invoke(new MethodInvoker(() =>
@@ -928,10 +928,10 @@ namespace xungeng
         {
             int len;
             int len_queue = 0;
-            int z;
-            string lenStr, a, b, c;
-            int len_queue2 = 0;
-            int flag = 0;
+            int waitCount;
+            string lenStr, byte0, byte1, byte2;
+            int lastQueue = 0;
+            int stallCount = 0;
             csGlobal.cc = 0;
             csGlobal.ccc = 0;
 
@@ -940,8 +940,8 @@ namespace xungeng
             csGlobal.port.Write(cmd, 0, 4);
             System.Threading.Thread.Sleep(200);
 
-            z = 10;
-            while (z-- > 0)
+            waitCount = 10;
+            while (waitCount-- > 0)
             {
                 len_queue = csGlobal.port.GetQueueNum();
                 if (csGlobal.port.GetQueueNum() >= 2)
@@ -987,10 +987,10 @@ namespace xungeng
                 }));
                 return;
             }
-            a = lenStr.Substring(0, 2);
-            b = lenStr.Substring(2, 2);
-            c = lenStr.Substring(4, 2);
-            lenStr = lenStr.Substring(6, 2) + c + b + a;
+            byte0 = lenStr.Substring(0, 2);
+            byte1 = lenStr.Substring(2, 2);
+            byte2 = lenStr.Substring(4, 2);
+            lenStr = lenStr.Substring(6, 2) + byte2 + byte1 + byte0;
             // A count that is not hex (line noise) is refused like a short one.
             if (!Int32.TryParse(lenStr, System.Globalization.NumberStyles.HexNumber, null, out len))
             {
@@ -1020,25 +1020,25 @@ namespace xungeng
 
             // Polls are 200 ms apart: 4500 × 0.2 s = 900 s at most. More than five stalled polls
             // end the wait early.
-            z = readdata_timeout;
+            waitCount = readdata_timeout;
             int new_record = 0;
-            while (z-- > 0)
+            while (waitCount-- > 0)
             {
                 len_queue = csGlobal.port.GetQueueNum();
                 // Subtracting 3 keeps the non-record lines out of the count shown.
                 new_record = len_queue - 3;
-                if (flag > 5)
+                if (stallCount > 5)
                 {
                     System.Threading.Thread.Sleep(500);
                     break;
                 }
-                if (len_queue == len_queue2) 
+                if (len_queue == lastQueue) 
                 {
-                    flag++;
+                    stallCount++;
                 }
                 if (len_queue <= len + 4)
                 {
-                    len_queue2 = len_queue;
+                    lastQueue = len_queue;
                     this.Invoke(new MethodInvoker(() =>
                     {
                         // The queue may hold len + 4 lines, so the percent is clamped at 100.
@@ -1065,10 +1065,10 @@ namespace xungeng
             string header = csGlobal.port.ReadLine2();
             string devId = header.Substring(0, 10);
             lenStr = csGlobal.port.ReadLine2();
-            a = lenStr.Substring(0, 2);
-            b = lenStr.Substring(2, 2);
-            c = lenStr.Substring(4, 2);
-            lenStr = lenStr.Substring(6, 2) + c + b + a;
+            byte0 = lenStr.Substring(0, 2);
+            byte1 = lenStr.Substring(2, 2);
+            byte2 = lenStr.Substring(4, 2);
+            lenStr = lenStr.Substring(6, 2) + byte2 + byte1 + byte0;
             len = Int32.Parse(lenStr, System.Globalization.NumberStyles.HexNumber);
 
             if ((len + 4) != csGlobal.port.GetReadLineNum() && (len + 3) != csGlobal.port.GetReadLineNum())
@@ -1110,23 +1110,23 @@ namespace xungeng
                     break;
                 }
 
-                string str = info.Substring(0, 10);
+                string cardCode = info.Substring(0, 10);
                 if (csGlobal.g_isCodec10)
                 {
-                    str = csGlobal.code16_code10(str);
+                    cardCode = csGlobal.code16_code10(cardCode);
                 }
 
                 string time = info.Substring(10, 19);
 
-                if (this.sql.get_cardType(str) == 1)
+                if (this.sql.get_cardType(cardCode) == 1)
                 {
-                    cardIdPerson = str;
-                    cardIdPersonName = this.sql.get_cardName(str);
+                    cardIdPerson = cardCode;
+                    cardIdPersonName = this.sql.get_cardName(cardCode);
                     System.Threading.Thread.Sleep(20);
                     continue;
                 }
 
-                cardIdLocation = str;
+                cardIdLocation = cardCode;
                 this.Invoke(new MethodInvoker(() =>
                 {
                     countAll++;
