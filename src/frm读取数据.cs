@@ -55,20 +55,20 @@ namespace xungeng
         {
             dataGridView1.Rows.Clear();
 
-            DataTable dt = this.sql2.get_table_all("READDAT");
+            DataTable records = this.sql2.get_table_all("READDAT");
             // This return also keeps the percent division below from dividing by zero.
-            if (dt.Rows.Count <= 0) return;
+            if (records.Rows.Count <= 0) return;
 
             ShowProgress myP = new ShowProgress(false);
             myP.set(1, "正在加载数据库中所有的打卡记录...请等待");
             Application.DoEvents();
 
-            DataTable dt1 = this.sql.get_table_all("DEVICE");
-            DataTable dt2 = this.sql.get_table_all("CARD");
+            DataTable devices = this.sql.get_table_all("DEVICE");
+            DataTable cards = this.sql.get_table_all("CARD");
 
-            int count = dt.Rows.Count;
+            int count = records.Rows.Count;
             int percent = 0;
-            for (int i = 0; i < dt.Rows.Count; i++) 
+            for (int i = 0; i < records.Rows.Count; i++) 
             {
                 // count is at least 1 here. Example: with 400 rows, row 200 shows 50%.
                 percent = i * 100 / count;
@@ -76,7 +76,7 @@ namespace xungeng
                 Application.DoEvents();
 
                 dataGridView1.Rows.Add();
-                DataRow row = dt.Rows[i];
+                DataRow row = records.Rows[i];
                 dataGridView1["ID", i].Value = row["ID"];
                 dataGridView1["index", i].Value = i+1;
                 dataGridView1["TIME", i].Value = row["TIME"];
@@ -84,7 +84,7 @@ namespace xungeng
                 string devName = "";
                 devId = row["DEVID"].ToString();
                 // An id with no match leaves the name empty instead of failing.
-                DataRow[] drs = dt1.Select("DEV_ID='" + SqlText(devId) + "'");
+                DataRow[] drs = devices.Select("DEV_ID='" + SqlText(devId) + "'");
                 if (drs.Length > 0) 
                 {
                     devName = drs[0]["DEV_NAME"].ToString();
@@ -99,12 +99,12 @@ namespace xungeng
                 // they come from differs.
                 personId = row["CARDID_PERSON"].ToString();
                 cardId = row["CARDID_LOCATION"].ToString();
-                drs = dt2.Select("CARDID='" + SqlText(cardId) + "'");
+                drs = cards.Select("CARDID='" + SqlText(cardId) + "'");
                 if(drs.Length>0)
                 {
                     cardName = drs[0]["NAME"].ToString();
                 }
-                drs = dt2.Select("CARDID='" + SqlText(personId) + "'");
+                drs = cards.Select("CARDID='" + SqlText(personId) + "'");
                 if (drs.Length > 0)
                 {
                     personName = drs[0]["NAME"].ToString();
