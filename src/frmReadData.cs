@@ -1759,12 +1759,12 @@ namespace xungeng
 
             public void ShowDevId()
             {
-                this.context.form.txt_devId.Text = this.devId_test.ToString();
+                this.context.form.txt_devId.Text = this.devId_test;
             }
 
             public void ShowDevIdAndCount()
             {
-                this.context.form.txt_devId.Text = this.devId_test.ToString();
+                this.context.form.txt_devId.Text = this.devId_test;
                 this.context.form.txt_countAll.Text = this.context.len.ToString();
             }
 
@@ -1787,7 +1787,7 @@ namespace xungeng
                 this.context.form.textBox1.Text = "读取记录已完成，  正在更新数据库...";
                 this.context.form.progressBar1.Value = 0;
                 this.context.form.progressBar1.Maximum = 100;
-                this.context.form.txt_devId.Text = this.devId.ToString();
+                this.context.form.txt_devId.Text = this.devId;
                 this.context.form.txt_countNew.Text = "0";
                 this.context.form.dataGridView1.Rows.Clear();
             }
@@ -1892,12 +1892,12 @@ namespace xungeng
 
             public void ShowDevId()
             {
-                this.context.form.txt_devId.Text = this.devId_test.ToString();
+                this.context.form.txt_devId.Text = this.devId_test;
             }
 
             public void ShowDevIdAndCount()
             {
-                this.context.form.txt_devId.Text = this.devId_test.ToString();
+                this.context.form.txt_devId.Text = this.devId_test;
                 this.context.form.txt_countAll.Text = this.context.len.ToString();
             }
 
@@ -1913,7 +1913,7 @@ namespace xungeng
                 this.context.form.textBox1.Text = "读取记录已完成，  正在更新数据库...";
                 this.context.form.progressBar1.Value = 0;
                 this.context.form.progressBar1.Maximum = 100;
-                this.context.form.txt_devId.Text = this.devId.ToString();
+                this.context.form.txt_devId.Text = this.devId;
                 this.context.form.txt_countNew.Text = "0";
                 this.context.form.dataGridView1.Rows.Clear();
             }

@@ -529,7 +529,7 @@ namespace xungeng
 
             this.Invoke(new MethodInvoker(() =>
             {
-                this.txt_devId.Text = devId_test.ToString();
+                this.txt_devId.Text = devId_test;
             }));
 
             lenStr = csGlobal.port.GetQueueHeader2();
@@ -575,7 +575,7 @@ namespace xungeng
 
             this.Invoke(new MethodInvoker(() =>
             {
-                this.txt_devId.Text = devId_test.ToString();
+                this.txt_devId.Text = devId_test;
                 this.txt_countAll.Text = len.ToString();
             }));
 
@@ -717,7 +717,7 @@ namespace xungeng
                 this.textBox1.Text = "读取记录已完成，  正在更新数据库...";
                 progressBar1.Value = 0;
                 progressBar1.Maximum = 100;
-                this.txt_devId.Text = devId.ToString();
+                this.txt_devId.Text = devId;
                 this.txt_countNew.Text = "0";
                 this.dataGridView1.Rows.Clear();
             }));
@@ -974,7 +974,7 @@ namespace xungeng
 
             this.Invoke(new MethodInvoker(() =>
             {
-                this.txt_devId.Text = devId_test.ToString();
+                this.txt_devId.Text = devId_test;
             }));
 
             lenStr = csGlobal.port.GetQueueHeader2();
@@ -1014,7 +1014,7 @@ namespace xungeng
 
             this.Invoke(new MethodInvoker(() =>
             {
-                this.txt_devId.Text = devId_test.ToString();
+                this.txt_devId.Text = devId_test;
                 this.txt_countAll.Text = len.ToString();
             }));
 
@@ -1086,7 +1086,7 @@ namespace xungeng
                 this.textBox1.Text = "读取记录已完成，  正在更新数据库...";
                 progressBar1.Value = 0;
                 progressBar1.Maximum = 100;
-                this.txt_devId.Text = devId.ToString();
+                this.txt_devId.Text = devId;
                 this.txt_countNew.Text = "0";
                 this.dataGridView1.Rows.Clear();
             }));
