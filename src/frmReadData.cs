@@ -1316,12 +1316,11 @@ namespace xungeng
 
         private void btn_read_Click(object sender, EventArgs e)
         {
-            int num = 0;
             // The button stays disabled while a read runs. readDataThread turns it back on when it
             // finishes or gives up.
             this.btn_read.Enabled = false;
-            this.txt_countAll.Text = num.ToString();
-            this.txt_countNew.Text = num.ToString();
+            this.txt_countAll.Text = "0";
+            this.txt_countNew.Text = "0";
             this.progressBar1.Value = 0;
             // Progress is shown in percent during a read, while the designer and the erase path
             // use 25.

@@ -1294,10 +1294,9 @@ namespace xungeng
         }
         private void btn_read_Click(object sender, EventArgs e)
         {
-            int a = 0;
             btn_read.Enabled = false;
-            this.txt_countAll.Text = a.ToString();
-            this.txt_countNew.Text = a.ToString();
+            this.txt_countAll.Text = "0";
+            this.txt_countNew.Text = "0";
             this.progressBar1.Value = 0;
             this.progressBar1.Maximum = 100;
             this.textBox1.Text = "正在读取记录...";
