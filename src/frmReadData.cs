@@ -261,7 +261,7 @@ namespace xungeng
             // Each field is packed as two decimal digits, with the tens in the high nibble. Minute
             // 45 becomes 0x45, and 31 years past 2000 gives (3 << 4) + 1 = 0x31. This fits only
             // years 2000–2099.
-            buffer[4] = Convert.ToByte((byte)(((((now.Year - 0x7d0) / 10) << 4) + ((now.Year - 0x7d0) % 10))));
+            buffer[4] = Convert.ToByte((byte)(((((now.Year - 2000) / 10) << 4) + ((now.Year - 2000) % 10))));
             // DayOfWeek is sent as its number: 0 for Sunday through 6 for Saturday.
             buffer[5] = Convert.ToByte(now.DayOfWeek);
             buffer[6] = Convert.ToByte((byte)((((now.Month / 10) << 4) + (now.Month % 10))));
@@ -287,7 +287,7 @@ namespace xungeng
             csGlobal.ccc = 0;
             byte[] buffer = new byte[] { 0xd0, 0xa3, 0xd7, 0xbc, 0, 0, 0, 0, 0, 0, 0 };
             DateTime now = DateTime.Now;
-            buffer[4] = Convert.ToByte((byte)(((((now.Year - 0x7d0) / 10) << 4) + ((now.Year - 0x7d0) % 10))));
+            buffer[4] = Convert.ToByte((byte)(((((now.Year - 2000) / 10) << 4) + ((now.Year - 2000) % 10))));
             buffer[5] = Convert.ToByte(now.DayOfWeek);
             buffer[6] = Convert.ToByte((byte)((((now.Month / 10) << 4) + (now.Month % 10))));
             buffer[7] = Convert.ToByte((byte)((((now.Day / 10) << 4) + (now.Day % 10))));
@@ -422,7 +422,7 @@ namespace xungeng
             int ret = 0;
             int timeout = 0;
             bool acknowledged = false;
-            byte[] buffer = new byte[] { 220, 120, 208, 197 };
+            byte[] buffer = new byte[] { 0xdc, 0x78, 0xd0, 0xc5 };
 
             // cnt starts at 0, so this loop makes a single attempt. Each extra unit of cnt would
             // add one more attempt.
@@ -829,8 +829,8 @@ namespace xungeng
                 {
                     break;
                 }
-                // A usable line holds a 10-character card code followed by a 19-character time
-                // (0x13), 29 characters in all. Shorter lines are skipped.
+                // A usable line holds a 10-character card code followed by a 19-character time,
+                // 29 characters in all. Shorter lines are skipped.
                 if (line.Length < 29)
                 {
                     continue;
@@ -846,7 +846,7 @@ namespace xungeng
                     cardCode = csGlobal.code16_code10(code16);
                 }
 
-                row.time = line.Substring(10, 0x13);
+                row.time = line.Substring(10, 19);
                 if (string.IsNullOrWhiteSpace(row.time))
                 {
                     continue;
@@ -1199,7 +1199,7 @@ namespace xungeng
                     cardCode = csGlobal.code16_code10(code16);
                 }
 
-                row.time = line.Substring(10, 0x13);
+                row.time = line.Substring(10, 19);
                 int cardType = this.sql.get_cardType(cardCode);
                 if (cardType == 1)
                 {
