@@ -271,8 +271,8 @@ namespace xungeng
             buffer[10] = Convert.ToByte((byte)((((now.Second / 10) << 4) + (now.Second % 10))));
             csGlobal.port.Write(buffer, 0, 11);
             System.Threading.Thread.Sleep(200);
-            string str = csGlobal.port.ReadLine();
-            if (str.Contains("Time_Calib"))
+            string reply = csGlobal.port.ReadLine();
+            if (reply.Contains("Time_Calib"))
             {
             }
         }
@@ -296,8 +296,8 @@ namespace xungeng
             buffer[10] = Convert.ToByte((byte)((((now.Second / 10) << 4) + (now.Second % 10))));
             csGlobal.port.Write(buffer, 0, 11);
             System.Threading.Thread.Sleep(200);
-            string str = csGlobal.port.ReadLine();
-            if (str.Contains("Time_Calib"))
+            string reply = csGlobal.port.ReadLine();
+            if (reply.Contains("Time_Calib"))
             {
                 MessageBox.Show("  同步设备时间-成功！");
             }
@@ -524,9 +524,9 @@ namespace xungeng
             int waitCount = 10;
             string line = "";
             int ret = 0;
-            int len = 0;
+            int lastQueue = 0;
             int len_queue;
-            int cnt_queue = 0;
+            int stallCount = 0;
             int retries = 1;
             // A non-zero handshake result is reported, but the read carries on regardless.
             ret = testCMD();
@@ -697,8 +697,8 @@ namespace xungeng
                 // queue is not cleared between ranges.
                 queueBefore = csGlobal.port.GetQueueNum();
                 waitCount = 20;
-                len = 0;
-                cnt_queue = 0;
+                lastQueue = 0;
+                stallCount = 0;
                 //decide trans_start and trans_end
                 if(idx == trans_num)
                 {
@@ -738,22 +738,22 @@ namespace xungeng
                     len_queue = csGlobal.port.GetQueueNum();
                     context.len_queue = len_queue;
                     session.new_record = len_queue;
-                    if (cnt_queue > 3)
+                    if (stallCount > 3)
                     {
                         break;
                     }
-                    // len holds the queue size from the previous poll of this range, so cnt_queue
-                    // counts polls on which nothing new arrived.
-                    if (len_queue == len)
+                    // lastQueue holds the queue size from the previous poll of this range, so
+                    // stallCount counts polls on which nothing new arrived.
+                    if (len_queue == lastQueue)
                     {
-                        cnt_queue++;
+                        stallCount++;
                     }
 
                     if (len_queue - queueBefore == trans_size) break;
 
                     if (len_queue - queueBefore < trans_size)
                     {
-                        len = len_queue;
+                        lastQueue = len_queue;
                         if (showReadProgress == null)
                         {
                             showReadProgress = new MethodInvoker(session.ShowReadProgress);
@@ -999,7 +999,7 @@ namespace xungeng
             int lastQueue = 0;
             int waitCount = 10;
             string line = "";
-            int cnt_queue = 0;
+            int stallCount = 0;
 
             MethodInvoker showReadProgress = null;
             MethodInvoker countRecord = null;
@@ -1108,14 +1108,14 @@ namespace xungeng
             {
                 context.len_queue = csGlobal.port.GetQueueNum();
                 session.new_record = context.len_queue - 3;
-                if (cnt_queue > 5)
+                if (stallCount > 5)
                 {
                     System.Threading.Thread.Sleep(500);
                     break;
                 }
                 if (context.len_queue == lastQueue)
                 {
-                    cnt_queue++;
+                    stallCount++;
                 }
                 // More than len + 4 lines aborts the read.
                 if (context.len_queue <= (context.len + 4))
@@ -1143,9 +1143,9 @@ namespace xungeng
                 }
             }
             csGlobal.port.InitReadLine2();
-            string s = csGlobal.port.ReadLine2();
+            string header = csGlobal.port.ReadLine2();
             // The count parsed here replaces the one taken from the header.
-            session.devId = s.Substring(0, 10);
+            session.devId = header.Substring(0, 10);
             line = csGlobal.port.ReadLine2();
             byte0 = line.Substring(0, 2);
             byte1 = line.Substring(2, 2);
@@ -1772,12 +1772,12 @@ namespace xungeng
                 // Capped at 100 because the bar's Maximum is 100 and the queue count is not
                 // bounded by len. It is called only from the range loop, which sends nothing when
                 // len is 0, so the division never sees 0.
-                int num = (this.context.len_queue * 100) / this.context.len;
-                if (num > 100)
+                int percent = (this.context.len_queue * 100) / this.context.len;
+                if (percent > 100)
                 {
-                    num = 100;
+                    percent = 100;
                 }
-                this.context.form.progressBar1.Value = num;
+                this.context.form.progressBar1.Value = percent;
                 this.context.form.txt_countNew.Text = this.new_record.ToString();
             }
 
