@@ -98,14 +98,12 @@ namespace xungeng
             DataTable devices = this.sql.get_table_all("DEVICE");
             DataTable cards = this.sql.get_table_all("CARD");
             int rowCount = records.Rows.Count;
-            int current = 0;
             int percent = 0;
             for (int i = 0; i < records.Rows.Count; i++)
             {
-                current = i;
                 // Integer percent of rows done, which never reaches 100. For 250 rows, row 125
                 // shows 50.
-                percent = (current * 100) / rowCount;
+                percent = (i * 100) / rowCount;
                 progress.set(percent, "当前进度 " + percent.ToString() + "%");
                 Application.DoEvents();
                 // The grid was cleared at the start, so the row just added is at index i.
@@ -842,8 +840,7 @@ namespace xungeng
                 }
                 if(csGlobal.g_isCodec10)
                 {
-                    string code16 = cardCode;
-                    cardCode = csGlobal.code16_code10(code16);
+                    cardCode = csGlobal.code16_code10(cardCode);
                 }
 
                 row.time = line.Substring(10, 19);
@@ -1195,8 +1192,7 @@ namespace xungeng
 
                 if(csGlobal.g_isCodec10)
                 {
-                    string code16 = cardCode;
-                    cardCode = csGlobal.code16_code10(code16);
+                    cardCode = csGlobal.code16_code10(cardCode);
                 }
 
                 row.time = line.Substring(10, 19);
