@@ -182,36 +182,26 @@ namespace xungeng
                 string reply = csGlobal.port.ReadLine();
                 if (reply.Contains("deletedata"))
                 {
-                    MethodInvoker onDeleted = null;
-                    if (onDeleted == null)
-                    {
-                        onDeleted = delegate {
-                            this.dataGridView1.Rows.Clear();
-                            this.txt_countAll.Text = "";
-                            this.txt_countNew.Text = "";
-                            // Shows the bar full before the message box, then resets it once the
-                            // box is closed.
-                            this.progressBar1.Value = this.deletedata_timeout;
-                            MessageBox.Show("删除成功！");
-                            this.progressBar1.Value = 0;
-                        };
-                    }
                     // The grid and counters are cleared only on confirmation. On timeout they are
                     // left as they are.
-                    base.Invoke(onDeleted);
+                    base.Invoke(new MethodInvoker(delegate {
+                        this.dataGridView1.Rows.Clear();
+                        this.txt_countAll.Text = "";
+                        this.txt_countNew.Text = "";
+                        // Shows the bar full before the message box, then resets it once the
+                        // box is closed.
+                        this.progressBar1.Value = this.deletedata_timeout;
+                        MessageBox.Show("删除成功！");
+                        this.progressBar1.Value = 0;
+                    }));
                     return;
                 }
                 progress.i++;
             }
-            MethodInvoker onTimeout = null;
-            if (onTimeout == null)
-            {
-                onTimeout = delegate {
-                    this.progressBar1.Value = 0;
-                    MessageBox.Show("删除失败！@超时");
-                };
-            }
-            base.Invoke(onTimeout);
+            base.Invoke(new MethodInvoker(delegate {
+                this.progressBar1.Value = 0;
+                MessageBox.Show("删除失败！@超时");
+            }));
         }
 
         private void btn_del_Click(object sender, EventArgs e)
@@ -536,16 +526,6 @@ namespace xungeng
             MethodInvoker showReadProgress = null;
             MethodInvoker countRecord = null;
             MethodInvoker countNewRecord = null;
-            MethodInvoker onNoResponse = null;
-            MethodInvoker onBadDevId = null;
-            MethodInvoker onBadHeader = null;
-            MethodInvoker onTooManyRecords = null;
-            MethodInvoker onOverflow = null;
-            MethodInvoker onMissingRecords = null;
-            MethodInvoker onNoNewRecord = null;
-            MethodInvoker onUpdated = null;
-            MethodInvoker onCleared = null;
-            MethodInvoker onClearTimeout = null;
             ReadSession session;
             byte[] buffer;
             ReadContext context = new ReadContext
@@ -589,14 +569,10 @@ namespace xungeng
                 }
                 if (retries <= 0)
                 {
-                    if (onNoResponse == null)
-                    {
-                        onNoResponse = delegate {
-                            this.btn_read.Enabled = true;
-                            MessageBox.Show("通讯异常001：请重新拔插数据线后再试！");
-                        };
-                    }
-                    base.Invoke(onNoResponse);
+                    base.Invoke(new MethodInvoker(delegate {
+                        this.btn_read.Enabled = true;
+                        MessageBox.Show("通讯异常001：请重新拔插数据线后再试！");
+                    }));
                     return;
                 }
                 retries--;
@@ -606,28 +582,20 @@ namespace xungeng
             session.devId_test = csGlobal.port.GetQueueHeader1();
             if (session.devId_test.Length != 10)
             {
-                if (onBadDevId == null)
-                {
-                    onBadDevId = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("通讯异常002：请重新拔插数据线后再试！");
-                    };
-                }
-                base.Invoke(onBadDevId);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常002：请重新拔插数据线后再试！");
+                }));
                 return;
             }
             base.Invoke(new MethodInvoker(session.ShowDevId));
             line = csGlobal.port.GetQueueHeader2();
             if (line.Length < 8)
             {
-                if (onBadHeader == null)
-                {
-                    onBadHeader = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("通讯异常003：请重新拔插数据线后再试！");
-                    };
-                }
-                base.Invoke(onBadHeader);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常003：请重新拔插数据线后再试！");
+                }));
                 return;
             }
             // The count arrives as 8 hex digits, lowest byte first, so the pairs are reversed
@@ -649,14 +617,10 @@ namespace xungeng
             // Counts above MAX_RECORD_COUNT are rejected before any record is requested.
             if (context.len > this.MAX_RECORD_COUNT)
             {
-                if (onTooManyRecords == null)
-                {
-                    onTooManyRecords = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("读取记录长度异常：记录长度超出上限！");
-                    };
-                }
-                base.Invoke(onTooManyRecords);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("读取记录长度异常：记录长度超出上限！");
+                }));
                 return;
             }
             base.Invoke(new MethodInvoker(session.ShowDevIdAndCount));
@@ -763,15 +727,11 @@ namespace xungeng
                     {
                         // Receiving more lines than were asked for aborts the whole read, and
                         // nothing has been written to the database at that point.
-                        if (onOverflow == null)
-                        {
-                            onOverflow = delegate {
-                                this.progressBar1.Value = 99;
-                                this.btn_read.Enabled = true;
-                                MessageBox.Show("读取记录长度异常：超出预期长度！");
-                            };
-                        }
-                        base.Invoke(onOverflow);
+                        base.Invoke(new MethodInvoker(delegate {
+                            this.progressBar1.Value = 99;
+                            this.btn_read.Enabled = true;
+                            MessageBox.Show("读取记录长度异常：超出预期长度！");
+                        }));
                         return;
                     }
                 }
@@ -790,14 +750,10 @@ namespace xungeng
             // database is touched.
             if (context.len + 1 != csGlobal.port.GetReadLineNum())
             {
-                if (onMissingRecords == null)
-                {
-                    onMissingRecords = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("解析失败：记录缺失！请重试");
-                    };
-                }
-                base.Invoke(onMissingRecords);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("解析失败：记录缺失！请重试");
+                }));
                 return;
             }
             // BeginDatabaseUpdate clears the grid, so new rows line up with countNew counting from
@@ -817,7 +773,6 @@ namespace xungeng
 
             while (true)
             {
-                MethodInvoker addExistingRecord = null;
                 RecordRow row;
                 row = new RecordRow();
                 row.session = session;
@@ -872,11 +827,7 @@ namespace xungeng
                     // and location code. The device and the person are not compared.
                     if (this.sql.exitTableField("READDAT", "TIME='" + SqlText(row.time) + "' AND CARDID_LOCATION='" + SqlText(session.cardIdLocation) + "'"))
                     {
-                        if (addExistingRecord == null)
-                        {
-                            addExistingRecord = new MethodInvoker(row.AddExistingRecord);
-                        }
-                        base.Invoke(addExistingRecord);
+                        base.Invoke(new MethodInvoker(row.AddExistingRecord));
                     }
                     else
                     {
@@ -902,14 +853,10 @@ namespace xungeng
             // taken even if nothing was inserted.
             if (session.countNew == 0)
             {
-                if (onNoNewRecord == null)
-                {
-                    onNoNewRecord = delegate {
-                        this.btn_read.Enabled = true;
-                        this.textBox1.Text = "更新完成，没有发现新记录";
-                    };
-                }
-                base.Invoke(onNoNewRecord);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    this.textBox1.Text = "更新完成，没有发现新记录";
+                }));
                 MessageBox.Show("   更新完成，没有发现新记录！");
                 this.syncTime_manual();
                 return;
@@ -918,14 +865,10 @@ namespace xungeng
             // returns without setting it.
             if (!this.chk_clearAfterRead.Checked)
             {
-                if (onUpdated == null)
-                {
-                    onUpdated = delegate {
-                        this.btn_read.Enabled = true;
-                        this.textBox1.Text = "更新数据库已完成";
-                    };
-                }
-                base.Invoke(onUpdated);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    this.textBox1.Text = "更新数据库已完成";
+                }));
                 MessageBox.Show("   更新数据库已完成！");
                 this.syncTime_manual();
                 return;
@@ -951,14 +894,10 @@ namespace xungeng
 
                             if (reply.Contains("deletedata"))
                             {
-                                if (onCleared == null)
-                                {
-                                    onCleared = delegate {
-                                        this.btn_read.Enabled = true;
-                                        this.textBox1.Text = "读取完成，并清除记录成功！";
-                                    };
-                                }
-                                base.Invoke(onCleared);
+                                base.Invoke(new MethodInvoker(delegate {
+                                    this.btn_read.Enabled = true;
+                                    this.textBox1.Text = "读取完成，并清除记录成功！";
+                                }));
                                 MessageBox.Show("读取完成，并清除记录成功！");
                                 return;
                             }
@@ -967,14 +906,10 @@ namespace xungeng
                         {
                         }
                     }
-                    if (onClearTimeout == null)
-                    {
-                        onClearTimeout = delegate {
-                            this.btn_read.Enabled = true;
-                            this.textBox1.Text = "读取完成！\n@清除超时！";
-                        };
-                    }
-                    base.Invoke(onClearTimeout);
+                    base.Invoke(new MethodInvoker(delegate {
+                        this.btn_read.Enabled = true;
+                        this.textBox1.Text = "读取完成！\n@清除超时！";
+                    }));
                     MessageBox.Show("读取完成！\n@清除超时");
                 }
                 catch (Exception)
@@ -1001,16 +936,6 @@ namespace xungeng
             MethodInvoker showReadProgress = null;
             MethodInvoker countRecord = null;
             MethodInvoker countNewRecord = null;
-            MethodInvoker onNoResponse = null;
-            MethodInvoker onBadDevId = null;
-            MethodInvoker onBadHeader = null;
-            MethodInvoker onTooManyRecords = null;
-            MethodInvoker onOverflow = null;
-            MethodInvoker onMissingRecords = null;
-            MethodInvoker onNoNewRecord = null;
-            MethodInvoker onUpdated = null;
-            MethodInvoker onCleared = null;
-            MethodInvoker onClearTimeout = null;
             LegacyReadContext context = new LegacyReadContext
             {
                 form = this,
@@ -1033,41 +958,29 @@ namespace xungeng
             }
             if (csGlobal.port.GetQueueNum() < 2)
             {
-                if (onNoResponse == null)
-                {
-                    onNoResponse = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("通讯异常001：请重新拔插数据线后再试！");
-                    };
-                }
-                base.Invoke(onNoResponse);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常001：请重新拔插数据线后再试！");
+                }));
                 return;
             }
             session.devId_test = csGlobal.port.GetQueueHeader1();
             if (session.devId_test.Length != 10)
             {
-                if (onBadDevId == null)
-                {
-                    onBadDevId = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("通讯异常002：请重新拔插数据线后再试！");
-                    };
-                }
-                base.Invoke(onBadDevId);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常002：请重新拔插数据线后再试！");
+                }));
                 return;
             }
             base.Invoke(new MethodInvoker(session.ShowDevId));
             line = csGlobal.port.GetQueueHeader2();
             if (line.Length < 8)
             {
-                if (onBadHeader == null)
-                {
-                    onBadHeader = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("通讯异常003：请重新拔插数据线后再试！");
-                    };
-                }
-                base.Invoke(onBadHeader);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常003：请重新拔插数据线后再试！");
+                }));
                 return;
             }
             string byte0 = line.Substring(0, 2);
@@ -1086,14 +999,10 @@ namespace xungeng
             }
             if (context.len > this.MAX_RECORD_COUNT)
             {
-                if (onTooManyRecords == null)
-                {
-                    onTooManyRecords = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("读取记录长度异常：记录长度超出上限！");
-                    };
-                }
-                base.Invoke(onTooManyRecords);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("读取记录长度异常：记录长度超出上限！");
+                }));
                 return;
             }
             base.Invoke(new MethodInvoker(session.ShowDevIdAndCount));
@@ -1127,15 +1036,11 @@ namespace xungeng
                 }
                 else
                 {
-                    if (onOverflow == null)
-                    {
-                        onOverflow = delegate {
-                            this.progressBar1.Value = 99;
-                            this.btn_read.Enabled = true;
-                            MessageBox.Show("读取记录长度异常：超出预期长度！");
-                        };
-                    }
-                    base.Invoke(onOverflow);
+                    base.Invoke(new MethodInvoker(delegate {
+                        this.progressBar1.Value = 99;
+                        this.btn_read.Enabled = true;
+                        MessageBox.Show("读取记录长度异常：超出预期长度！");
+                    }));
                     return;
                 }
             }
@@ -1152,14 +1057,10 @@ namespace xungeng
             context.len = int.Parse(line, System.Globalization.NumberStyles.HexNumber);
             if ((context.len + 4) != csGlobal.port.GetReadLineNum() && (context.len + 3) != csGlobal.port.GetReadLineNum())
             {
-                if (onMissingRecords == null)
-                {
-                    onMissingRecords = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("解析失败：记录缺失！请重试");
-                    };
-                }
-                base.Invoke(onMissingRecords);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("解析失败：记录缺失！请重试");
+                }));
                 return;
             }
             base.Invoke(new MethodInvoker(session.BeginDatabaseUpdate));
@@ -1177,7 +1078,6 @@ namespace xungeng
             
             while (true)
             {
-                MethodInvoker addExistingRecord = null;
                 LegacyRecordRow row;
                 row = new LegacyRecordRow();
                 row.session = session;
@@ -1213,11 +1113,7 @@ namespace xungeng
                     base.Invoke(countRecord);
                     if (this.sql.exitTableField("READDAT", "TIME='" + SqlText(row.time) + "' AND CARDID_LOCATION='" + SqlText(session.cardIdLocation) + "'"))
                     {
-                        if (addExistingRecord == null)
-                        {
-                            addExistingRecord = new MethodInvoker(row.AddExistingRecord);
-                        }
-                        base.Invoke(addExistingRecord);
+                        base.Invoke(new MethodInvoker(row.AddExistingRecord));
                     }
                     else
                     {
@@ -1235,27 +1131,19 @@ namespace xungeng
             timeStamp = this.GetTimeStamp();
             if (session.countNew == 0)
             {
-                if (onNoNewRecord == null)
-                {
-                    onNoNewRecord = delegate {
-                        this.btn_read.Enabled = true;
-                        this.textBox1.Text = "更新完成，没有发现新记录";
-                    };
-                }
-                base.Invoke(onNoNewRecord);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    this.textBox1.Text = "更新完成，没有发现新记录";
+                }));
                 MessageBox.Show("   更新完成，没有发现新记录！");
                 return;
             }
             if (!this.chk_clearAfterRead.Checked)
             {
-                if (onUpdated == null)
-                {
-                    onUpdated = delegate {
-                        this.btn_read.Enabled = true;
-                        this.textBox1.Text = "更新数据库已完成";
-                    };
-                }
-                base.Invoke(onUpdated);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    this.textBox1.Text = "更新数据库已完成";
+                }));
                 MessageBox.Show("   更新数据库已完成！");
                 return;
             }
@@ -1276,14 +1164,10 @@ namespace xungeng
                             string reply = csGlobal.port.ReadLine();
                             if (reply.Contains("deletedata"))
                             {
-                                if (onCleared == null)
-                                {
-                                    onCleared = delegate {
-                                        this.btn_read.Enabled = true;
-                                        this.textBox1.Text = "读取完成，并清除记录成功！";
-                                    };
-                                }
-                                base.Invoke(onCleared);
+                                base.Invoke(new MethodInvoker(delegate {
+                                    this.btn_read.Enabled = true;
+                                    this.textBox1.Text = "读取完成，并清除记录成功！";
+                                }));
                                 MessageBox.Show("读取完成，并清除记录成功！");
                                 return;
                             }
@@ -1292,14 +1176,10 @@ namespace xungeng
                         {
                         }
                     }
-                    if (onClearTimeout == null)
-                    {
-                        onClearTimeout = delegate {
-                            this.btn_read.Enabled = true;
-                            this.textBox1.Text = "读取完成！\n@清除超时！";
-                        };
-                    }
-                    base.Invoke(onClearTimeout);
+                    base.Invoke(new MethodInvoker(delegate {
+                        this.btn_read.Enabled = true;
+                        this.textBox1.Text = "读取完成！\n@清除超时！";
+                    }));
                     MessageBox.Show("读取完成！\n@清除超时");
                 }
                 catch (Exception)
