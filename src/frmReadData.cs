@@ -773,8 +773,7 @@ namespace xungeng
 
             while (true)
             {
-                RecordRow row;
-                row = new RecordRow();
+                RecordRow row = new RecordRow();
                 row.session = session;
                 row.context = context;
                 line = csGlobal.port.ReadLine2();
@@ -1078,8 +1077,7 @@ namespace xungeng
             
             while (true)
             {
-                LegacyRecordRow row;
-                row = new LegacyRecordRow();
+                LegacyRecordRow row = new LegacyRecordRow();
                 row.session = session;
                 row.context = context;
                 line = csGlobal.port.ReadLine2();
