@@ -98,14 +98,12 @@ namespace xungeng
             DataTable devices = this.sql.get_table_all("DEVICE");
             DataTable cards = this.sql.get_table_all("CARD");
             int rowCount = records.Rows.Count;
-            int current = 0;
             int percent = 0;
             for (int i = 0; i < records.Rows.Count; i++)
             {
-                current = i;
                 // Integer percent of rows done, which never reaches 100. For 250 rows, row 125
                 // shows 50.
-                percent = (current * 100) / rowCount;
+                percent = (i * 100) / rowCount;
                 progress.set(percent, "当前进度 " + percent.ToString() + "%");
                 Application.DoEvents();
                 // The grid was cleared at the start, so the row just added is at index i.
@@ -184,36 +182,26 @@ namespace xungeng
                 string reply = csGlobal.port.ReadLine();
                 if (reply.Contains("deletedata"))
                 {
-                    MethodInvoker onDeleted = null;
-                    if (onDeleted == null)
-                    {
-                        onDeleted = delegate {
-                            this.dataGridView1.Rows.Clear();
-                            this.txt_countAll.Text = "";
-                            this.txt_countNew.Text = "";
-                            // Shows the bar full before the message box, then resets it once the
-                            // box is closed.
-                            this.progressBar1.Value = this.deletedata_timeout;
-                            MessageBox.Show("删除成功！");
-                            this.progressBar1.Value = 0;
-                        };
-                    }
                     // The grid and counters are cleared only on confirmation. On timeout they are
                     // left as they are.
-                    base.Invoke(onDeleted);
+                    base.Invoke(new MethodInvoker(delegate {
+                        this.dataGridView1.Rows.Clear();
+                        this.txt_countAll.Text = "";
+                        this.txt_countNew.Text = "";
+                        // Shows the bar full before the message box, then resets it once the
+                        // box is closed.
+                        this.progressBar1.Value = this.deletedata_timeout;
+                        MessageBox.Show("删除成功！");
+                        this.progressBar1.Value = 0;
+                    }));
                     return;
                 }
                 progress.i++;
             }
-            MethodInvoker onTimeout = null;
-            if (onTimeout == null)
-            {
-                onTimeout = delegate {
-                    this.progressBar1.Value = 0;
-                    MessageBox.Show("删除失败！@超时");
-                };
-            }
-            base.Invoke(onTimeout);
+            base.Invoke(new MethodInvoker(delegate {
+                this.progressBar1.Value = 0;
+                MessageBox.Show("删除失败！@超时");
+            }));
         }
 
         private void btn_del_Click(object sender, EventArgs e)
@@ -261,7 +249,7 @@ namespace xungeng
             // Each field is packed as two decimal digits, with the tens in the high nibble. Minute
             // 45 becomes 0x45, and 31 years past 2000 gives (3 << 4) + 1 = 0x31. This fits only
             // years 2000–2099.
-            buffer[4] = Convert.ToByte((byte)(((((now.Year - 0x7d0) / 10) << 4) + ((now.Year - 0x7d0) % 10))));
+            buffer[4] = Convert.ToByte((byte)(((((now.Year - 2000) / 10) << 4) + ((now.Year - 2000) % 10))));
             // DayOfWeek is sent as its number: 0 for Sunday through 6 for Saturday.
             buffer[5] = Convert.ToByte(now.DayOfWeek);
             buffer[6] = Convert.ToByte((byte)((((now.Month / 10) << 4) + (now.Month % 10))));
@@ -271,8 +259,8 @@ namespace xungeng
             buffer[10] = Convert.ToByte((byte)((((now.Second / 10) << 4) + (now.Second % 10))));
             csGlobal.port.Write(buffer, 0, 11);
             System.Threading.Thread.Sleep(200);
-            string str = csGlobal.port.ReadLine();
-            if (str.Contains("Time_Calib"))
+            string reply = csGlobal.port.ReadLine();
+            if (reply.Contains("Time_Calib"))
             {
             }
         }
@@ -287,7 +275,7 @@ namespace xungeng
             csGlobal.ccc = 0;
             byte[] buffer = new byte[] { 0xd0, 0xa3, 0xd7, 0xbc, 0, 0, 0, 0, 0, 0, 0 };
             DateTime now = DateTime.Now;
-            buffer[4] = Convert.ToByte((byte)(((((now.Year - 0x7d0) / 10) << 4) + ((now.Year - 0x7d0) % 10))));
+            buffer[4] = Convert.ToByte((byte)(((((now.Year - 2000) / 10) << 4) + ((now.Year - 2000) % 10))));
             buffer[5] = Convert.ToByte(now.DayOfWeek);
             buffer[6] = Convert.ToByte((byte)((((now.Month / 10) << 4) + (now.Month % 10))));
             buffer[7] = Convert.ToByte((byte)((((now.Day / 10) << 4) + (now.Day % 10))));
@@ -296,8 +284,8 @@ namespace xungeng
             buffer[10] = Convert.ToByte((byte)((((now.Second / 10) << 4) + (now.Second % 10))));
             csGlobal.port.Write(buffer, 0, 11);
             System.Threading.Thread.Sleep(200);
-            string str = csGlobal.port.ReadLine();
-            if (str.Contains("Time_Calib"))
+            string reply = csGlobal.port.ReadLine();
+            if (reply.Contains("Time_Calib"))
             {
                 MessageBox.Show("  同步设备时间-成功！");
             }
@@ -422,7 +410,7 @@ namespace xungeng
             int ret = 0;
             int timeout = 0;
             bool acknowledged = false;
-            byte[] buffer = new byte[] { 220, 120, 208, 197 };
+            byte[] buffer = new byte[] { 0xdc, 0x78, 0xd0, 0xc5 };
 
             // cnt starts at 0, so this loop makes a single attempt. Each extra unit of cnt would
             // add one more attempt.
@@ -524,9 +512,9 @@ namespace xungeng
             int waitCount = 10;
             string line = "";
             int ret = 0;
-            int len = 0;
+            int lastQueue = 0;
             int len_queue;
-            int cnt_queue = 0;
+            int stallCount = 0;
             int retries = 1;
             // A non-zero handshake result is reported, but the read carries on regardless.
             ret = testCMD();
@@ -538,16 +526,6 @@ namespace xungeng
             MethodInvoker showReadProgress = null;
             MethodInvoker countRecord = null;
             MethodInvoker countNewRecord = null;
-            MethodInvoker onNoResponse = null;
-            MethodInvoker onBadDevId = null;
-            MethodInvoker onBadHeader = null;
-            MethodInvoker onTooManyRecords = null;
-            MethodInvoker onOverflow = null;
-            MethodInvoker onMissingRecords = null;
-            MethodInvoker onNoNewRecord = null;
-            MethodInvoker onUpdated = null;
-            MethodInvoker onCleared = null;
-            MethodInvoker onClearTimeout = null;
             ReadSession session;
             byte[] buffer;
             ReadContext context = new ReadContext
@@ -591,14 +569,10 @@ namespace xungeng
                 }
                 if (retries <= 0)
                 {
-                    if (onNoResponse == null)
-                    {
-                        onNoResponse = delegate {
-                            this.btn_read.Enabled = true;
-                            MessageBox.Show("通讯异常001：请重新拔插数据线后再试！");
-                        };
-                    }
-                    base.Invoke(onNoResponse);
+                    base.Invoke(new MethodInvoker(delegate {
+                        this.btn_read.Enabled = true;
+                        MessageBox.Show("通讯异常001：请重新拔插数据线后再试！");
+                    }));
                     return;
                 }
                 retries--;
@@ -608,28 +582,20 @@ namespace xungeng
             session.devId_test = csGlobal.port.GetQueueHeader1();
             if (session.devId_test.Length != 10)
             {
-                if (onBadDevId == null)
-                {
-                    onBadDevId = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("通讯异常002：请重新拔插数据线后再试！");
-                    };
-                }
-                base.Invoke(onBadDevId);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常002：请重新拔插数据线后再试！");
+                }));
                 return;
             }
             base.Invoke(new MethodInvoker(session.ShowDevId));
             line = csGlobal.port.GetQueueHeader2();
             if (line.Length < 8)
             {
-                if (onBadHeader == null)
-                {
-                    onBadHeader = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("通讯异常003：请重新拔插数据线后再试！");
-                    };
-                }
-                base.Invoke(onBadHeader);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常003：请重新拔插数据线后再试！");
+                }));
                 return;
             }
             // The count arrives as 8 hex digits, lowest byte first, so the pairs are reversed
@@ -651,14 +617,10 @@ namespace xungeng
             // Counts above MAX_RECORD_COUNT are rejected before any record is requested.
             if (context.len > this.MAX_RECORD_COUNT)
             {
-                if (onTooManyRecords == null)
-                {
-                    onTooManyRecords = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("读取记录长度异常：记录长度超出上限！");
-                    };
-                }
-                base.Invoke(onTooManyRecords);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("读取记录长度异常：记录长度超出上限！");
+                }));
                 return;
             }
             base.Invoke(new MethodInvoker(session.ShowDevIdAndCount));
@@ -697,8 +659,8 @@ namespace xungeng
                 // queue is not cleared between ranges.
                 queueBefore = csGlobal.port.GetQueueNum();
                 waitCount = 20;
-                len = 0;
-                cnt_queue = 0;
+                lastQueue = 0;
+                stallCount = 0;
                 //decide trans_start and trans_end
                 if(idx == trans_num)
                 {
@@ -738,22 +700,22 @@ namespace xungeng
                     len_queue = csGlobal.port.GetQueueNum();
                     context.len_queue = len_queue;
                     session.new_record = len_queue;
-                    if (cnt_queue > 3)
+                    if (stallCount > 3)
                     {
                         break;
                     }
-                    // len holds the queue size from the previous poll of this range, so cnt_queue
-                    // counts polls on which nothing new arrived.
-                    if (len_queue == len)
+                    // lastQueue holds the queue size from the previous poll of this range, so
+                    // stallCount counts polls on which nothing new arrived.
+                    if (len_queue == lastQueue)
                     {
-                        cnt_queue++;
+                        stallCount++;
                     }
 
                     if (len_queue - queueBefore == trans_size) break;
 
                     if (len_queue - queueBefore < trans_size)
                     {
-                        len = len_queue;
+                        lastQueue = len_queue;
                         if (showReadProgress == null)
                         {
                             showReadProgress = new MethodInvoker(session.ShowReadProgress);
@@ -765,15 +727,11 @@ namespace xungeng
                     {
                         // Receiving more lines than were asked for aborts the whole read, and
                         // nothing has been written to the database at that point.
-                        if (onOverflow == null)
-                        {
-                            onOverflow = delegate {
-                                this.progressBar1.Value = 99;
-                                this.btn_read.Enabled = true;
-                                MessageBox.Show("读取记录长度异常：超出预期长度！");
-                            };
-                        }
-                        base.Invoke(onOverflow);
+                        base.Invoke(new MethodInvoker(delegate {
+                            this.progressBar1.Value = 99;
+                            this.btn_read.Enabled = true;
+                            MessageBox.Show("读取记录长度异常：超出预期长度！");
+                        }));
                         return;
                     }
                 }
@@ -792,14 +750,10 @@ namespace xungeng
             // database is touched.
             if (context.len + 1 != csGlobal.port.GetReadLineNum())
             {
-                if (onMissingRecords == null)
-                {
-                    onMissingRecords = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("解析失败：记录缺失！请重试");
-                    };
-                }
-                base.Invoke(onMissingRecords);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("解析失败：记录缺失！请重试");
+                }));
                 return;
             }
             // BeginDatabaseUpdate clears the grid, so new rows line up with countNew counting from
@@ -819,9 +773,7 @@ namespace xungeng
 
             while (true)
             {
-                MethodInvoker addExistingRecord = null;
-                RecordRow row;
-                row = new RecordRow();
+                RecordRow row = new RecordRow();
                 row.session = session;
                 row.context = context;
                 line = csGlobal.port.ReadLine2();
@@ -829,8 +781,8 @@ namespace xungeng
                 {
                     break;
                 }
-                // A usable line holds a 10-character card code followed by a 19-character time
-                // (0x13), 29 characters in all. Shorter lines are skipped.
+                // A usable line holds a 10-character card code followed by a 19-character time,
+                // 29 characters in all. Shorter lines are skipped.
                 if (line.Length < 29)
                 {
                     continue;
@@ -842,11 +794,10 @@ namespace xungeng
                 }
                 if(csGlobal.g_isCodec10)
                 {
-                    string code16 = cardCode;
-                    cardCode = csGlobal.code16_code10(code16);
+                    cardCode = csGlobal.code16_code10(cardCode);
                 }
 
-                row.time = line.Substring(10, 0x13);
+                row.time = line.Substring(10, 19);
                 if (string.IsNullOrWhiteSpace(row.time))
                 {
                     continue;
@@ -875,11 +826,7 @@ namespace xungeng
                     // and location code. The device and the person are not compared.
                     if (this.sql.exitTableField("READDAT", "TIME='" + SqlText(row.time) + "' AND CARDID_LOCATION='" + SqlText(session.cardIdLocation) + "'"))
                     {
-                        if (addExistingRecord == null)
-                        {
-                            addExistingRecord = new MethodInvoker(row.AddExistingRecord);
-                        }
-                        base.Invoke(addExistingRecord);
+                        base.Invoke(new MethodInvoker(row.AddExistingRecord));
                     }
                     else
                     {
@@ -905,14 +852,10 @@ namespace xungeng
             // taken even if nothing was inserted.
             if (session.countNew == 0)
             {
-                if (onNoNewRecord == null)
-                {
-                    onNoNewRecord = delegate {
-                        this.btn_read.Enabled = true;
-                        this.textBox1.Text = "更新完成，没有发现新记录";
-                    };
-                }
-                base.Invoke(onNoNewRecord);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    this.textBox1.Text = "更新完成，没有发现新记录";
+                }));
                 MessageBox.Show("   更新完成，没有发现新记录！");
                 this.syncTime_manual();
                 return;
@@ -921,14 +864,10 @@ namespace xungeng
             // returns without setting it.
             if (!this.chk_clearAfterRead.Checked)
             {
-                if (onUpdated == null)
-                {
-                    onUpdated = delegate {
-                        this.btn_read.Enabled = true;
-                        this.textBox1.Text = "更新数据库已完成";
-                    };
-                }
-                base.Invoke(onUpdated);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    this.textBox1.Text = "更新数据库已完成";
+                }));
                 MessageBox.Show("   更新数据库已完成！");
                 this.syncTime_manual();
                 return;
@@ -954,14 +893,10 @@ namespace xungeng
 
                             if (reply.Contains("deletedata"))
                             {
-                                if (onCleared == null)
-                                {
-                                    onCleared = delegate {
-                                        this.btn_read.Enabled = true;
-                                        this.textBox1.Text = "读取完成，并清除记录成功！";
-                                    };
-                                }
-                                base.Invoke(onCleared);
+                                base.Invoke(new MethodInvoker(delegate {
+                                    this.btn_read.Enabled = true;
+                                    this.textBox1.Text = "读取完成，并清除记录成功！";
+                                }));
                                 MessageBox.Show("读取完成，并清除记录成功！");
                                 return;
                             }
@@ -970,14 +905,10 @@ namespace xungeng
                         {
                         }
                     }
-                    if (onClearTimeout == null)
-                    {
-                        onClearTimeout = delegate {
-                            this.btn_read.Enabled = true;
-                            this.textBox1.Text = "读取完成！\n@清除超时！";
-                        };
-                    }
-                    base.Invoke(onClearTimeout);
+                    base.Invoke(new MethodInvoker(delegate {
+                        this.btn_read.Enabled = true;
+                        this.textBox1.Text = "读取完成！\n@清除超时！";
+                    }));
                     MessageBox.Show("读取完成！\n@清除超时");
                 }
                 catch (Exception)
@@ -999,21 +930,11 @@ namespace xungeng
             int lastQueue = 0;
             int waitCount = 10;
             string line = "";
-            int cnt_queue = 0;
+            int stallCount = 0;
 
             MethodInvoker showReadProgress = null;
             MethodInvoker countRecord = null;
             MethodInvoker countNewRecord = null;
-            MethodInvoker onNoResponse = null;
-            MethodInvoker onBadDevId = null;
-            MethodInvoker onBadHeader = null;
-            MethodInvoker onTooManyRecords = null;
-            MethodInvoker onOverflow = null;
-            MethodInvoker onMissingRecords = null;
-            MethodInvoker onNoNewRecord = null;
-            MethodInvoker onUpdated = null;
-            MethodInvoker onCleared = null;
-            MethodInvoker onClearTimeout = null;
             LegacyReadContext context = new LegacyReadContext
             {
                 form = this,
@@ -1036,41 +957,29 @@ namespace xungeng
             }
             if (csGlobal.port.GetQueueNum() < 2)
             {
-                if (onNoResponse == null)
-                {
-                    onNoResponse = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("通讯异常001：请重新拔插数据线后再试！");
-                    };
-                }
-                base.Invoke(onNoResponse);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常001：请重新拔插数据线后再试！");
+                }));
                 return;
             }
             session.devId_test = csGlobal.port.GetQueueHeader1();
             if (session.devId_test.Length != 10)
             {
-                if (onBadDevId == null)
-                {
-                    onBadDevId = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("通讯异常002：请重新拔插数据线后再试！");
-                    };
-                }
-                base.Invoke(onBadDevId);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常002：请重新拔插数据线后再试！");
+                }));
                 return;
             }
             base.Invoke(new MethodInvoker(session.ShowDevId));
             line = csGlobal.port.GetQueueHeader2();
             if (line.Length < 8)
             {
-                if (onBadHeader == null)
-                {
-                    onBadHeader = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("通讯异常003：请重新拔插数据线后再试！");
-                    };
-                }
-                base.Invoke(onBadHeader);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("通讯异常003：请重新拔插数据线后再试！");
+                }));
                 return;
             }
             string byte0 = line.Substring(0, 2);
@@ -1089,14 +998,10 @@ namespace xungeng
             }
             if (context.len > this.MAX_RECORD_COUNT)
             {
-                if (onTooManyRecords == null)
-                {
-                    onTooManyRecords = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("读取记录长度异常：记录长度超出上限！");
-                    };
-                }
-                base.Invoke(onTooManyRecords);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("读取记录长度异常：记录长度超出上限！");
+                }));
                 return;
             }
             base.Invoke(new MethodInvoker(session.ShowDevIdAndCount));
@@ -1108,14 +1013,14 @@ namespace xungeng
             {
                 context.len_queue = csGlobal.port.GetQueueNum();
                 session.new_record = context.len_queue - 3;
-                if (cnt_queue > 5)
+                if (stallCount > 5)
                 {
                     System.Threading.Thread.Sleep(500);
                     break;
                 }
                 if (context.len_queue == lastQueue)
                 {
-                    cnt_queue++;
+                    stallCount++;
                 }
                 // More than len + 4 lines aborts the read.
                 if (context.len_queue <= (context.len + 4))
@@ -1130,22 +1035,18 @@ namespace xungeng
                 }
                 else
                 {
-                    if (onOverflow == null)
-                    {
-                        onOverflow = delegate {
-                            this.progressBar1.Value = 99;
-                            this.btn_read.Enabled = true;
-                            MessageBox.Show("读取记录长度异常：超出预期长度！");
-                        };
-                    }
-                    base.Invoke(onOverflow);
+                    base.Invoke(new MethodInvoker(delegate {
+                        this.progressBar1.Value = 99;
+                        this.btn_read.Enabled = true;
+                        MessageBox.Show("读取记录长度异常：超出预期长度！");
+                    }));
                     return;
                 }
             }
             csGlobal.port.InitReadLine2();
-            string s = csGlobal.port.ReadLine2();
+            string header = csGlobal.port.ReadLine2();
             // The count parsed here replaces the one taken from the header.
-            session.devId = s.Substring(0, 10);
+            session.devId = header.Substring(0, 10);
             line = csGlobal.port.ReadLine2();
             byte0 = line.Substring(0, 2);
             byte1 = line.Substring(2, 2);
@@ -1155,14 +1056,10 @@ namespace xungeng
             context.len = int.Parse(line, System.Globalization.NumberStyles.HexNumber);
             if ((context.len + 4) != csGlobal.port.GetReadLineNum() && (context.len + 3) != csGlobal.port.GetReadLineNum())
             {
-                if (onMissingRecords == null)
-                {
-                    onMissingRecords = delegate {
-                        this.btn_read.Enabled = true;
-                        MessageBox.Show("解析失败：记录缺失！请重试");
-                    };
-                }
-                base.Invoke(onMissingRecords);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    MessageBox.Show("解析失败：记录缺失！请重试");
+                }));
                 return;
             }
             base.Invoke(new MethodInvoker(session.BeginDatabaseUpdate));
@@ -1180,9 +1077,7 @@ namespace xungeng
             
             while (true)
             {
-                MethodInvoker addExistingRecord = null;
-                LegacyRecordRow row;
-                row = new LegacyRecordRow();
+                LegacyRecordRow row = new LegacyRecordRow();
                 row.session = session;
                 row.context = context;
                 line = csGlobal.port.ReadLine2();
@@ -1195,11 +1090,10 @@ namespace xungeng
 
                 if(csGlobal.g_isCodec10)
                 {
-                    string code16 = cardCode;
-                    cardCode = csGlobal.code16_code10(code16);
+                    cardCode = csGlobal.code16_code10(cardCode);
                 }
 
-                row.time = line.Substring(10, 0x13);
+                row.time = line.Substring(10, 19);
                 int cardType = this.sql.get_cardType(cardCode);
                 if (cardType == 1)
                 {
@@ -1217,11 +1111,7 @@ namespace xungeng
                     base.Invoke(countRecord);
                     if (this.sql.exitTableField("READDAT", "TIME='" + SqlText(row.time) + "' AND CARDID_LOCATION='" + SqlText(session.cardIdLocation) + "'"))
                     {
-                        if (addExistingRecord == null)
-                        {
-                            addExistingRecord = new MethodInvoker(row.AddExistingRecord);
-                        }
-                        base.Invoke(addExistingRecord);
+                        base.Invoke(new MethodInvoker(row.AddExistingRecord));
                     }
                     else
                     {
@@ -1239,27 +1129,19 @@ namespace xungeng
             timeStamp = this.GetTimeStamp();
             if (session.countNew == 0)
             {
-                if (onNoNewRecord == null)
-                {
-                    onNoNewRecord = delegate {
-                        this.btn_read.Enabled = true;
-                        this.textBox1.Text = "更新完成，没有发现新记录";
-                    };
-                }
-                base.Invoke(onNoNewRecord);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    this.textBox1.Text = "更新完成，没有发现新记录";
+                }));
                 MessageBox.Show("   更新完成，没有发现新记录！");
                 return;
             }
             if (!this.chk_clearAfterRead.Checked)
             {
-                if (onUpdated == null)
-                {
-                    onUpdated = delegate {
-                        this.btn_read.Enabled = true;
-                        this.textBox1.Text = "更新数据库已完成";
-                    };
-                }
-                base.Invoke(onUpdated);
+                base.Invoke(new MethodInvoker(delegate {
+                    this.btn_read.Enabled = true;
+                    this.textBox1.Text = "更新数据库已完成";
+                }));
                 MessageBox.Show("   更新数据库已完成！");
                 return;
             }
@@ -1280,14 +1162,10 @@ namespace xungeng
                             string reply = csGlobal.port.ReadLine();
                             if (reply.Contains("deletedata"))
                             {
-                                if (onCleared == null)
-                                {
-                                    onCleared = delegate {
-                                        this.btn_read.Enabled = true;
-                                        this.textBox1.Text = "读取完成，并清除记录成功！";
-                                    };
-                                }
-                                base.Invoke(onCleared);
+                                base.Invoke(new MethodInvoker(delegate {
+                                    this.btn_read.Enabled = true;
+                                    this.textBox1.Text = "读取完成，并清除记录成功！";
+                                }));
                                 MessageBox.Show("读取完成，并清除记录成功！");
                                 return;
                             }
@@ -1296,14 +1174,10 @@ namespace xungeng
                         {
                         }
                     }
-                    if (onClearTimeout == null)
-                    {
-                        onClearTimeout = delegate {
-                            this.btn_read.Enabled = true;
-                            this.textBox1.Text = "读取完成！\n@清除超时！";
-                        };
-                    }
-                    base.Invoke(onClearTimeout);
+                    base.Invoke(new MethodInvoker(delegate {
+                        this.btn_read.Enabled = true;
+                        this.textBox1.Text = "读取完成！\n@清除超时！";
+                    }));
                     MessageBox.Show("读取完成！\n@清除超时");
                 }
                 catch (Exception)
@@ -1316,12 +1190,11 @@ namespace xungeng
 
         private void btn_read_Click(object sender, EventArgs e)
         {
-            int num = 0;
             // The button stays disabled while a read runs. readDataThread turns it back on when it
             // finishes or gives up.
             this.btn_read.Enabled = false;
-            this.txt_countAll.Text = num.ToString();
-            this.txt_countNew.Text = num.ToString();
+            this.txt_countAll.Text = "0";
+            this.txt_countNew.Text = "0";
             this.progressBar1.Value = 0;
             // Progress is shown in percent during a read, while the designer and the erase path
             // use 25.
@@ -1759,12 +1632,12 @@ namespace xungeng
 
             public void ShowDevId()
             {
-                this.context.form.txt_devId.Text = this.devId_test.ToString();
+                this.context.form.txt_devId.Text = this.devId_test;
             }
 
             public void ShowDevIdAndCount()
             {
-                this.context.form.txt_devId.Text = this.devId_test.ToString();
+                this.context.form.txt_devId.Text = this.devId_test;
                 this.context.form.txt_countAll.Text = this.context.len.ToString();
             }
 
@@ -1773,12 +1646,12 @@ namespace xungeng
                 // Capped at 100 because the bar's Maximum is 100 and the queue count is not
                 // bounded by len. It is called only from the range loop, which sends nothing when
                 // len is 0, so the division never sees 0.
-                int num = (this.context.len_queue * 100) / this.context.len;
-                if (num > 100)
+                int percent = (this.context.len_queue * 100) / this.context.len;
+                if (percent > 100)
                 {
-                    num = 100;
+                    percent = 100;
                 }
-                this.context.form.progressBar1.Value = num;
+                this.context.form.progressBar1.Value = percent;
                 this.context.form.txt_countNew.Text = this.new_record.ToString();
             }
 
@@ -1787,7 +1660,7 @@ namespace xungeng
                 this.context.form.textBox1.Text = "读取记录已完成，  正在更新数据库...";
                 this.context.form.progressBar1.Value = 0;
                 this.context.form.progressBar1.Maximum = 100;
-                this.context.form.txt_devId.Text = this.devId.ToString();
+                this.context.form.txt_devId.Text = this.devId;
                 this.context.form.txt_countNew.Text = "0";
                 this.context.form.dataGridView1.Rows.Clear();
             }
@@ -1892,12 +1765,12 @@ namespace xungeng
 
             public void ShowDevId()
             {
-                this.context.form.txt_devId.Text = this.devId_test.ToString();
+                this.context.form.txt_devId.Text = this.devId_test;
             }
 
             public void ShowDevIdAndCount()
             {
-                this.context.form.txt_devId.Text = this.devId_test.ToString();
+                this.context.form.txt_devId.Text = this.devId_test;
                 this.context.form.txt_countAll.Text = this.context.len.ToString();
             }
 
@@ -1913,7 +1786,7 @@ namespace xungeng
                 this.context.form.textBox1.Text = "读取记录已完成，  正在更新数据库...";
                 this.context.form.progressBar1.Value = 0;
                 this.context.form.progressBar1.Maximum = 100;
-                this.context.form.txt_devId.Text = this.devId.ToString();
+                this.context.form.txt_devId.Text = this.devId;
                 this.context.form.txt_countNew.Text = "0";
                 this.context.form.dataGridView1.Rows.Clear();
             }
