@@ -476,7 +476,7 @@ namespace xungeng
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "数据报表";
-            this.Load += new System.EventHandler(this.frmReport_analysis_Load);
+            this.Load += new System.EventHandler(this.frm数据报表_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             this.toolStrip1.ResumeLayout(false);

@@ -123,7 +123,7 @@ namespace xungeng
             cb.DroppedDown = true;//下拉组合框
         }
         //加载事件
-        private void frmReport_analysis_Load(object sender, EventArgs e)
+        private void frm数据报表_Load(object sender, EventArgs e)
         {
             dataGridView1.AutoGenerateColumns = false;
             // This moves the start to the first of the month at 00:00:00, so the 17th 14:32:10

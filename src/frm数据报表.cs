@@ -132,7 +132,7 @@ namespace xungeng
             cb.DroppedDown = true;//弹出下拉框
         }
 
-        private void frmReport_analysis_Load(object sender, EventArgs e)
+        private void frm数据报表_Load(object sender, EventArgs e)
         {
             dataGridView1.AutoGenerateColumns  = false;
 

@@ -376,7 +376,7 @@ namespace xungeng
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "数据汇总";
-            this.Load += new System.EventHandler(this.frmReport_analysis_Load);
+            this.Load += new System.EventHandler(this.frm统计汇总_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.chart1)).EndInit();

@@ -149,7 +149,7 @@ namespace xungeng
         #endregion
 
         // 打开窗体：初始化起止时间、筛选列表
-        private void frmReport_analysis_Load(object sender, EventArgs e)
+        private void frm统计汇总_Load(object sender, EventArgs e)
         {
             // Columns are generated from whatever DataTable is bound. This is why 593 clears them
             // before each rebind.
