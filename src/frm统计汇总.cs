@@ -878,19 +878,19 @@ namespace xungeng
                 // produced here, 早到 and 晚到 are always 0, so only 准时 and 未到 can appear.
                 if (zaodao > 0)
                 {
-                    series.Points.AddXY((object)"早到", zaodao);
+                    series.Points.AddXY("早到", zaodao);
                 }
                 if (zhunshi > 0)
                 {
-                    series.Points.AddXY((object)"准时", zhunshi);
+                    series.Points.AddXY("准时", zhunshi);
                 }
                 if (wandao > 0)
                 {
-                    series.Points.AddXY((object)"晚到", wandao);
+                    series.Points.AddXY("晚到", wandao);
                 }
                 if (weidao > 0)
                 {
-                    series.Points.AddXY((object)"未到", weidao);
+                    series.Points.AddXY("未到", weidao);
                 }
             }
             catch
