@@ -231,7 +231,7 @@ namespace xungeng
                 int dayOfWeek = Convert.ToInt32(d.DayOfWeek);
                 // DayOfWeek gives Sunday as 0. It is mapped to 7 so week1 to week7 run Monday to
                 // Sunday.
-                if ((int)dayOfWeek == 0) { dayOfWeek = 7; }
+                if (dayOfWeek == 0) { dayOfWeek = 7; }
                 string dayOfWeek2 = dayOfWeek.ToString();
                 DataRow[] drs = dtSource.Select("week" + dayOfWeek2 + "='True'");
                 for (int j = 0; j < drs.Length; j++)
@@ -267,7 +267,7 @@ namespace xungeng
                         else
                         {
                             isNextday = false;
-                            DateTime dt1 = Convert.ToDateTime(d);
+                            DateTime dt1 = d;
                             dt1 = dt1.AddDays(1);
                             dr["PLANDATE"] = dt1.ToString("yyyy-MM-dd");
                         }
@@ -381,7 +381,7 @@ namespace xungeng
             strEnd = timeend0.ToString("yyyy-MM-dd HH:mm:00");
             end = Convert.ToDateTime(strEnd);
             end = end.AddDays(1);//在日期的基础上加1天
-            route = Convert.ToDateTime(end);
+            route = end;
             strEnd = route.ToString("yyyy-MM-dd HH:mm:00");
             DataTable dt = sql.get_table_all("READDAT WHERE DEVID LIKE '" + sqlText(filterDev) + "' AND CARDID_PERSON LIKE '" + sqlText(filterPerson) +
                 "'  AND DATETIME(TIME) BETWEEN '" + strBegin + "' AND '" + strEnd + "'");
@@ -428,10 +428,10 @@ namespace xungeng
             chk_location.Focus();
             // The end is cut to the whole minute. The begin value keeps its seconds, which Load
             // set to zero.
-            timeend0 = Convert.ToDateTime(dateTimePicker2.Value);
+            timeend0 = dateTimePicker2.Value;
             string strTime = timeend0.ToString("yyyy-MM-dd HH:mm:00");
             timeend0 = Convert.ToDateTime(strTime);
-            timebegin0 = Convert.ToDateTime(dateTimePicker1.Value);
+            timebegin0 = dateTimePicker1.Value;
             // An end earlier than the begin is rejected, and equal times are allowed.
             if (DateTime.Compare(timeend0, timebegin0) < 0)
             {

@@ -284,7 +284,7 @@ namespace xungeng
                         else
                         {
                             flag = false;
-                            DateTime dt = Convert.ToDateTime(dateTmp);
+                            DateTime dt = dateTmp;
                             dt = dt.AddDays(1);
                             dr["PLANDATE"] = dt.ToString("yyyy-MM-dd");
                         }
@@ -392,13 +392,13 @@ namespace xungeng
 
         private DataTable sql_recordNew(string filterDev,string filterPerson) 
         {
-            string dateBegin = Convert.ToDateTime(timebegin0).ToString("yyyy-MM-dd HH:mm:00");
-            string dateEnd = Convert.ToDateTime(timeend0).ToString("yyyy-MM-dd HH:mm:00");
+            string dateBegin = timebegin0.ToString("yyyy-MM-dd HH:mm:00");
+            string dateEnd = timeend0.ToString("yyyy-MM-dd HH:mm:00");
             // The end bound is pushed one day later so that scans from shifts running past
             // midnight after timeend0 are still included.
             DateTime tmp = Convert.ToDateTime(dateEnd);
             tmp = tmp.AddDays(1);
-            dateEnd = Convert.ToDateTime(tmp).ToString("yyyy-MM-dd HH:mm:00");
+            dateEnd = tmp.ToString("yyyy-MM-dd HH:mm:00");
             DataTable dtRecord = sql2.get_table_all("READDAT WHERE DEVID LIKE '" + EscapeLiteral(filterDev) + "' AND CARDID_PERSON LIKE '" + EscapeLiteral(filterPerson) + "'  AND DATETIME(TIME) BETWEEN '" + dateBegin + "' AND '" + dateEnd + "'");
             dtRecord.Columns.Add("DEVNAME");
             dtRecord.Columns.Add("CARDNAME_LOCATION");
@@ -461,11 +461,11 @@ namespace xungeng
             chk_location.Focus();
             // The end time is cut to whole minutes. The start keeps whatever seconds the picker
             // holds.
-            DateTime timeend = Convert.ToDateTime(dateTimePicker2.Value);
+            DateTime timeend = dateTimePicker2.Value;
             string dateend = timeend.ToString("yyyy-MM-dd HH:mm:00");
             timeend0 = Convert.ToDateTime(dateend);
 
-            timebegin0 = Convert.ToDateTime(dateTimePicker1.Value);
+            timebegin0 = dateTimePicker1.Value;
 
             // The end must not be earlier than the start. Equal values are allowed.
             if (DateTime.Compare(timeend0, timebegin0) < 0)
