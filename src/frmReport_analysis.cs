@@ -439,8 +439,8 @@ namespace xungeng
                 return;
             }
             //=1.处理plan计划
-            string filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)].ToString(); //路线
-            string filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)].ToString();  //巡更点
+            string filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)]; //路线
+            string filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)];  //巡更点
             DataTable dt_planDate = sql_planDateRoute(timebegin0, timeend0, filterRoute, filterLocation);
             if (dt_planDate == null)
             {
@@ -456,8 +456,8 @@ namespace xungeng
             // Names are looked up in these two tables, which are loaded once for the whole loop.
             DataTable dt_device = sql.get_table_all("DEVICE");
             DataTable dt_card = sql.get_table_all("CARD");
-            string filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)].ToString();
-            string filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)].ToString();
+            string filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)];
+            string filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)];
             DataTable dt_record = sql_recordNew(filterDev, filterPerson);
             //3.日期处理(统计合并)
             DataTable dt_planDateDetial = dt_planDate.Copy();
@@ -762,10 +762,10 @@ namespace xungeng
             }
 
             //5.按条件筛选显示
-            filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)].ToString();
-            filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)].ToString();
-            filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)].ToString();
-            filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)].ToString();
+            filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)];
+            filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)];
+            filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)];
+            filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)];
             string filterStatus = cmb_status.SelectedIndex < 0 ? "%" : cmb_status.Text;
             DataTable dt_show = dt_planDateDetial.Clone();
             DataRow[] drs_show = dt_planDateDetial.Select("ROUTEID LIKE '" + filterRoute + "' AND DEVID LIKE '" + filterDev + "' AND CARDID LIKE '" + filterLocation + "' AND PERSONID LIKE '" + filterPerson + "' AND STATUS LIKE '" + filterStatus + "'");
