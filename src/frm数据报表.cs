@@ -269,7 +269,7 @@ namespace xungeng
                     String begin = dr["STARTTIME"].ToString();
                     String end = dr["ENDTIME"].ToString();
                     String nextday = drArr[j]["NEXTDAY"].ToString();
-                    bool flag = false;
+                    bool isNextday = false;
                     // A NEXTDAY plan with start >= end crosses midnight and keeps the start day as
                     // its date, for example 22:00-06:00. With start < end, the whole shift falls
                     // on the next day, so its PLANDATE moves forward one day.
@@ -279,11 +279,11 @@ namespace xungeng
                         DateTime endd = Convert.ToDateTime(end);
                         if (begind >= endd)
                         {
-                            flag = true;
+                            isNextday = true;
                         }
                         else
                         {
-                            flag = false;
+                            isNextday = false;
                             DateTime dt = dateTmp;
                             dt = dt.AddDays(1);
                             dr["PLANDATE"] = dt.ToString("yyyy-MM-dd");
@@ -291,7 +291,7 @@ namespace xungeng
                     }
                     else
                     {
-                        flag = false;
+                        isNextday = false;
                     }
                     // The day before the start gives only the shifts moved onto the start date.
                     if (i < 0 && dr["PLANDATE"].ToString() == dateTmp.ToString("yyyy-MM-dd"))
@@ -310,7 +310,7 @@ namespace xungeng
                         string tmBegin = planDate + " " + beginTime + ":00";
                         DateTime dtBegin = Convert.ToDateTime(tmBegin);
                         string tmEnd = planDate + " " + endTime + ":00";
-                        if ((DateTime.Compare(Convert.ToDateTime(tmEnd), timebegin0) <= 0) && !flag)
+                        if ((DateTime.Compare(Convert.ToDateTime(tmEnd), timebegin0) <= 0) && !isNextday)
                         {
                             dtPlanNew.Rows.Remove(dr);
                         }
@@ -492,11 +492,11 @@ namespace xungeng
             DataTable dtDevice = sql.get_table_all("DEVICE");
             DataTable dtCard = sql.get_table_all("CARD");
 
-            string st1, st2;
-            st1 = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)];
-            st2 = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)];
+            string filterDev, filterPerson;
+            filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)];
+            filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)];
 
-            DataTable dtRecord = sql_recordNew(st1, st2);
+            DataTable dtRecord = sql_recordNew(filterDev, filterPerson);
 
             DataTable dt;
             dt = dtPlanNew.Copy();
@@ -523,7 +523,7 @@ namespace xungeng
                 string endTime = dr["ENDTIME"].ToString();
                 string nextDay = dr["NEXTDAY"].ToString();
                 int errorMin = Convert.ToInt32(dr["ERRORTIME"]);
-                bool clientReady = Convert.ToBoolean(dr["ASKORDER"]);
+                bool askOrder = Convert.ToBoolean(dr["ASKORDER"]);
                 string cardId = dr["CARDID"].ToString();
 
                 rIndex = i;
@@ -566,15 +566,15 @@ namespace xungeng
                 // The bounds are text in yyyy-MM-dd HH:mm:ss form, so they compare in time order
                 // only against TIME values stored in the same form. When several scans match, the
                 // last row returned is used.
-                DataTable dataTable1 = sql2.get_table_all("READDAT WHERE TIME >='" + EscapeLiteral(begintm) + "' AND TIME<='" + EscapeLiteral(endtm) + "' AND CARDID_LOCATION='" + EscapeLiteral(cardId) + "' AND DEVID LIKE '" + EscapeLiteral(st1) + "' AND CARDID_PERSON LIKE '" + EscapeLiteral(st2) + "'");
-                dataTable1.Columns.Add("DEVNAME");
-                dataTable1.Columns.Add("CARDNAME_LOCATION");
-                dataTable1.Columns.Add("CARDNAME_PERSON");
-                for (int j = 0; j < dataTable1.Rows.Count; j++)
+                DataTable dtOnTime = sql2.get_table_all("READDAT WHERE TIME >='" + EscapeLiteral(begintm) + "' AND TIME<='" + EscapeLiteral(endtm) + "' AND CARDID_LOCATION='" + EscapeLiteral(cardId) + "' AND DEVID LIKE '" + EscapeLiteral(filterDev) + "' AND CARDID_PERSON LIKE '" + EscapeLiteral(filterPerson) + "'");
+                dtOnTime.Columns.Add("DEVNAME");
+                dtOnTime.Columns.Add("CARDNAME_LOCATION");
+                dtOnTime.Columns.Add("CARDNAME_PERSON");
+                for (int j = 0; j < dtOnTime.Rows.Count; j++)
                 {
-                    string devId = dataTable1.Rows[j]["DEVID"].ToString();
-                    string locationId = dataTable1.Rows[j]["CARDID_LOCATION"].ToString();
-                    string personId = dataTable1.Rows[j]["CARDID_PERSON"].ToString();
+                    string devId = dtOnTime.Rows[j]["DEVID"].ToString();
+                    string locationId = dtOnTime.Rows[j]["CARDID_LOCATION"].ToString();
+                    string personId = dtOnTime.Rows[j]["CARDID_PERSON"].ToString();
                     string devName = "", locationName = "", personName = "";
                     DataRow[] drArr = dtDevice.Select("DEV_ID='" + devId + "'");
                     if (drArr.Length != 0)
@@ -591,11 +591,11 @@ namespace xungeng
                     {
                         personName = drArr[0]["NAME"].ToString();
                     }
-                    dataTable1.Rows[j]["DEVNAME"] = devName;
-                    dataTable1.Rows[j]["CARDNAME_LOCATION"] = locationName;
-                    dataTable1.Rows[j]["CARDNAME_PERSON"] = personName;
+                    dtOnTime.Rows[j]["DEVNAME"] = devName;
+                    dtOnTime.Rows[j]["CARDNAME_LOCATION"] = locationName;
+                    dtOnTime.Rows[j]["CARDNAME_PERSON"] = personName;
                 }
-                DataRow[] drs = dataTable1.Select();
+                DataRow[] drs = dtOnTime.Select();
                 if (drs.Length != 0)
                 {
                     int drsIndex = drs.Length - 1;
@@ -612,11 +612,11 @@ namespace xungeng
                 //再补签
                 if ((status == "未到") && (errorMin != 0))
                 {
-                    bool flag = false;
+                    bool iszaodao = false;
                     DateTime dtt = Convert.ToDateTime(begintm);
                     dtt = dtt.AddMinutes(-1 * errorMin);
                     string begintm2 = dtt.ToString("yyyy-MM-dd HH:mm:ss");
-                    DataTable dtEarly = sql2.get_table_all("READDAT WHERE TIME >='" + EscapeLiteral(begintm2) + "' AND TIME<='" + EscapeLiteral(begintm) + "' AND CARDID_LOCATION='" + EscapeLiteral(cardId) + "' AND DEVID LIKE '" + EscapeLiteral(st1) + "' AND CARDID_PERSON LIKE '" + EscapeLiteral(st2) + "'");
+                    DataTable dtEarly = sql2.get_table_all("READDAT WHERE TIME >='" + EscapeLiteral(begintm2) + "' AND TIME<='" + EscapeLiteral(begintm) + "' AND CARDID_LOCATION='" + EscapeLiteral(cardId) + "' AND DEVID LIKE '" + EscapeLiteral(filterDev) + "' AND CARDID_PERSON LIKE '" + EscapeLiteral(filterPerson) + "'");
                     dtEarly.Columns.Add("DEVNAME");
                     dtEarly.Columns.Add("CARDNAME_LOCATION");
                     dtEarly.Columns.Add("CARDNAME_PERSON");
@@ -657,7 +657,7 @@ namespace xungeng
                         dt.Rows[i]["ACTTIME"] = drs2[drsIndex2]["TIME"];
                         dt.Rows[i]["STATUS"] = "早到";
                         status = "早到";
-                        flag = true;
+                        iszaodao = true;
                     }
 
                     // The late search runs after the early one and writes over it, so a late scan
@@ -665,15 +665,15 @@ namespace xungeng
                     dtt = Convert.ToDateTime(endtm);
                     dtt = dtt.AddMinutes(errorMin);
                     string endtm2 = dtt.ToString("yyyy-MM-dd HH:mm:ss");
-                    DataTable dt3 = sql2.get_table_all("READDAT WHERE TIME >='" + EscapeLiteral(endtm) + "' AND TIME<='" + EscapeLiteral(endtm2) + "' AND CARDID_LOCATION='" + EscapeLiteral(cardId) + "' AND DEVID LIKE '" + EscapeLiteral(st1) + "' AND CARDID_PERSON LIKE '" + EscapeLiteral(st2) + "'");
-                    dt3.Columns.Add("DEVNAME");
-                    dt3.Columns.Add("CARDNAME_LOCATION");
-                    dt3.Columns.Add("CARDNAME_PERSON");
-                    for (int j = 0; j < dt3.Rows.Count; j++)
+                    DataTable dtLate = sql2.get_table_all("READDAT WHERE TIME >='" + EscapeLiteral(endtm) + "' AND TIME<='" + EscapeLiteral(endtm2) + "' AND CARDID_LOCATION='" + EscapeLiteral(cardId) + "' AND DEVID LIKE '" + EscapeLiteral(filterDev) + "' AND CARDID_PERSON LIKE '" + EscapeLiteral(filterPerson) + "'");
+                    dtLate.Columns.Add("DEVNAME");
+                    dtLate.Columns.Add("CARDNAME_LOCATION");
+                    dtLate.Columns.Add("CARDNAME_PERSON");
+                    for (int j = 0; j < dtLate.Rows.Count; j++)
                     {
-                        string devId = dt3.Rows[j]["DEVID"].ToString();
-                        string locationId = dt3.Rows[j]["CARDID_LOCATION"].ToString();
-                        string personId = dt3.Rows[j]["CARDID_PERSON"].ToString();
+                        string devId = dtLate.Rows[j]["DEVID"].ToString();
+                        string locationId = dtLate.Rows[j]["CARDID_LOCATION"].ToString();
+                        string personId = dtLate.Rows[j]["CARDID_PERSON"].ToString();
                         string devName = "", locationName = "", personName = "";
                         DataRow[] drArr = dtDevice.Select("DEV_ID='" + devId + "'");
                         if (drArr.Length != 0)
@@ -690,11 +690,11 @@ namespace xungeng
                         {
                             personName = drArr[0]["NAME"].ToString();
                         }
-                        dt3.Rows[j]["DEVNAME"] = devName;
-                        dt3.Rows[j]["CARDNAME_LOCATION"] = locationName;
-                        dt3.Rows[j]["CARDNAME_PERSON"] = personName;
+                        dtLate.Rows[j]["DEVNAME"] = devName;
+                        dtLate.Rows[j]["CARDNAME_LOCATION"] = locationName;
+                        dtLate.Rows[j]["CARDNAME_PERSON"] = personName;
                     }
-                    DataRow[] drs3 = dt3.Select();
+                    DataRow[] drs3 = dtLate.Select();
                     if (drs3.Length != 0)
                     {
                         int drsIndex3 = drs3.Length - 1;
@@ -798,17 +798,17 @@ namespace xungeng
             }
 
             string route, point, device, personnel;
-            string status1;
+            string filterStatus;
             route = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)];
             point = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)];
             device = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)];
             personnel = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)];
-            status1 = cmb_status.SelectedIndex < 0 ? "%" : cmb_status.Text;
+            filterStatus = cmb_status.SelectedIndex < 0 ? "%" : cmb_status.Text;
             DataTable dt2 = dt.Clone();
             // Status is only known at this point, so the status filter is applied here together
             // with the others. When a device or person is chosen, missed rows drop out, because
             // their DEVID and PERSONID are empty.
-            DataRow[] drArr2 = dt.Select("ROUTEID LIKE '" + route + "' AND DEVID LIKE '" + device + "' AND CARDID LIKE '" + point + "' AND PERSONID LIKE '" + personnel + "' AND STATUS LIKE '" + status1 + "'");
+            DataRow[] drArr2 = dt.Select("ROUTEID LIKE '" + route + "' AND DEVID LIKE '" + device + "' AND CARDID LIKE '" + point + "' AND PERSONID LIKE '" + personnel + "' AND STATUS LIKE '" + filterStatus + "'");
             // The clone has no rows yet, and DataType can only be changed while a column holds no
             // data. Making it int before ImportRow lets ROUTEIDX sort as a number, so 2 comes
             // before 10.
@@ -855,21 +855,21 @@ namespace xungeng
                 return;
             NPOI.HSSF.UserModel.HSSFWorkbook wk = new NPOI.HSSF.UserModel.HSSFWorkbook();
             NPOI.SS.UserModel.ISheet sheet = wk.CreateSheet("Sheet1");
-            NPOI.SS.UserModel.IRow headerRow = null;
+            NPOI.SS.UserModel.IRow row = null;
 
-            headerRow = sheet.CreateRow(0);
+            row = sheet.CreateRow(0);
             // Columns are written in collection order, so dragging grid columns does not change
             // the export order. Row 0 holds the headers and data starts at row 1.
             for (int i = 0; i < dataGridView1.Columns.Count; i++)
             {
-                headerRow.CreateCell(i).SetCellValue(dataGridView1.Columns[i].HeaderText);
+                row.CreateCell(i).SetCellValue(dataGridView1.Columns[i].HeaderText);
             }
             for (int i = 0; i < dataGridView1.Rows.Count; i++)
             {
-                headerRow = sheet.CreateRow(i + 1);
+                row = sheet.CreateRow(i + 1);
                 for (int j = 0; j < dataGridView1.Columns.Count; j++)
                 {
-                    headerRow.CreateCell(j).SetCellValue(dataGridView1[j, i].Value.ToString());
+                    row.CreateCell(j).SetCellValue(dataGridView1[j, i].Value.ToString());
                 }
             }
             FileStream writefile;
@@ -894,7 +894,7 @@ namespace xungeng
             // The file is closed also when the font is missing or a step below throws.
             using (System.IO.FileStream fs = new System.IO.FileStream(fileName, System.IO.FileMode.Create))
             {
-                iTextSharp.text.pdf.PdfWriter w2 = iTextSharp.text.pdf.PdfWriter.GetInstance(pdfDoc, fs);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(pdfDoc, fs);
                 pdfDoc.Open();
 
                 //编辑字体
@@ -912,18 +912,18 @@ namespace xungeng
                 }
 
                 //添加表格数据
-                foreach (DataGridViewRow first in dataGridView1.Rows)
+                foreach (DataGridViewRow row in dataGridView1.Rows)
                 {
-                    foreach (DataGridViewCell item in first.Cells)
+                    foreach (DataGridViewCell cell in row.Cells)
                     {
-                        table.AddCell(new iTextSharp.text.Phrase(item.Value.ToString(), font));
+                        table.AddCell(new iTextSharp.text.Phrase(cell.Value.ToString(), font));
                     }
                 }
                 //把表格放到文档里
                 pdfDoc.Add(table);
                 // The document is closed before the writer.
                 pdfDoc.Close();
-                w2.Close();
+                writer.Close();
             }
             if (MessageBox.Show("保存完成，是否立即打开？", "提示", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
             {
