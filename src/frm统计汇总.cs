@@ -180,15 +180,15 @@ namespace xungeng
             dt = sql.get_table_all("CARD");
             for (int counti = 0; counti < dt.Rows.Count; counti++)
             {
-                String Stype = dt.Rows[counti]["TYPE"].ToString();
+                String type = dt.Rows[counti]["TYPE"].ToString();
                 // Only 地点卡 and 人员卡 rows are listed. Any other TYPE is skipped and advances neither
                 // counter.
-                if (Stype == "地点卡")
+                if (type == "地点卡")
                 {
                     locationId[locationIndex++] = dt.Rows[counti]["CARDID"].ToString();
                     cmb_location.Items.Add(dt.Rows[counti]["NAME"]);
                 }
-                else if (Stype == "人员卡")
+                else if (type == "人员卡")
                 {
                     personId[personIndex++] = dt.Rows[counti]["CARDID"].ToString();
                     cmb_person.Items.Add(dt.Rows[counti]["NAME"]);
@@ -264,9 +264,9 @@ namespace xungeng
         private DataTable sql_planDate(DateTime timebegin, DateTime timeend, String filterRoute)
         {
             //获得特定路线id的PLAN表中的计划信息
-            DataTable dtPlanRoute = sql.get_table_all("PLAN WHERE ROUTEID LIKE '" + filterRoute + "'");
+            DataTable dtPlan = sql.get_table_all("PLAN WHERE ROUTEID LIKE '" + filterRoute + "'");
             //路线计划表是否为空判断
-            if (dtPlanRoute.Rows.Count <= 0)
+            if (dtPlan.Rows.Count <= 0)
             {
                 // A null result means the route filter matched no plans. Callers treat it as a day
                 // with total 0.
@@ -292,23 +292,23 @@ namespace xungeng
             //循环显示日期与计划执行的路线
             for (int counti = 0; counti < totalDays + 1; counti++)
             {
-                DateTime temptimenew = timebegin.AddDays(counti);
+                DateTime date = timebegin.AddDays(counti);
                 // DayOfWeek gives Sunday as 0. It is mapped to 7 so that week1..week7 run Monday
                 // to Sunday. A Sunday selects "week7='True'".
-                int intWeek = Convert.ToInt32(temptimenew.DayOfWeek);
+                int intWeek = Convert.ToInt32(date.DayOfWeek);
                 if (intWeek == 0)
                 {
                     intWeek = 7;
                 }
                 string strWeek = intWeek.ToString();
                 //挑选不同类别为真的来存储
-                var drs = dtPlanRoute.Select("week" + strWeek + "='True'");
+                var drs = dtPlan.Select("week" + strWeek + "='True'");
                 for (int countj = 0; countj < drs.Length; countj++)
                 {
                     DataRow dr = dtPlanNew.NewRow();
                     dr["ID"] = drs[countj]["ID"];
                     dr["ROUTEID"] = drs[countj]["ROUTEID"];
-                    dr["PLANDATE"] = temptimenew.ToString("yyyy-MM-dd");
+                    dr["PLANDATE"] = date.ToString("yyyy-MM-dd");
                     dr["STARTTIME"] = drs[countj]["STARTTIME"];
                     dr["ENDTIME"] = drs[countj]["ENDTIME"];
                     dr["NEXTDAY"] = drs[countj]["NEXTDAY"];
@@ -322,12 +322,12 @@ namespace xungeng
                         // Tuesday's PLANDATE. When the start is not before the end, as with 22:00
                         // to 02:00, the date stays. Both strings are parsed onto the same date, so
                         // only the times of day are compared.
-                        DateTime temptime1 = Convert.ToDateTime(dr["STARTTIME"].ToString());
-                        DateTime temptime2 = Convert.ToDateTime(dr["ENDTIME"].ToString());
+                        DateTime startTime = Convert.ToDateTime(dr["STARTTIME"].ToString());
+                        DateTime endTime = Convert.ToDateTime(dr["ENDTIME"].ToString());
                         //如果开始时间小于结束时间，则当日记录更改成第二日
-                        if (temptime1 < temptime2)
+                        if (startTime < endTime)
                         {
-                            dr["PLANDATE"] = temptimenew.AddDays(1).ToString("yyyy-MM-dd");
+                            dr["PLANDATE"] = date.AddDays(1).ToString("yyyy-MM-dd");
                         }
                     }
                     dtPlanNew.Rows.Add(dr);
@@ -356,30 +356,30 @@ namespace xungeng
             DataTable dtCard = sql.get_table_all("CARD");
             DataTable dtRoute = sql.get_table_all("ROUTE");
 
-            DataTable dtPlanNew1 = new DataTable("PlanNew");
-            dtPlanNew1.Columns.Add("ID");
-            dtPlanNew1.Columns.Add("ROUTEID");
-            dtPlanNew1.Columns.Add("ROUTENAME");
-            dtPlanNew1.Columns.Add("PLANDATE");
-            dtPlanNew1.Columns.Add("STARTTIME");
-            dtPlanNew1.Columns.Add("ENDTIME");
-            dtPlanNew1.Columns.Add("NEXTDAY");
-            dtPlanNew1.Columns.Add("ERRORTIME");
-            dtPlanNew1.Columns.Add("ASKORDER");
-            dtPlanNew1.Columns.Add("CARDID");
-            dtPlanNew1.Columns.Add("CARDNAME");
-            dtPlanNew1.Columns.Add("ROUTEIDX");
+            DataTable dtPlanRoute = new DataTable("PlanNew");
+            dtPlanRoute.Columns.Add("ID");
+            dtPlanRoute.Columns.Add("ROUTEID");
+            dtPlanRoute.Columns.Add("ROUTENAME");
+            dtPlanRoute.Columns.Add("PLANDATE");
+            dtPlanRoute.Columns.Add("STARTTIME");
+            dtPlanRoute.Columns.Add("ENDTIME");
+            dtPlanRoute.Columns.Add("NEXTDAY");
+            dtPlanRoute.Columns.Add("ERRORTIME");
+            dtPlanRoute.Columns.Add("ASKORDER");
+            dtPlanRoute.Columns.Add("CARDID");
+            dtPlanRoute.Columns.Add("CARDNAME");
+            dtPlanRoute.Columns.Add("ROUTEIDX");
 
             //添加PLANROUTE后的表格数据
             for (int counti = 0; counti < dtPlanNew.Rows.Count; counti++)
             {
-                String tempstr = dtPlanNew.Rows[counti]["ROUTEID"].ToString();
+                String routeid = dtPlanNew.Rows[counti]["ROUTEID"].ToString();
                 // Each plan row is repeated once per card on its route. A plan on a route with 5
                 // cards yields 5 rows, and a route with no cards yields none.
-                DataRow[] drs = dtCard.Select("ROUTEID='" + tempstr + "'");
+                DataRow[] drs = dtCard.Select("ROUTEID='" + routeid + "'");
                 for (int countj = 0; countj < drs.Length; countj++)
                 {
-                    DataRow dr = dtPlanNew1.NewRow();
+                    DataRow dr = dtPlanRoute.NewRow();
                     //位置被筛选，则符合id的
                     if ((filterLocation != "%") && (filterLocation != drs[countj]["CARDID"].ToString()))
                     {
@@ -389,7 +389,7 @@ namespace xungeng
                     dr["ROUTEID"] = dtPlanNew.Rows[counti]["ROUTEID"];
                     // Every ROUTEID reaching this line must exist in ROUTE, otherwise indexing [0]
                     // throws.
-                    dr["ROUTENAME"] = dtRoute.Select("ID='" + tempstr + "'")[0]["NAME"];
+                    dr["ROUTENAME"] = dtRoute.Select("ID='" + routeid + "'")[0]["NAME"];
                     dr["PLANDATE"] = dtPlanNew.Rows[counti]["PLANDATE"];
                     dr["STARTTIME"] = dtPlanNew.Rows[counti]["STARTTIME"];
                     dr["ENDTIME"] = dtPlanNew.Rows[counti]["ENDTIME"];
@@ -399,10 +399,10 @@ namespace xungeng
                     dr["CARDID"] = drs[countj]["CARDID"];
                     dr["CARDNAME"] = drs[countj]["NAME"];
                     dr["ROUTEIDX"] = drs[countj]["ROUTEIDX"];
-                    dtPlanNew1.Rows.Add(dr);
+                    dtPlanRoute.Rows.Add(dr);
                 }
             }
-            return dtPlanNew1;
+            return dtPlanRoute;
         }
 
         /// <summary>
@@ -768,21 +768,21 @@ namespace xungeng
                 document.Add(paragraph);
 
                 //body
-                PdfPTable table2 = new PdfPTable(dataGridView1.Columns.Count);
+                PdfPTable table = new PdfPTable(dataGridView1.Columns.Count);
                 // The table has one column per grid column. AddCell fills cells left to right and
                 // wraps after every header row or record.
                 for (int counti = 0; counti < dataGridView1.Columns.Count; counti++)
                 {
-                    table2.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[counti].HeaderText, fontchinese));
+                    table.AddCell(new iTextSharp.text.Phrase(dataGridView1.Columns[counti].HeaderText, fontchinese));
                 }
                 foreach (DataGridViewRow row in dataGridView1.Rows)
                 {
                     foreach (DataGridViewCell dc in row.Cells)
                     {
-                        table2.AddCell(new iTextSharp.text.Phrase(dc.Value.ToString(), fontchinese));
+                        table.AddCell(new iTextSharp.text.Phrase(dc.Value.ToString(), fontchinese));
                     }
                 }
-                document.Add(table2);
+                document.Add(table);
 
                 //关闭文档
                 document.Close();
