@@ -151,8 +151,8 @@ namespace xungeng
         // 打开窗体：初始化起止时间、筛选列表
         private void frm统计汇总_Load(object sender, EventArgs e)
         {
-            // Columns are generated from whatever DataTable is bound. This is why 593 clears them
-            // before each rebind.
+            // Columns are generated from whatever DataTable is bound. This is why
+            // toolStripButton1_Click clears them before each rebind.
             dataGridView1.AutoGenerateColumns = true;
 
             dateTimePicker1.Value = DateTime.Today;
