@@ -375,14 +375,12 @@ namespace xungeng
         {
             string strBegin, strEnd;
             DateTime end;
-            DateTime route;
 
             strBegin = timebegin0.ToString("yyyy-MM-dd HH:mm:00");
             strEnd = timeend0.ToString("yyyy-MM-dd HH:mm:00");
             end = Convert.ToDateTime(strEnd);
             end = end.AddDays(1);//在日期的基础上加1天
-            route = end;
-            strEnd = route.ToString("yyyy-MM-dd HH:mm:00");
+            strEnd = end.ToString("yyyy-MM-dd HH:mm:00");
             DataTable dt = sql.get_table_all("READDAT WHERE DEVID LIKE '" + sqlText(filterDev) + "' AND CARDID_PERSON LIKE '" + sqlText(filterPerson) +
                 "'  AND DATETIME(TIME) BETWEEN '" + strBegin + "' AND '" + strEnd + "'");
             //++++++补充设备和巡更点名称
