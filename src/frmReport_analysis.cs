@@ -849,8 +849,7 @@ namespace xungeng
                 iTextSharp.text.pdf.BaseFont basefont = iTextSharp.text.pdf.BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", iTextSharp.text.pdf.BaseFont.IDENTITY_H, false); //通过实例化字体类来添加字体，这样才能正常显示中文。
                 iTextSharp.text.Font font = new iTextSharp.text.Font(basefont, 12, iTextSharp.text.Font.NORMAL); //设置字体的参数，字体格式，字体大小，对齐方式等。
                 iTextSharp.text.Paragraph pra = new iTextSharp.text.Paragraph("数据报表\n\n", font);
-                // 1 is center alignment.
-                pra.Alignment = 1;//居中对齐
+                pra.Alignment = iTextSharp.text.Element.ALIGN_CENTER;//居中对齐
                 document.Add(pra);
                 //添加表格，列数与表格控件一致
                 iTextSharp.text.pdf.PdfPTable table = new iTextSharp.text.pdf.PdfPTable(dataGridView1.Columns.Count);
