@@ -321,10 +321,10 @@ namespace xungeng
         //2.根据plan日期,route,baskpoint筛选（查出每条路线的计划数量对饮的巡更点集合）
         private DataTable sql_planDateRoute(DateTime timebegin, DateTime timeend, string filterRoute, string filterLocation)
         {
-            DataTable planDate = sql_planDate(timebegin, timeend, filterRoute);
-            if (planDate == null) return null;
-            DataTable Location = sql.get_table_all("CARD");
-            DataTable route = sql.get_table_all("ROUTE"); //获取路线列表
+            DataTable dtPlanNew = sql_planDate(timebegin, timeend, filterRoute);
+            if (dtPlanNew == null) return null;
+            DataTable dtCard = sql.get_table_all("CARD");
+            DataTable dtRoute = sql.get_table_all("ROUTE"); //获取路线列表
             DataTable dt = new DataTable("PlanNew"); //计划_自用
             dt.Columns.Add("ID");
             dt.Columns.Add("ROUTEID");
@@ -339,10 +339,10 @@ namespace xungeng
             dt.Columns.Add("CARDNAME");
             // ROUTEIDX is the card's position on its route, and the order check sorts by it.
             dt.Columns.Add("ROUTEIDX");//新增加序列号值，因为业务需要进行，巡更点的次序，从路线中某条记录中带出
-            for (int i = 0; i < planDate.Rows.Count; i++)
+            for (int i = 0; i < dtPlanNew.Rows.Count; i++)
             {
-                string routeID = planDate.Rows[i]["ROUTEID"].ToString();
-                DataRow[] drs = Location.Select("ROUTEID='" + routeID + "'");
+                string routeID = dtPlanNew.Rows[i]["ROUTEID"].ToString();
+                DataRow[] drs = dtCard.Select("ROUTEID='" + routeID + "'");
                 for (int j = 0; j < drs.Length; j++)
                 {
                     DataRow dr = dt.NewRow();
@@ -350,16 +350,16 @@ namespace xungeng
                     // exactly.
                     if (filterLocation == "%" || filterLocation == drs[j]["CARDID"].ToString())
                     {
-                        dr["ID"] = planDate.Rows[i]["ID"];
-                        dr["ROUTEID"] = planDate.Rows[i]["ROUTEID"];
+                        dr["ID"] = dtPlanNew.Rows[i]["ID"];
+                        dr["ROUTEID"] = dtPlanNew.Rows[i]["ROUTEID"];
                         // Every plan's ROUTEID must exist in ROUTE, or [0] throws.
-                        dr["ROUTENAME"] = route.Select("ID='" + routeID + "'")[0]["NAME"];
-                        dr["PLANDATE"] = planDate.Rows[i]["PLANDATE"];
-                        dr["STARTTIME"] = planDate.Rows[i]["STARTTIME"];
-                        dr["ENDTIME"] = planDate.Rows[i]["ENDTIME"];
-                        dr["NEXTDAY"] = planDate.Rows[i]["NEXTDAY"];
-                        dr["ERRORTIME"] = planDate.Rows[i]["ERRORTIME"];
-                        dr["ASKORDER"] = planDate.Rows[i]["ASKORDER"];
+                        dr["ROUTENAME"] = dtRoute.Select("ID='" + routeID + "'")[0]["NAME"];
+                        dr["PLANDATE"] = dtPlanNew.Rows[i]["PLANDATE"];
+                        dr["STARTTIME"] = dtPlanNew.Rows[i]["STARTTIME"];
+                        dr["ENDTIME"] = dtPlanNew.Rows[i]["ENDTIME"];
+                        dr["NEXTDAY"] = dtPlanNew.Rows[i]["NEXTDAY"];
+                        dr["ERRORTIME"] = dtPlanNew.Rows[i]["ERRORTIME"];
+                        dr["ASKORDER"] = dtPlanNew.Rows[i]["ASKORDER"];
                         dr["CARDID"] = drs[j]["CARDID"];
                         dr["CARDNAME"] = drs[j]["NAME"];
 
@@ -530,8 +530,8 @@ namespace xungeng
                 string status;
                 DataTable table1;
                 int index;
-                System.DateTime sstr;
-                string stertotimenow;
+                System.DateTime edge;
+                string edgeTime;
                 status = "未到";
                 // TIME is compared as text against "yyyy-MM-dd HH:mm:00" bounds, so ordering holds
                 // only for TIME values in that same layout. Both ends are inclusive.
@@ -578,11 +578,11 @@ namespace xungeng
                 if ((status == "未到") && (errortime != 0))
                 {
                     bool iszaodao = false;
-                    sstr = Convert.ToDateTime(ST);
-                    sstr = sstr.AddMinutes(errortime * (-1));
+                    edge = Convert.ToDateTime(ST);
+                    edge = edge.AddMinutes(errortime * (-1));
                     // This layout matches ST and ET, so the text bounds compare consistently.
-                    stertotimenow = sstr.ToString("yyyy-MM-dd HH:mm:ss");
-                    table1 = sql.get_table_all("READDAT WHERE TIME >='" + stertotimenow + "' AND TIME<='" + ST + "' AND CARDID_LOCATION='" + sqlText(cardid) + "' AND DEVID LIKE '" + sqlText(filterDev) + "' AND CARDID_PERSON LIKE '" + sqlText(filterPerson) + "'");
+                    edgeTime = edge.ToString("yyyy-MM-dd HH:mm:ss");
+                    table1 = sql.get_table_all("READDAT WHERE TIME >='" + edgeTime + "' AND TIME<='" + ST + "' AND CARDID_LOCATION='" + sqlText(cardid) + "' AND DEVID LIKE '" + sqlText(filterDev) + "' AND CARDID_PERSON LIKE '" + sqlText(filterPerson) + "'");
                     table1.Columns.Add("DEVNAME");
                     table1.Columns.Add("CARDNAME_LOCATION");
                     table1.Columns.Add("CARDNAME_PERSON");
@@ -620,10 +620,10 @@ namespace xungeng
                     }
                     // The late check runs after the early one, so when both windows hold a read,
                     // the row ends up 晚到 with the late read's data.
-                    sstr = Convert.ToDateTime(ET);
-                    sstr = sstr.AddMinutes(errortime);
-                    stertotimenow = sstr.ToString("yyyy-MM-dd HH:mm:ss");
-                    table1 = sql.get_table_all("READDAT WHERE TIME >='" + ET + "' AND TIME<='" + stertotimenow + "' AND CARDID_LOCATION='" + sqlText(cardid) + "' AND DEVID LIKE '" + sqlText(filterDev) + "' AND CARDID_PERSON LIKE '" + sqlText(filterPerson) + "'");
+                    edge = Convert.ToDateTime(ET);
+                    edge = edge.AddMinutes(errortime);
+                    edgeTime = edge.ToString("yyyy-MM-dd HH:mm:ss");
+                    table1 = sql.get_table_all("READDAT WHERE TIME >='" + ET + "' AND TIME<='" + edgeTime + "' AND CARDID_LOCATION='" + sqlText(cardid) + "' AND DEVID LIKE '" + sqlText(filterDev) + "' AND CARDID_PERSON LIKE '" + sqlText(filterPerson) + "'");
                     table1.Columns.Add("DEVNAME");
                     table1.Columns.Add("CARDNAME_LOCATION");
                     table1.Columns.Add("CARDNAME_PERSON");
