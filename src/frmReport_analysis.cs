@@ -123,7 +123,7 @@ namespace xungeng
             cb.DroppedDown = true;//下拉组合框
         }
         //加载事件
-        private void frmReport_analysis_Load(object sender, EventArgs e)
+        private void frm数据报表_Load(object sender, EventArgs e)
         {
             dataGridView1.AutoGenerateColumns = false;
             // This moves the start to the first of the month at 00:00:00, so the 17th 14:32:10
@@ -231,7 +231,7 @@ namespace xungeng
                 int dayOfWeek = Convert.ToInt32(d.DayOfWeek);
                 // DayOfWeek gives Sunday as 0. It is mapped to 7 so week1 to week7 run Monday to
                 // Sunday.
-                if ((int)dayOfWeek == 0) { dayOfWeek = 7; }
+                if (dayOfWeek == 0) { dayOfWeek = 7; }
                 string dayOfWeek2 = dayOfWeek.ToString();
                 DataRow[] drs = dtSource.Select("week" + dayOfWeek2 + "='True'");
                 for (int j = 0; j < drs.Length; j++)
@@ -267,7 +267,7 @@ namespace xungeng
                         else
                         {
                             isNextday = false;
-                            DateTime dt1 = Convert.ToDateTime(d);
+                            DateTime dt1 = d;
                             dt1 = dt1.AddDays(1);
                             dr["PLANDATE"] = dt1.ToString("yyyy-MM-dd");
                         }
@@ -321,10 +321,10 @@ namespace xungeng
         //2.根据plan日期,route,baskpoint筛选（查出每条路线的计划数量对饮的巡更点集合）
         private DataTable sql_planDateRoute(DateTime timebegin, DateTime timeend, string filterRoute, string filterLocation)
         {
-            DataTable planDate = sql_planDate(timebegin, timeend, filterRoute);
-            if (planDate == null) return null;
-            DataTable Location = sql.get_table_all("CARD");
-            DataTable route = sql.get_table_all("ROUTE"); //获取路线列表
+            DataTable dtPlanNew = sql_planDate(timebegin, timeend, filterRoute);
+            if (dtPlanNew == null) return null;
+            DataTable dtCard = sql.get_table_all("CARD");
+            DataTable dtRoute = sql.get_table_all("ROUTE"); //获取路线列表
             DataTable dt = new DataTable("PlanNew"); //计划_自用
             dt.Columns.Add("ID");
             dt.Columns.Add("ROUTEID");
@@ -339,10 +339,10 @@ namespace xungeng
             dt.Columns.Add("CARDNAME");
             // ROUTEIDX is the card's position on its route, and the order check sorts by it.
             dt.Columns.Add("ROUTEIDX");//新增加序列号值，因为业务需要进行，巡更点的次序，从路线中某条记录中带出
-            for (int i = 0; i < planDate.Rows.Count; i++)
+            for (int i = 0; i < dtPlanNew.Rows.Count; i++)
             {
-                string routeID = planDate.Rows[i]["ROUTEID"].ToString();
-                DataRow[] drs = Location.Select("ROUTEID='" + routeID + "'");
+                string routeID = dtPlanNew.Rows[i]["ROUTEID"].ToString();
+                DataRow[] drs = dtCard.Select("ROUTEID='" + routeID + "'");
                 for (int j = 0; j < drs.Length; j++)
                 {
                     DataRow dr = dt.NewRow();
@@ -350,16 +350,16 @@ namespace xungeng
                     // exactly.
                     if (filterLocation == "%" || filterLocation == drs[j]["CARDID"].ToString())
                     {
-                        dr["ID"] = planDate.Rows[i]["ID"];
-                        dr["ROUTEID"] = planDate.Rows[i]["ROUTEID"];
+                        dr["ID"] = dtPlanNew.Rows[i]["ID"];
+                        dr["ROUTEID"] = dtPlanNew.Rows[i]["ROUTEID"];
                         // Every plan's ROUTEID must exist in ROUTE, or [0] throws.
-                        dr["ROUTENAME"] = route.Select("ID='" + routeID + "'")[0]["NAME"];
-                        dr["PLANDATE"] = planDate.Rows[i]["PLANDATE"];
-                        dr["STARTTIME"] = planDate.Rows[i]["STARTTIME"];
-                        dr["ENDTIME"] = planDate.Rows[i]["ENDTIME"];
-                        dr["NEXTDAY"] = planDate.Rows[i]["NEXTDAY"];
-                        dr["ERRORTIME"] = planDate.Rows[i]["ERRORTIME"];
-                        dr["ASKORDER"] = planDate.Rows[i]["ASKORDER"];
+                        dr["ROUTENAME"] = dtRoute.Select("ID='" + routeID + "'")[0]["NAME"];
+                        dr["PLANDATE"] = dtPlanNew.Rows[i]["PLANDATE"];
+                        dr["STARTTIME"] = dtPlanNew.Rows[i]["STARTTIME"];
+                        dr["ENDTIME"] = dtPlanNew.Rows[i]["ENDTIME"];
+                        dr["NEXTDAY"] = dtPlanNew.Rows[i]["NEXTDAY"];
+                        dr["ERRORTIME"] = dtPlanNew.Rows[i]["ERRORTIME"];
+                        dr["ASKORDER"] = dtPlanNew.Rows[i]["ASKORDER"];
                         dr["CARDID"] = drs[j]["CARDID"];
                         dr["CARDNAME"] = drs[j]["NAME"];
 
@@ -375,14 +375,12 @@ namespace xungeng
         {
             string strBegin, strEnd;
             DateTime end;
-            DateTime route;
 
             strBegin = timebegin0.ToString("yyyy-MM-dd HH:mm:00");
             strEnd = timeend0.ToString("yyyy-MM-dd HH:mm:00");
             end = Convert.ToDateTime(strEnd);
             end = end.AddDays(1);//在日期的基础上加1天
-            route = Convert.ToDateTime(end);
-            strEnd = route.ToString("yyyy-MM-dd HH:mm:00");
+            strEnd = end.ToString("yyyy-MM-dd HH:mm:00");
             DataTable dt = sql.get_table_all("READDAT WHERE DEVID LIKE '" + sqlText(filterDev) + "' AND CARDID_PERSON LIKE '" + sqlText(filterPerson) +
                 "'  AND DATETIME(TIME) BETWEEN '" + strBegin + "' AND '" + strEnd + "'");
             //++++++补充设备和巡更点名称
@@ -428,10 +426,10 @@ namespace xungeng
             chk_location.Focus();
             // The end is cut to the whole minute. The begin value keeps its seconds, which Load
             // set to zero.
-            timeend0 = Convert.ToDateTime(dateTimePicker2.Value);
+            timeend0 = dateTimePicker2.Value;
             string strTime = timeend0.ToString("yyyy-MM-dd HH:mm:00");
             timeend0 = Convert.ToDateTime(strTime);
-            timebegin0 = Convert.ToDateTime(dateTimePicker1.Value);
+            timebegin0 = dateTimePicker1.Value;
             // An end earlier than the begin is rejected, and equal times are allowed.
             if (DateTime.Compare(timeend0, timebegin0) < 0)
             {
@@ -439,8 +437,8 @@ namespace xungeng
                 return;
             }
             //=1.处理plan计划
-            string filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)].ToString(); //路线
-            string filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)].ToString();  //巡更点
+            string filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)]; //路线
+            string filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)];  //巡更点
             DataTable dt_planDate = sql_planDateRoute(timebegin0, timeend0, filterRoute, filterLocation);
             if (dt_planDate == null)
             {
@@ -456,8 +454,8 @@ namespace xungeng
             // Names are looked up in these two tables, which are loaded once for the whole loop.
             DataTable dt_device = sql.get_table_all("DEVICE");
             DataTable dt_card = sql.get_table_all("CARD");
-            string filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)].ToString();
-            string filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)].ToString();
+            string filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)];
+            string filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)];
             DataTable dt_record = sql_recordNew(filterDev, filterPerson);
             //3.日期处理(统计合并)
             DataTable dt_planDateDetial = dt_planDate.Copy();
@@ -532,8 +530,8 @@ namespace xungeng
                 string status;
                 DataTable table1;
                 int index;
-                System.DateTime sstr;
-                string stertotimenow;
+                System.DateTime edge;
+                string edgeTime;
                 status = "未到";
                 // TIME is compared as text against "yyyy-MM-dd HH:mm:00" bounds, so ordering holds
                 // only for TIME values in that same layout. Both ends are inclusive.
@@ -580,11 +578,11 @@ namespace xungeng
                 if ((status == "未到") && (errortime != 0))
                 {
                     bool iszaodao = false;
-                    sstr = Convert.ToDateTime(ST);
-                    sstr = sstr.AddMinutes(errortime * (-1));
+                    edge = Convert.ToDateTime(ST);
+                    edge = edge.AddMinutes(errortime * (-1));
                     // This layout matches ST and ET, so the text bounds compare consistently.
-                    stertotimenow = sstr.ToString("yyyy-MM-dd HH:mm:ss");
-                    table1 = sql.get_table_all("READDAT WHERE TIME >='" + stertotimenow + "' AND TIME<='" + ST + "' AND CARDID_LOCATION='" + sqlText(cardid) + "' AND DEVID LIKE '" + sqlText(filterDev) + "' AND CARDID_PERSON LIKE '" + sqlText(filterPerson) + "'");
+                    edgeTime = edge.ToString("yyyy-MM-dd HH:mm:ss");
+                    table1 = sql.get_table_all("READDAT WHERE TIME >='" + edgeTime + "' AND TIME<='" + ST + "' AND CARDID_LOCATION='" + sqlText(cardid) + "' AND DEVID LIKE '" + sqlText(filterDev) + "' AND CARDID_PERSON LIKE '" + sqlText(filterPerson) + "'");
                     table1.Columns.Add("DEVNAME");
                     table1.Columns.Add("CARDNAME_LOCATION");
                     table1.Columns.Add("CARDNAME_PERSON");
@@ -622,10 +620,10 @@ namespace xungeng
                     }
                     // The late check runs after the early one, so when both windows hold a read,
                     // the row ends up 晚到 with the late read's data.
-                    sstr = Convert.ToDateTime(ET);
-                    sstr = sstr.AddMinutes(errortime);
-                    stertotimenow = sstr.ToString("yyyy-MM-dd HH:mm:ss");
-                    table1 = sql.get_table_all("READDAT WHERE TIME >='" + ET + "' AND TIME<='" + stertotimenow + "' AND CARDID_LOCATION='" + sqlText(cardid) + "' AND DEVID LIKE '" + sqlText(filterDev) + "' AND CARDID_PERSON LIKE '" + sqlText(filterPerson) + "'");
+                    edge = Convert.ToDateTime(ET);
+                    edge = edge.AddMinutes(errortime);
+                    edgeTime = edge.ToString("yyyy-MM-dd HH:mm:ss");
+                    table1 = sql.get_table_all("READDAT WHERE TIME >='" + ET + "' AND TIME<='" + edgeTime + "' AND CARDID_LOCATION='" + sqlText(cardid) + "' AND DEVID LIKE '" + sqlText(filterDev) + "' AND CARDID_PERSON LIKE '" + sqlText(filterPerson) + "'");
                     table1.Columns.Add("DEVNAME");
                     table1.Columns.Add("CARDNAME_LOCATION");
                     table1.Columns.Add("CARDNAME_PERSON");
@@ -762,10 +760,10 @@ namespace xungeng
             }
 
             //5.按条件筛选显示
-            filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)].ToString();
-            filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)].ToString();
-            filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)].ToString();
-            filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)].ToString();
+            filterRoute = cmb_route.SelectedIndex < 0 ? "%" : routeId[listCombobox_routeId.FindIndex(s => (object)s == cmb_route.SelectedItem)];
+            filterLocation = cmb_location.SelectedIndex < 0 ? "%" : locationId[listCombobox_locationId.FindIndex(s => (object)s == cmb_location.SelectedItem)];
+            filterDev = cmb_stick.SelectedIndex < 0 ? "%" : stickId[listCombobox_stickId.FindIndex(s => (object)s == cmb_stick.SelectedItem)];
+            filterPerson = cmb_person.SelectedIndex < 0 ? "%" : personId[listCombobox_personId.FindIndex(s => (object)s == cmb_person.SelectedItem)];
             string filterStatus = cmb_status.SelectedIndex < 0 ? "%" : cmb_status.Text;
             DataTable dt_show = dt_planDateDetial.Clone();
             DataRow[] drs_show = dt_planDateDetial.Select("ROUTEID LIKE '" + filterRoute + "' AND DEVID LIKE '" + filterDev + "' AND CARDID LIKE '" + filterLocation + "' AND PERSONID LIKE '" + filterPerson + "' AND STATUS LIKE '" + filterStatus + "'");
@@ -851,8 +849,7 @@ namespace xungeng
                 iTextSharp.text.pdf.BaseFont basefont = iTextSharp.text.pdf.BaseFont.CreateFont("C:\\WINDOWS\\FONTS\\simfang.ttf", iTextSharp.text.pdf.BaseFont.IDENTITY_H, false); //通过实例化字体类来添加字体，这样才能正常显示中文。
                 iTextSharp.text.Font font = new iTextSharp.text.Font(basefont, 12, iTextSharp.text.Font.NORMAL); //设置字体的参数，字体格式，字体大小，对齐方式等。
                 iTextSharp.text.Paragraph pra = new iTextSharp.text.Paragraph("数据报表\n\n", font);
-                // 1 is center alignment.
-                pra.Alignment = 1;//居中对齐
+                pra.Alignment = iTextSharp.text.Element.ALIGN_CENTER;//居中对齐
                 document.Add(pra);
                 //添加表格，列数与表格控件一致
                 iTextSharp.text.pdf.PdfPTable table = new iTextSharp.text.pdf.PdfPTable(dataGridView1.Columns.Count);
