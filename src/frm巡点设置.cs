@@ -1130,8 +1130,8 @@ namespace xungeng
 
             frm巡点设置_修改 fxsx = new frm巡点设置_修改();
 
-            // The dialog may return a changed cardId, but the database update below matches rows
-            // by that returned id.
+            // The dialog hands back the cardId it was given (its id box is disabled), and the
+            // database update below matches rows by that id.
             fxsx.cardId = dataGridView1["CARDID", e.RowIndex].Value.ToString();
             fxsx.type = dataGridView1["TYPE", e.RowIndex].Value.ToString();
             fxsx.name = dataGridView1["NAME", e.RowIndex].Value.ToString();
