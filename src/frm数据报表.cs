@@ -612,7 +612,6 @@ namespace xungeng
                 //再补签
                 if ((status == "未到") && (errorMin != 0))
                 {
-                    bool iszaodao = false;
                     DateTime dtt = Convert.ToDateTime(begintm);
                     dtt = dtt.AddMinutes(-1 * errorMin);
                     string begintm2 = dtt.ToString("yyyy-MM-dd HH:mm:ss");
@@ -657,7 +656,6 @@ namespace xungeng
                         dt.Rows[i]["ACTTIME"] = drs2[drsIndex2]["TIME"];
                         dt.Rows[i]["STATUS"] = "早到";
                         status = "早到";
-                        iszaodao = true;
                     }
 
                     // The late search runs after the early one and writes over it, so a late scan
